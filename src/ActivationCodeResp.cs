@@ -1,0 +1,6 @@
+/// <summary>
+/// Reward for a redeemed code.
+/// </summary>
+public class ActivationCodeResp { 
+	public Reward reward; 
+}

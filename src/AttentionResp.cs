@@ -1,0 +1,4 @@
+/// <summary>
+/// Empty reply; only success of the call matters.
+/// </summary>
+public class AttentionResp { }

@@ -1,0 +1,2 @@
+public class BaseBeginnersGuide : UnityEngine.MonoBehaviour {
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Player and item returned by an exchange.
+/// </summary>
+public class ExChangeResp{ 
+	public Players player; 
+	public Item item; 
+}

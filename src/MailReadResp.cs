@@ -1,0 +1,5 @@
+/// <summary>
+/// Empty reply; only success of the call matters.
+/// </summary>
+public class MailReadResp { 
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Empty reply for opening a menu.
+/// </summary>
+public class OpenMenuResp { 
+}

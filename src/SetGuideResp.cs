@@ -1,0 +1,6 @@
+/// <summary>
+/// Acknowledges a saved guide step.
+/// </summary>
+public class SetGuideResp{ 
+	public bool result; 
+}

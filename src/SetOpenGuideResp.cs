@@ -1,0 +1,6 @@
+/// <summary>
+/// Acknowledges an opened guide.
+/// </summary>
+public class SetOpenGuideResp{ 
+	public bool result; 
+}

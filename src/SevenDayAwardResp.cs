@@ -1,0 +1,6 @@
+/// <summary>
+/// Seven-day login reward.
+/// </summary>
+public class SevenDayAwardResp{ 
+	public Reward reward; 
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Reply to a star power top-up request.
+/// </summary>
+public class StarAddPowerResp{ 
+	public bool result; 
+}
