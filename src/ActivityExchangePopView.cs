@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using NetWorkBase;
 
 public class ActivityExchangePopView : MonoBehaviour {
 	private StarPopRewardView _PopRewardView;

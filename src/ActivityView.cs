@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Linq;
-using NetWorkBase;
 using System.Collections.Generic;
 
 public class ActivityView : MonoBehaviour

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using NetWorkBase;
 
 //平台SDK
 public class AndroidSDK : MonoBehaviour
@@ -225,7 +224,7 @@ public class AndroidSDK : MonoBehaviour
         List<object> _Send = new List<object>();
         _Send.Add(_2210);
         Send = _Send;
-        NetWorkFunc.Req(Send, delegate(Response res)
+        NetWorkBase.NetWorkFunc.Req(Send, delegate(Response res)
         {
             if (fcm)
             {

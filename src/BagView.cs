@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NetWorkBase;
 using LitJson;
-using Excel;
 using ICSharpCode.SharpZipLib.Zip;
 using UnityEngine;
 
@@ -516,7 +514,7 @@ public class BagView : MonoBehaviour {
 							List<object> reqs = new List<object>(){req};
 							// On success the bag is rebuilt from PlayerData and redrawn, and the
 							// shrunken list is clamped by showData.
-							NetWorkFunc.Req(reqs, (Response data) => {
+							NetWorkBase.NetWorkFunc.Req(reqs, (Response data) => {
 								Toast.Show("获得材料[ffff00]"+int.Parse(PlayerData.dataConfig.EquipmentUpgrades[item.level+""].soldcount));
 								SoundDrive.Play("出售");
 								handleData();
@@ -531,7 +529,7 @@ public class BagView : MonoBehaviour {
 				req.id = item.id;
 				req.type = 1;
 				List<object> reqs = new List<object>(){req};
-				NetWorkFunc.Req(reqs, (Response data) => {
+				NetWorkBase.NetWorkFunc.Req(reqs, (Response data) => {
 					Toast.Show("获得材料[ffff00]"+int.Parse(PlayerData.dataConfig.EquipmentUpgrades[item.level+""].soldcount));
 					SoundDrive.Play("出售");
 					handleData();
@@ -564,7 +562,7 @@ public class BagView : MonoBehaviour {
 			req.tid = bagItem.tid;
 			req.type = 1;
 			List<object> reqs = new List<object>(){req};
-			NetWorkFunc.Req(reqs, (Response data) => {
+			NetWorkBase.NetWorkFunc.Req(reqs, (Response data) => {
 				handleData();
 				showData(type);
 				// Ids from 2000 to 4999 open the reward popup instead of a toast.
@@ -593,7 +591,7 @@ public class BagView : MonoBehaviour {
 			req.tid = bagItem.tid;
 			req.type = 2;
 			List<object> reqs = new List<object>(){req};
-			NetWorkFunc.Req(reqs, (Response data) => {
+			NetWorkBase.NetWorkFunc.Req(reqs, (Response data) => {
 				handleData();
 				showData(type);
 				// Shows the first player from the reward the server just returned.

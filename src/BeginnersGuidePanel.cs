@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using AssemblyCSharp;
-using NetWorkBase;
 
 public class BeginnersGuidePanel : MonoBehaviour
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Assets.Script.Serialize;
 using UnityEngine;
-using NetWorkBase;
 
 
 /// <summary>

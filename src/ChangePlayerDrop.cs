@@ -1,5 +1,4 @@
 using UnityEngine;
-using NetWorkBase;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -98,7 +97,7 @@ public class ChangePlayerDrop : MonoBehaviour
         // The formation is changed only after the server accepts: a swap when both cards are in
         // the lineup, otherwise the tid slot is replaced by cid. Fight points are recalculated
         // before the page refreshes.
-        NetWorkFunc.Req(list, (data) =>
+        NetWorkBase.NetWorkFunc.Req(list, (data) =>
         {
             Formation formation = PlayerData.getUseFormation();
             if (isSelf)

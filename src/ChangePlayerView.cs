@@ -1,4 +1,3 @@
-using NetWorkBase;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -131,7 +130,7 @@ public class ChangePlayerView : MonoBehaviour
                 req.id = _selectCard.players.id;
                 List<object> sr;
                 sr = new List<object>() { req };
-                NetWorkFunc.Req(sr, (data) =>
+                NetWorkBase.NetWorkFunc.Req(sr, (data) =>
                 {
                     // The player is removed locally only in the reply callback, so a failed
                     // request leaves the list untouched. UpdatePage then rebuilds the substitutes
@@ -364,7 +363,7 @@ public class ChangePlayerView : MonoBehaviour
 
         List<object> sr;
         sr = new List<object>() { r };
-        NetWorkFunc.Req(sr, (data) =>
+        NetWorkBase.NetWorkFunc.Req(sr, (data) =>
         {
             UpdatePage();
         }, false, true);
@@ -999,7 +998,7 @@ public class ChangePlayerView : MonoBehaviour
                     r.fid = formation.tid;
                     List<object> sr;
                     sr = new List<object>() { r };
-                    NetWorkFunc.Req(sr, (data) =>
+                    NetWorkBase.NetWorkFunc.Req(sr, (data) =>
                     {
                         ShowActive(name);
                         if (curId != formation.tid)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NetWorkBase;
 
 /// <summary>
 /// Login-streak panel: one row per day's reward, with a claim button only on today's row.

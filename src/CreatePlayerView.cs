@@ -1,7 +1,5 @@
 using System;
-using Assets.Script.Serialize;
 using UnityEngine;
-using NetWorkBase;
 
 /// <summary>
 /// Character creation step: cycles head, hair, skin colour and position through the config arrays

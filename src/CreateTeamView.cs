@@ -1,8 +1,5 @@
 using System;
-using Assets.Script.Serialize;
-using Assets.Script.Serialize.JsonParser;
 using UnityEngine;
-using NetWorkBase;
 using LitJson;
 
 /// <summary>

@@ -177,7 +177,7 @@ public class CumulativeRechargeView : MonoBehaviour {
 			if (reward.items != null)
 			{
 				// Entries with num of 0 or less take no slot.
-				for (int ii = 0,ij = reward.items.Length; ii<ij; ii++)
+				for (int ii = 0,ij = reward.items.Count; ii<ij; ii++)
 				{
 					Item item = reward.items[ii];
 					if(item.num<=0){continue;}

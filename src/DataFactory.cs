@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LitJson;
-using Rmd.Core;
 using System.Text.RegularExpressions;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NetWorkBase;
 
 /// <summary>
 /// Result screen shown after a match: score, logos, up to three stars and fireworks by goal margin,

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using NetWorkBase;
 
 /// <summary>
 /// Pre-match screen showing both line-ups, team info, buffs and up to three tactic cards.
@@ -78,7 +77,7 @@ public class FightStartView : MonoBehaviour {
 		List<object> reqs;
 		reqs = new List<object>();
 		reqs.Add(req);
-		NetWorkFunc.Req(reqs , delegate(Response data){
+		NetWorkBase.NetWorkFunc.Req(reqs , delegate(Response data){
 			// Depending on PlayerData.isAC, either the result view opens or the player is told to
 			// log in again and the app quits.
 			if(PlayerData.isAC){
@@ -203,7 +202,7 @@ public class FightStartView : MonoBehaviour {
 			_SelectPlayerCardReq.battleId = PlayerData.fightResp.battleId;
 			List<object> reqs = new List<object>();
 			reqs.Add(_SelectPlayerCardReq);
-			NetWorkFunc.Req(reqs , delegate(Response data) {  } , true , true);
+			NetWorkBase.NetWorkFunc.Req(reqs , delegate(Response data) {  } , true , true);
 		}
 
 

@@ -101,7 +101,7 @@ public class FightWeaklResult : MonoBehaviour {
         if (players.id == PlayerData.roleInfo.rid) {
             face.spriteName = "d1";
         } else {
-            PlayerResourceInfo info1 = PlayerData.dataConfig.Players[players.tid.ToString()];
+            PlayerConf info1 = PlayerData.dataConfig.Players[players.tid.ToString()];
             face.spriteName = info1.resID;
         }
         lname.text = players.name;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NetWorkBase;
 
 /// <summary>
 /// Formation browser: the right grid lists every configured formation, and the left shows the

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NetWorkBase;
 using System.Collections.Generic;
 using System.Linq;
 using System;
@@ -157,7 +156,7 @@ public class FriendsInfo : MonoBehaviour {
 		// b is true for a manually played match, so isAuto is its inverse.
 		req.isAuto = !b;
 		List<object> l = new List<object>(){req};
-		NetWorkFunc.Req(l, (Response data)=>{
+		NetWorkBase.NetWorkFunc.Req(l, (Response data)=>{
 			PlayerData.roleInfo.frFightNum--;
 			UILabel remain = transform.FindChild("Labels").FindChild("remain").gameObject.GetComponent<UILabel>();
 			remain.text = "剩余切磋次数 [ffff00]"+PlayerData.roleInfo.frFightNum;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NetWorkBase;
 using System.Collections.Generic;
 
 /// <summary>
@@ -119,7 +118,7 @@ public class FriendsListView : MonoBehaviour {
 		req.friendName = NickName.value;
 		
 		List<object> l = new List<object>(){req};
-		NetWorkFunc.Req(l, (Response data)=>{
+		NetWorkBase.NetWorkFunc.Req(l, (Response data)=>{
 			if(PlayerData.addSeachFriendResp.result) {
 				NickName.value = string.Empty;
 				Toast.Show("好友请求已发送!");	
@@ -269,7 +268,7 @@ public class FriendsListView : MonoBehaviour {
 		req.id = fd.id;
 		frInfoId = id;
 		List<object> l = new List<object>(){req};
-		NetWorkFunc.Req(l, (Response data)=>{
+		NetWorkBase.NetWorkFunc.Req(l, (Response data)=>{
 			// The scroll position is saved only after the server replies, so coming back restores
 			// where the user was.
 			vaule = ScrollBar.value;
@@ -294,7 +293,7 @@ public class FriendsListView : MonoBehaviour {
 		req.name = "addFriend";
 		req.id = userId;
 		List<object> l = new List<object>(){req};
-		NetWorkFunc.Req(l, (Response data)=>{
+		NetWorkBase.NetWorkFunc.Req(l, (Response data)=>{
 			Toast.Show("添加请求已发送!");
 			
 			// The button is marked as sent and disabled so the same request cannot be sent twice
@@ -315,7 +314,7 @@ public class FriendsListView : MonoBehaviour {
 				req.name = "deleteFriend";
 				req.id = userId;
 				List<object> l = new List<object>(){req};
-				NetWorkFunc.Req(l, (Response data)=>{
+				NetWorkBase.NetWorkFunc.Req(l, (Response data)=>{
 					Toast.Show("删除好友成功!");
 					
 					// The index comes from the row name; the list is rebuilt straight afterwards

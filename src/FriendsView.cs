@@ -1,5 +1,4 @@
 using UnityEngine;
-using NetWorkBase;
 using System.Collections.Generic;
 using System.Linq;
 using System;

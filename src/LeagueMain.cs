@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NetWorkBase;
 
 /// <summary>
 /// Main league page: shows the season record, today's remaining matches, the next opponent and the
@@ -197,7 +196,7 @@ public class LeagueMain : MonoBehaviour {
 		leagueNextRoundReq.name = "leagueNextRound";
 		
 		List<object> reqs = new List<object>(){fightReq,leagueNextRoundReq};
-		NetWorkFunc.Req(reqs,
+		NetWorkBase.NetWorkFunc.Req(reqs,
 			(Response data) => {
 				// The local count is decremented only on success, so the page shows one fewer
 				// match on return without refetching.
@@ -226,7 +225,7 @@ public class LeagueMain : MonoBehaviour {
 		};
 		
 		List<object> reqs = new List<object>(){req};
-		NetWorkFunc.Req(reqs, f, false, true);
+		NetWorkBase.NetWorkFunc.Req(reqs, f, false, true);
 	}
 	
 	/// <summary>
@@ -246,7 +245,7 @@ public class LeagueMain : MonoBehaviour {
 		};
 		
 		List<object> reqs = new List<object>(){req};
-		NetWorkFunc.Req(reqs, f, false, true);
+		NetWorkBase.NetWorkFunc.Req(reqs, f, false, true);
 	}
 	
 	void helpHandle(GameObject go) {

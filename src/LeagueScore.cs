@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NetWorkBase;
 
 /// <summary>
 /// Standings table; type (1 current, 2 previous) is set by LeagueMain before the view is enabled.
@@ -106,7 +105,7 @@ public class LeagueScore : MonoBehaviour {
 		};
 		
 		List<object> reqs = new List<object>(){req};
-		NetWorkFunc.Req(reqs, f, false, true);
+		NetWorkBase.NetWorkFunc.Req(reqs, f, false, true);
 	}
 	
 	void backHandle(GameObject go) {
@@ -124,7 +123,7 @@ public class LeagueScore : MonoBehaviour {
 			};
 			
 			List<object> reqs = new List<object>(){req};
-			NetWorkFunc.Req(reqs, f, false, true);
+			NetWorkBase.NetWorkFunc.Req(reqs, f, false, true);
 		}else{
 			NGUITools.SetActive(gameObject,false);
 			NGUITools.SetActive(mainView,true);

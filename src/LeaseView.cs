@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using NetWorkBase;
 using Umeng;
 using System.Linq;
 
@@ -112,7 +111,7 @@ public class LeaseView : MonoBehaviour {
 				};
 				
 				List<object> reqs = new List<object>(){req};
-				NetWorkFunc.Req(reqs, f, false, true);
+				NetWorkBase.NetWorkFunc.Req(reqs, f, false, true);
 			}
 		};
 		
@@ -191,12 +190,12 @@ public class LeaseView : MonoBehaviour {
 				};
 				
 				List<object> reqs1 = new List<object>(){req1};
-				NetWorkFunc.Req(reqs1, f1, false, true);	
+				NetWorkBase.NetWorkFunc.Req(reqs1, f1, false, true);	
 			}
 		};
 
 		List<object> reqs = new List<object>(){req};
-		NetWorkFunc.Req(reqs, f, false, true);
+		NetWorkBase.NetWorkFunc.Req(reqs, f, false, true);
 	}
 
 	/// <summary>

@@ -5,7 +5,7 @@ using UnityEngine;
 /// many there are.
 /// </summary>
 public class LevelView : MonoBehaviour {
-    public static System.Action onRefresh;
+    public static System.Action bc;
 
     void Awake() {
         UILabel Level = transform.FindChild("dynamic/lvTxt").GetComponent<UILabel>();
@@ -91,14 +91,14 @@ public class LevelView : MonoBehaviour {
     }
 
     /// <summary>
-    /// Clears the reward so it is not shown again. onRefresh is static, so it is run once and then
+    /// Clears the reward so it is not shown again. bc is static, so it is run once and then
     /// cleared to prevent a stale callback firing on the next popup.
     /// </summary>
     void backHandle(GameObject go) {
         PlayerData.generalLUReward = null;
-        if (onRefresh != null) {
-            onRefresh();
-            onRefresh = null;
+        if (bc != null) {
+            bc();
+            bc = null;
         }
         Destroy(gameObject);
     }

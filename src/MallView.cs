@@ -89,13 +89,14 @@ public class MallView : MonoBehaviour
         {
             this.go = go;
             _father = rv;
+            GameObject _RechargeButton;
             {
                 _BackButton = go.transform.Find("Buttons/BackButton").gameObject;
                 _RButton = go.transform.Find("Buttons/RButton").gameObject;
                 _BuyButton = go.transform.Find("Buttons/BuyButton").gameObject;
                 _VIPButton = go.transform.Find("Buttons/VIPButton").gameObject;
 
-                var _RechargeButton = go.transform.Find("Buttons/RechargeButton").gameObject;
+                _RechargeButton = go.transform.Find("Buttons/RechargeButton").gameObject;
 
                 var tagArray = new List<string>();
 

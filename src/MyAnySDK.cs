@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using NetWorkBase;
 using anysdk;
 
 //平台SDK

@@ -32,4 +32,14 @@ public class NetWorkBase
     {
         get { return NetWorkGo.GetComponent<NetWorkFunc>(); }
     }
+
+    /// <summary>
+    /// The module numbers that requests and PlayerData.tempData.module carry.
+    /// </summary>
+    public static class ModuleType
+    {
+        public const int LADDER = 3;
+        public const int FRIEND = 4;
+        public const int LEAGUE = 6;
+    }
 }

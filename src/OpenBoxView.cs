@@ -1,5 +1,4 @@
 using UnityEngine;
-using NetWorkBase;
 using System.Collections.Generic;
 
 /// <summary>
@@ -268,7 +267,7 @@ public class OpenBoxView : MonoBehaviour
             list = new List<object>() { req };
         }
 
-        NetWorkFunc.Req(list, (data) =>
+        NetWorkBase.NetWorkFunc.Req(list, (data) =>
         {
             if (PlayerData.getGuideResp.step == 2)
             {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NetWorkBase;
 
 /// <summary>
 /// Shows one feature tutorial page, chosen by name, through the shared guide dialog. Each name
@@ -91,7 +90,7 @@ public class OpenGuideAction : BaseBeginnersGuide
 						req
 					};
 
-					NetWorkFunc.Req(json, delegate(Response data) {
+					NetWorkBase.NetWorkFunc.Req(json, delegate(Response data) {
 						PlayerData.getGuideResp.guideTacticsAtt = true;
 					}, true, true);
 				}
@@ -122,7 +121,7 @@ public class OpenGuideAction : BaseBeginnersGuide
 						req
 					};
 
-					NetWorkFunc.Req(json, delegate(Response data) {
+					NetWorkBase.NetWorkFunc.Req(json, delegate(Response data) {
 						PlayerData.getGuideResp.guideTacticsDef = true;
 					}, true, true);
 				}
@@ -150,7 +149,7 @@ public class OpenGuideAction : BaseBeginnersGuide
 						req
 					};
 
-					NetWorkFunc.Req(json, delegate(Response data) {
+					NetWorkBase.NetWorkFunc.Req(json, delegate(Response data) {
 						PlayerData.getGuideResp.guideTacticsFm = true;
 					}, true, true);
 				}
@@ -179,7 +178,7 @@ public class OpenGuideAction : BaseBeginnersGuide
 					req
 				};
 
-				NetWorkFunc.Req(json, delegate(Response data) {
+				NetWorkBase.NetWorkFunc.Req(json, delegate(Response data) {
 					PlayerData.getGuideResp.guideUpgradePlayer = true;
 				}, true, true);
 			}
@@ -207,7 +206,7 @@ public class OpenGuideAction : BaseBeginnersGuide
 						req
 					};
 
-					NetWorkFunc.Req(json, delegate(Response data) {
+					NetWorkBase.NetWorkFunc.Req(json, delegate(Response data) {
 						PlayerData.getGuideResp.guideCompose = true;
 					}, true, true);
 				}
@@ -242,7 +241,7 @@ public class OpenGuideAction : BaseBeginnersGuide
 						req
 					};
 
-					NetWorkFunc.Req(json, delegate(Response data) {
+					NetWorkBase.NetWorkFunc.Req(json, delegate(Response data) {
 						PlayerData.getGuideResp.guideStar = true;
 					}, true, true);
 				}
@@ -271,7 +270,7 @@ public class OpenGuideAction : BaseBeginnersGuide
 						req
 					};
 
-					NetWorkFunc.Req(json, delegate(Response data) {
+					NetWorkBase.NetWorkFunc.Req(json, delegate(Response data) {
 						PlayerData.getGuideResp.guideLuckStar = true;
 					}, true, true);
 				}
@@ -300,7 +299,7 @@ public class OpenGuideAction : BaseBeginnersGuide
 						req
 					};
 
-					NetWorkFunc.Req(json, delegate(Response data) {
+					NetWorkBase.NetWorkFunc.Req(json, delegate(Response data) {
 						PlayerData.getGuideResp.guideEliteDifficulty = true;
 					}, true, true);
 				}

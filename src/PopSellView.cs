@@ -1,4 +1,3 @@
-using NetWorkBase;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -140,7 +139,7 @@ public class PopSellView : MonoBehaviour {
         List<object> objectList = new List<object> { sellModel };
         // The view closes only inside the success callback, so a request that returns no response
         // leaves it open.
-        NetWorkFunc.Req(objectList, (Response data) => {
+        NetWorkBase.NetWorkFunc.Req(objectList, (Response data) => {
             if (_BagView.type == 0) {
                 Toast.Show("获得材料[ffff00]"+int.Parse(price)*sellNum);
             } else {

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Script.Serialize;
 using UnityEngine;
-using NetWorkBase;
 
 /// <summary>
 /// Stage detail: opponent, rules, cost and lineup, with a fight button and a button that opens the
@@ -239,12 +237,12 @@ public class RaidsView : MonoBehaviour
 
         // The scene loads only in the success callback; openPage is set right away, before the
         // reply.
-        NetWorkFunc.Req(new List<object>() { fightReq }, delegate(Response data)
+        NetWorkBase.NetWorkFunc.Req(new List<object>() { fightReq }, delegate(Response data)
         {
             PlayerData.mapLevelID = _levelData.tid + "";
             Umeng.GA.StartLevel(_levelData.tid + "");
             Application.LoadLevel("Fight");
-        }, isCheck: false, autoExit: true);
+        });
         HomeCtor.openPage = "GameMap";
     }
 }

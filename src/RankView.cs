@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using NetWorkBase;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -36,7 +35,7 @@ public class RankView : MonoBehaviour
 
         // The countdown is restarted from the fresh reTime before the page is redrawn from
         // PlayerData.rankResp.
-        NetWorkFunc.Req(arr, (Response data) =>
+        NetWorkBase.NetWorkFunc.Req(arr, (Response data) =>
         {
             _page1.RTime();
             _page1.InitData();
@@ -118,7 +117,7 @@ public class RankView : MonoBehaviour
                     req
                 };
 
-                NetWorkFunc.Req(arr, (Response data) =>
+                NetWorkBase.NetWorkFunc.Req(arr, (Response data) =>
                 {
                     _father._page2.InitData();
 
@@ -162,7 +161,7 @@ public class RankView : MonoBehaviour
                                     req
                                 };
 
-                                NetWorkFunc.Req(arr, (Response data) =>
+                                NetWorkBase.NetWorkFunc.Req(arr, (Response data) =>
                                 {
                                     // The purchase is reported to analytics only after the server
                                     // accepts it.
@@ -202,7 +201,7 @@ public class RankView : MonoBehaviour
                 {
                     req
                 };
-                NetWorkFunc.Req(arr, (Response data) =>
+                NetWorkBase.NetWorkFunc.Req(arr, (Response data) =>
                 {
                     // The reward flag is cleared locally so the button stays disabled without
                     // waiting for a new rank response.
@@ -528,7 +527,7 @@ public class RankView : MonoBehaviour
                 {
                     req
                 };
-                NetWorkFunc.Req(arr, (Response data) =>
+                NetWorkBase.NetWorkFunc.Req(arr, (Response data) =>
                 {
                     Application.LoadLevel("Fight");
                     }, false, true);

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Script.Serialize;
 using UnityEngine;
-using NetWorkBase;
 
 /// <summary>
 /// 扫荡
@@ -119,12 +117,12 @@ public class RewardView : MonoBehaviour
         
 		RoleGrowthRep growth = new RoleGrowthRep() { name = "roleGrowth" };
 
-		NetWorkFunc.Req(new List<object>() { req, growth }, delegate(Response data)
+		NetWorkBase.NetWorkFunc.Req(new List<object>() { req, growth }, delegate(Response data)
 		{
 			Debug.Log("扫荡完成");
 			InitData();
 			_StarPopRewardView.gameObject.SetActive(true);
-		}, isCheck: false, autoExit: true);
+		});
 	}
 
 	public void InitData()

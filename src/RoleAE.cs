@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using NetWorkBase;
 
 /// <summary>
 /// Growth screen that animates the hero's six ability gains from the previous growth data to the
@@ -124,7 +123,7 @@ public class RoleAE : MonoBehaviour {
 
         // Only after the growth request returns does the page switch to the upgrade scene, so it
         // loads with fresh data.
-        NetWorkFunc.Req(list, delegate (Response data) {
+        NetWorkBase.NetWorkFunc.Req(list, delegate (Response data) {
             HomeCtor.openPage = "ProtagonistUpgrade";
             LoadSceneTools.StartLoad();
         }, false, true);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using NetWorkBase;
 
 /// <summary>
 /// Screen for choosing up to three tactic cards before a match; the chosen list is sent to the

@@ -1,6 +1,5 @@
 using System;
 using LitJson;
-using NetWorkBase;
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
@@ -30,7 +29,7 @@ public class SignView : MonoBehaviour {
 			signReq,
 		};
 
-		NetWorkFunc.Req(dataList, (Response data) =>
+		NetWorkBase.NetWorkFunc.Req(dataList, (Response data) =>
 		{
 			_page.InitData();
 		}, false, true);
@@ -167,7 +166,7 @@ public class SignView : MonoBehaviour {
 					signReq,
 				};
 
-				NetWorkFunc.Req(dataList,(Response data) =>
+				NetWorkBase.NetWorkFunc.Req(dataList,(Response data) =>
 				            {
 							Toast.Show("领取" + (PlayerData.signReceiveResp.success?"完成！":"失败！"));
 
@@ -181,7 +180,7 @@ public class SignView : MonoBehaviour {
 					    	    signReq1,
 							};
 
-							NetWorkFunc.Req(dataList1,(Response data1) => 
+							NetWorkBase.NetWorkFunc.Req(dataList1,(Response data1) => 
 							                {
 														InitData();
 											}, false, true);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NetWorkBase;
 public class StarCraftCallView : MonoBehaviour
 {
 	public StarCraftView _StarCraftView;
@@ -90,7 +89,7 @@ public class StarCraftCallView : MonoBehaviour
 			starCallPlayerReq,
 		};
 		// The reward view is shown only after the server replies.
-		NetWorkFunc.Req(dataList,(Response data) => 
+		NetWorkBase.NetWorkFunc.Req(dataList,(Response data) => 
         {
 			_StarCraftView.rewardCallHandle();
 		}, false, true);

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using NetWorkBase;
 /// <summary>
 /// Entry screen for creating an alliance; all logic is passed to StarCraftView.
 /// </summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using NetWorkBase;
 /// <summary>
 /// Alliance main menu; the four buttons pass through to StarCraftView.
 /// </summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NetWorkBase;
 
 /// <summary>
 /// Fills the star map from PlayerData.starCraftResp each time the screen is enabled; rival bases
@@ -199,7 +198,7 @@ public class StarCraftMapView : MonoBehaviour
 
         List<object> reqs = new List<object>() { req };
 
-        NetWorkFunc.Req(reqs, (Response data) =>
+        NetWorkBase.NetWorkFunc.Req(reqs, (Response data) =>
         {
             PlayerData.starCraftResp.getStarMoney = 0;
             _StarCraftView.upgradeMoney();

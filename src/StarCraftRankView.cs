@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NetWorkBase;
 
 /// <summary>
 /// Alliance ranking screen: the player's own summary in "downContent" plus one instantiated row per
@@ -132,7 +131,7 @@ public class StarCraftRankView : MonoBehaviour {
 
         List<object> reqs = new List<object>() { req };
 
-        NetWorkFunc.Req(reqs, (Response resp) =>
+        NetWorkBase.NetWorkFunc.Req(reqs, (Response resp) =>
         {
             _StarCraftView.lookStarPlayerHandle();
         }, false, true);
@@ -147,7 +146,7 @@ public class StarCraftRankView : MonoBehaviour {
 
         // On success the row colliders are turned off before the reward is handled, and the reward
         // flag and star button are reset locally so it cannot be claimed again from this screen.
-        NetWorkFunc.Req(reqs, (Response data) =>
+        NetWorkBase.NetWorkFunc.Req(reqs, (Response data) =>
         {
             setCollider(false);
             _StarCraftView.rewardRankHandle();

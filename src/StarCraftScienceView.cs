@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NetWorkBase;
 
 /// <summary>
 /// Alliance technology screen: nine technologies shown three per page across three pages, and only
@@ -168,7 +167,7 @@ public class StarCraftScienceView : MonoBehaviour {
             req.id = upSt.id;
 
             List<object> reqs = new List<object>() { req };
-            NetWorkFunc.Req(reqs, (Response data) =>
+            NetWorkBase.NetWorkFunc.Req(reqs, (Response data) =>
             {
                 setIsUp();
                 showPage(pageNum);
@@ -416,7 +415,7 @@ public class StarCraftScienceView : MonoBehaviour {
 
         // Only the page is redrawn after the request; isUp is not recomputed here, and the redraw
         // sets it again if the new data shows state 2.
-        NetWorkFunc.Req(reqs, (Response resp) =>
+        NetWorkBase.NetWorkFunc.Req(reqs, (Response resp) =>
         {
             showPage(pageNum);
             _StarCraftView.upgradeMoney();

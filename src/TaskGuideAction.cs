@@ -1,5 +1,4 @@
 using UnityEngine;
-using NetWorkBase;
 
 public class TaskGuideAction : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NetWorkBase;
 
 public class TaskGuideAction2 : MonoBehaviour
 {
@@ -42,7 +41,7 @@ public class TaskGuideAction2 : MonoBehaviour
             var json = new System.Collections.Generic.List<object>() {
             ggq};
 
-            NetWorkFunc.Req(json, delegate(Response data)
+            NetWorkBase.NetWorkFunc.Req(json, delegate(Response data)
             {
                 PlayerData.loginInfo.hasReward = true;
             }, true, true);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NetWorkBase;
 
 /// <summary>
 /// 获得队员后上场队员引导
@@ -92,7 +91,7 @@ public class TeamGuideAction : BaseBeginnersGuide
                 var json = new System.Collections.Generic.List<object>() {
                 ggq};
 
-                NetWorkFunc.Req(json, delegate(Response data)
+                NetWorkBase.NetWorkFunc.Req(json, delegate(Response data)
                 {
                     
                 }, true, true);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NetWorkBase;
 
 /// <summary>
 /// 30-second countdown that hides the card screens and starts the match when it reaches zero.

@@ -578,7 +578,7 @@ public static class Tools
 				return result;
 		}
 
-		public static void TransformErgodic (Transform transform, Action<Transform> act)
+		public static void TransformErgodic (this Transform transform, Action<Transform> act)
 		{
 				act (transform);
 				foreach (Transform item in transform) {
@@ -599,7 +599,7 @@ public static class Tools
 				return num;
 		}
 
-		public static GameObject Binding (GameObject go, GameObject root)
+		public static GameObject Binding (this GameObject go, GameObject root)
 		{
 				go.transform.parent = root.transform;
 				go.transform.localScale = Vector3.one;

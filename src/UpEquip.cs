@@ -1,11 +1,8 @@
 using System;
 using System.Linq;
-using Common;
-using Model;
 using LitJson;
 using UnityEngine;
 using System.Collections.Generic;
-using NetWorkBase;
 
 public class UpEquip : MonoBehaviour
 {
@@ -334,7 +331,7 @@ public class UpEquip : MonoBehaviour
 
         // On success, re-read the player from roleInfo and return the removed piece to the owned
         // list, then refresh the screen.
-        NetWorkFunc.Req(listdata, (Response data) =>
+        NetWorkBase.NetWorkFunc.Req(listdata, (Response data) =>
         {
             Players playerTemp = PlayerData.roleInfo.players.Where(n => n.id == this.player.id).First();
             player = Tools.countEquipPlayer(playerTemp, false);
@@ -846,7 +843,7 @@ public class UpEquip : MonoBehaviour
         {
             listdata = new List<object>() { upEquipReq };
         }
-        NetWorkFunc.Req(listdata, (Response data) =>
+        NetWorkBase.NetWorkFunc.Req(listdata, (Response data) =>
         {
             // Read the chosen piece again by curPos; this only works while the owned list keeps
             // the order it had when the grid was built.

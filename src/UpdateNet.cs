@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using LitJson;
-using NetWorkBase;
 
 public class UpdateNet : MonoBehaviour
 {
@@ -97,7 +96,7 @@ public class UpdateNet : MonoBehaviour
 		
 		string path = CommParameter.ServerResouseIP + "/updates/" + bundleVersion + "/AssetsVersion.txt";
 		Debug.Log (path);
-		NetWorkFunc.Send (() => {
+		NetWorkBase.NetWorkFunc.Send (() => {
 			return new WWW (path);
 		}, 
 		                  

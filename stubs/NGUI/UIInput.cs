@@ -1,0 +1,13 @@
+// Stands in for NGUI's UIInput: an input field that keeps what was typed.
+using UnityEngine;
+
+public class UIInput : MonoBehaviour
+{
+    [SerializeField] string mValue = "";
+
+    public string value
+    {
+        get { return mValue; }
+        set { mValue = value ?? ""; }
+    }
+}

@@ -1,0 +1,50 @@
+// Stand-in for Unity's Android bridge; "currentActivity" stands in for the platform SDK (sign-in answers, payment never completes).
+using System;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject : IDisposable
+    {
+        internal readonly string className;
+        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+
+        /// <summary>Records the call; login/loginQQ/loginWX sign in Engine.SignInUser and answer next frame.</summary>
+        public void Call(string methodName, params object[] args)
+        {
+            Engine.AndroidCalls.Add(methodName);
+            if (methodName == "login" || methodName == "loginQQ" || methodName == "loginWX") SignIn();
+        }
+        public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return default(T); }
+        public void CallStatic(string methodName, params object[] args) { Engine.AndroidCalls.Add(methodName); }
+        public T CallStatic<T>(string methodName, params object[] args) { Engine.AndroidCalls.Add(methodName); return default(T); }
+        public T Get<T>(string fieldName) { return default(T); }
+        public void Set<T>(string fieldName, T value) { }
+        public T GetStatic<T>(string fieldName)
+        {
+            if (fieldName == "currentActivity" && typeof(T).IsAssignableFrom(typeof(AndroidJavaObject)))
+                return (T)(object)new AndroidJavaObject("currentActivity");
+            return default(T);
+        }
+        public void SetStatic<T>(string fieldName, T value) { }
+        public void Dispose() { }
+
+        /// <summary>The SDK's answer: SendMessage("SDKLogin", user) to the object holding a SignUpView, on the next frame.</summary>
+        static void SignIn()
+        {
+            string user = Engine.SignInUser;
+            if (string.IsNullOrEmpty(user)) return;
+            Engine.Later(() =>
+            {
+                var target = Engine.Roots().SelectMany(r => r.SelfAndDescendants())
+                    .FirstOrDefault(g => g.comps.Any(c => !c.isDestroyed && c.GetType().Name == "SignUpView"));
+                if (target != null) target.SendMessage("SDKLogin", user);
+            });
+        }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+}
