@@ -36,8 +36,8 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(user)) return;
             Engine.Later(() =>
             {
-                var target = Engine.Roots().SelectMany(r => r.SelfAndDescendants())
-                    .FirstOrDefault(g => g.comps.Any(c => !c.isDestroyed && c.GetType().Name == "SignUpView"));
+                var target = Engine.Best(Engine.Roots().SelectMany(r => r.SelfAndDescendants())
+                    .Where(g => g.comps.Any(c => !c.isDestroyed && c.GetType().Name == "SignUpView")));
                 if (target != null) target.SendMessage("SDKLogin", user);
             });
         }

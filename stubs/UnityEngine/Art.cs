@@ -163,11 +163,15 @@ namespace UnityEngine
         {
             get
             {
+                if (mainFrame == Time.frameCount && mainCam != null && mainCam.isActiveAndEnabled) return mainCam;
+                mainFrame = Time.frameCount;
                 var cams = Engine.Roots().SelectMany(r => r.SelfAndDescendants()).Where(g => g.activeInHierarchy)
                     .Select(g => (Camera)g.Existing(typeof(Camera))).Where(c => c != null && c.enabled).ToList();
-                return cams.FirstOrDefault(c => c.tag == "MainCamera") ?? cams.FirstOrDefault();
+                return mainCam = cams.FirstOrDefault(c => c.tag == "MainCamera") ?? cams.FirstOrDefault();
             }
         }
+        static Camera mainCam;
+        static int mainFrame = -1;
         public static Camera current { get { return main; } }
         public static Camera[] allCameras
         {

@@ -375,17 +375,17 @@ namespace UnityEngine
         }
 
         // ---- messages ----
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
 
-        static MethodInfo FindMethod(Type type, string name)
+        /// <summary>The most derived methods of that name taking none or one parameter, any visibility.</summary>
+        static MethodInfo[] FindMethods(Type type, string name)
         {
-            if (methods.TryGetValue((type, name), out var mi)) return mi;
-            for (Type t = type; t != null && mi == null; t = t.BaseType)
-                mi = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                      .Where(m => m.Name == name && m.GetParameters().Length <= 1 && !m.ContainsGenericParameters)
-                      .OrderBy(m => m.GetParameters().Length).FirstOrDefault();
-            methods[(type, name)] = mi;
-            return mi;
+            if (methods.TryGetValue((type, name), out var found)) return found;
+            found = new MethodInfo[0];
+            for (Type t = type; t != null && found.Length == 0; t = t.BaseType)
+                found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                         .Where(m => m.Name == name && m.GetParameters().Length <= 1 && !m.ContainsGenericParameters).ToArray();
+            return methods[(type, name)] = found;
         }
 
         static void Message(Component c, string name) { CallMethod(c, name, null, false, out _); }
@@ -393,16 +393,24 @@ namespace UnityEngine
         /// <summary>Calls a message method (any visibility, none or one parameter); exceptions are reported, not thrown.</summary>
         internal static object CallMethod(Component target, string name, object arg, bool hasArg, out bool found)
         {
-            var mi = FindMethod(target.GetType(), name);
-            found = mi != null;
-            if (mi == null) return null;
+            var all = FindMethods(target.GetType(), name);
+            found = all.Length > 0;
+            if (!found) return null;
+            // with a value: the one-parameter method that takes it, else the parameterless one
+            var mi = hasArg
+                ? all.FirstOrDefault(m => m.GetParameters().Length == 1 && (arg == null ? !m.GetParameters()[0].ParameterType.IsValueType : m.GetParameters()[0].ParameterType.IsInstanceOfType(arg)))
+                  ?? all.FirstOrDefault(m => m.GetParameters().Length == 0) ?? all[0]
+                : all.FirstOrDefault(m => m.GetParameters().Length == 0) ?? all[0];
             var ps = mi.GetParameters();
-            if (ps.Length == 1 && hasArg && arg != null && !ps[0].ParameterType.IsInstanceOfType(arg))
+            object[] args = null;
+            if (ps.Length == 1)
             {
-                // Unity would refuse; take the one-parameter-less overload if there is one
-                try { arg = Convert.ChangeType(arg, ps[0].ParameterType); } catch { }
+                Type pt = ps[0].ParameterType;
+                object v = arg;
+                if (v != null && !pt.IsInstanceOfType(v)) { try { v = Convert.ChangeType(v, pt); } catch { } }
+                if (v == null && pt.IsValueType) v = Activator.CreateInstance(pt);
+                args = new[] { v };
             }
-            object[] args = ps.Length == 0 ? null : new[] { hasArg || !ps[0].ParameterType.IsValueType ? arg : Activator.CreateInstance(ps[0].ParameterType) };
             try { return mi.Invoke(target, args); }
             catch (TargetInvocationException e) { ReportException(e.InnerException ?? e); }
             catch (ArgumentException e) { ReportException(e); }
@@ -421,7 +429,8 @@ namespace UnityEngine
         internal static void ReportException(Exception e)
         {
             LastException = e;
-            var lines = (e.StackTrace ?? "").Split('\n').Take(6).Select(l => l.TrimEnd());
+            var lines = (e.StackTrace ?? "").Split('\n').Select(l => l.TrimEnd())
+                .Where(l => !l.Contains("System.Reflection.") && !l.Contains("InvokeStub_")).Take(5);
             Console.Error.WriteLine(e.GetType().FullName + ": " + e.Message + "\n" + string.Join("\n", lines));
         }
 

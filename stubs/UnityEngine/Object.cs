@@ -21,7 +21,7 @@ namespace UnityEngine
         public int GetInstanceID() { return instanceId; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override int GetHashCode() { return instanceId; }
-        public override bool Equals(object other) { return other is Object o ? this == o : other == null && !Alive(this); }
+        public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && !Alive(this)); }
 
         internal static bool Alive(Object o) { return (object)o != null && !o.isDestroyed; }
         public static implicit operator bool(Object o) { return Alive(o); }
