@@ -29,11 +29,11 @@ namespace UnityEngine
         public void SetStatic<T>(string fieldName, T value) { }
         public void Dispose() { }
 
-        /// <summary>The SDK's answer: SendMessage("SDKLogin", user) to the object holding a SignUpView, on the next frame.</summary>
+        /// <summary>The SDK's answer: SendMessage("SDKLogin", user) to the object holding a SignUpView, on the next frame; no user (null) never answers.</summary>
         static void SignIn()
         {
             string user = Engine.SignInUser;
-            if (string.IsNullOrEmpty(user)) return;
+            if (user == null) return;
             Engine.Later(() =>
             {
                 var target = Engine.Best(Engine.Roots().SelectMany(r => r.SelfAndDescendants())
