@@ -11,7 +11,7 @@ using System;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-public static class Scenes
+public static partial class Scenes
 {
     /// <summary>Builds the named scene; an unknown name builds nothing (and says so on stderr).</summary>
     public static void Build(string name)
@@ -20,6 +20,7 @@ public static class Scenes
         {
             case "Login": LoginScene(); break;
             case "Main": MainScene(); break;
+            case "Fight": FightScene(); break;
             // Still to come with the jobs that need them:
             //   "Fight"   (LoginNet.cs for a new account, HomeCtor.cs, FightEndView.cs ...): the
             //             match, J15; FightCtor sits on a root "Scripts" (FightFragmentInfo.cs
@@ -88,6 +89,7 @@ public static class Scenes
     /// </summary>
     static void LoginCreateRole(GameObject main)
     {
+        CreateRolePage(main);
     }
 
     // ---- Main: the main hall (J5's screen) ----
@@ -155,6 +157,17 @@ public static class Scenes
         Path(hall, "图鉴选择", false);
         Path(hall, "球员市场", false);
 
+        HallPages(main);
+        TeamPages(main);
+        BagPages(main);
+        MapPages(main);
+        CompetitionPages(main);
+        SocialPages(main);
+        ShopPages(main);
+        EventPages(main);
+        StarCraftPages(main);
+        GuidePages(main);
+
         var scripts = new GameObject("Scripts");
         scripts.SetActive(false);
         var home = scripts.AddComponent<HomeCtor>();
@@ -165,6 +178,21 @@ public static class Scenes
         scripts.SetActive(true);
         hall.SetActive(true);
     }
+
+    // The pages of each job, in Scenes.<Area>.cs: the pages the hall switches to by name under
+    // UI Root/Main (Tools.UISwitch), with the view component each one carries.
+    static partial void CreateRolePage(GameObject main);
+    static partial void FightScene();
+    static partial void HallPages(GameObject main);
+    static partial void TeamPages(GameObject main);
+    static partial void BagPages(GameObject main);
+    static partial void MapPages(GameObject main);
+    static partial void CompetitionPages(GameObject main);
+    static partial void SocialPages(GameObject main);
+    static partial void ShopPages(GameObject main);
+    static partial void EventPages(GameObject main);
+    static partial void StarCraftPages(GameObject main);
+    static partial void GuidePages(GameObject main);
 
     // ---- helpers ----
 
