@@ -23,6 +23,14 @@ sealed class GameProcess : AssemblyLoadContext, IDisposable
         Check(Call(host, "Start", server.Url, server.Url, user));
     }
 
+    /// <summary>A game signed in and logged in to the main hall, as the README's session goes.</summary>
+    public static GameProcess InHall(string user = "demo")
+    {
+        var game = new GameProcess(user);
+        game.Run("wait 8", "click UI Root/Main/ServerSelection/Announcement/ButtonYes", "click UI Root/Main/ServerSelection/ButtonLogin");
+        return game;
+    }
+
     protected override Assembly Load(AssemblyName name)
     {
         return Fresh.Contains(name.Name) ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;

@@ -37,8 +37,7 @@ public class StartTests
     [Fact]
     public void LoginReachesTheHallWithTheRole()
     {
-        using var game = new GameProcess();
-        game.Run("wait 8", "click UI Root/Main/ServerSelection/Announcement/ButtonYes", "click UI Root/Main/ServerSelection/ButtonLogin");
+        using var game = GameProcess.InHall();
         Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
         var bar = game.Run("show UI Root/Main/MainHall/PlayerInfoBar");
         Assert.Contains("TName  label=\"Demo FC\"", bar);
