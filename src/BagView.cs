@@ -48,8 +48,8 @@ public class BagView : MonoBehaviour {
 		ScrollBar = GameObject.Find("Scroll Bar").GetComponent<UIScrollBar>();
 		_PopRewardView = transform.FindChild("pop/PopReward").GetComponent<StarPopRewardView>();
 		_Content = transform.FindChild("dynamic").gameObject;
-		// Hooks only btn0..btn2. The names must match the "btn" + index parsing in btnHandle.
-		for(int i=0; i<3; i++){
+		// The names must match the "btn" + index parsing in btnHandle.
+		for(int i=0; i<4; i++){
 			GameObject mc = GameObject.Find("btn"+i);
 			UIEventListener.Get(mc).onClick = btnHandle;
 		}
@@ -90,9 +90,7 @@ public class BagView : MonoBehaviour {
 	}
 	
 	void btnHandle(GameObject mc) {
-		// Button names are "btn" plus the tab index, so Substring(3) gives 0..2. Only three tab
-		// buttons are wired in Awake, so the player-card tab (3) is reached only through
-		// OnEnable's fallback.
+		// Button names are "btn" plus the tab index, so Substring(3) gives 0..3.
 		int id = int.Parse(mc.name.Substring(3));
 		if (getData(id).Count > 0) {
 			curPos = 0;

@@ -54,9 +54,8 @@ public class BeStrongView : MonoBehaviour {
 				playerExp++;
 		
 		float levelExp = 0;
-		// The maximum is Limit.levelMax times 9 while the sum covers every formation player, so
-		// the bar can exceed full when more than 9 players are counted.
-		float levelMax = Limit.levelMax * 9;
+		// Each of the 11 formation players can reach Limit.levelMax.
+		float levelMax = Limit.levelMax * 11;
 		
 		foreach (Players pl in PlayerData.playersFormation ["11"].players.Values)
 			levelExp += pl.level;

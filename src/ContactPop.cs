@@ -98,23 +98,23 @@ public class ContactPop : MonoBehaviour
         switch (type)
         {
             case 1:
-                // A player counts as a member when the group tid appears in that player's contact
-                // string; this is a substring search, not an exact list match.
-                tList = PlayerData.roleInfo.players.Where(n => PlayerData.dataConfig.Players[n.tid.ToString()].contact.IndexOf(tid.ToString()) != -1).Select(n => n.tid).ToList();
+                // A player counts as a member when the group tid is one of the entries of that
+                // player's ";" separated contact list.
+                tList = PlayerData.roleInfo.players.Where(n => PlayerData.dataConfig.Players[n.tid.ToString()].contact.Split(';').Contains(tid.ToString())).Select(n => n.tid).ToList();
                 // Owned players may share a tid, so repeats are dropped to count each member once.
                 tList = tList.Distinct(new DuplicateRemoval()).ToList();
                 break;
             case 2:
-                tList = PlayerData.playersFormation["11"].players.Where(n => PlayerData.dataConfig.Players[n.Value.tid.ToString()].contact.IndexOf(tid.ToString()) != -1).Select(n => n.Value.tid).ToList();
+                tList = PlayerData.playersFormation["11"].players.Where(n => PlayerData.dataConfig.Players[n.Value.tid.ToString()].contact.Split(';').Contains(tid.ToString())).Select(n => n.Value.tid).ToList();
                 break;
             case 3:
-                tList = _fc.myTeam.players.Where(n => PlayerData.dataConfig.Players[n.Value.tid.ToString()].contact.IndexOf(tid.ToString()) != -1).Select(n => n.Value.tid).ToList();
+                tList = _fc.myTeam.players.Where(n => PlayerData.dataConfig.Players[n.Value.tid.ToString()].contact.Split(';').Contains(tid.ToString())).Select(n => n.Value.tid).ToList();
                 break;
             case 4:
-                tList = _fc.rivalTeam.players.Where(n => PlayerData.dataConfig.Players[n.Value.tid.ToString()].contact.IndexOf(tid.ToString()) != -1).Select(n => n.Value.tid).ToList();
+                tList = _fc.rivalTeam.players.Where(n => PlayerData.dataConfig.Players[n.Value.tid.ToString()].contact.Split(';').Contains(tid.ToString())).Select(n => n.Value.tid).ToList();
                 break;
             case 5:
-                tList = players.Where(n => PlayerData.dataConfig.Players[n.Value.tid.ToString()].contact.IndexOf(tid.ToString()) != -1).Select(n => n.Value.tid).ToList();
+                tList = players.Where(n => PlayerData.dataConfig.Players[n.Value.tid.ToString()].contact.Split(';').Contains(tid.ToString())).Select(n => n.Value.tid).ToList();
                 break;
         }
 

@@ -789,23 +789,23 @@ public class DataFactory
 
                 if (newMail.systems != null)
                 {
-                    mailUpdate(newMail.systems, baseMail.systems);
+                    mailUpdate(newMail.systems, ref baseMail.systems);
                 }
                 if (newMail.cups != null)
                 {
-                    mailUpdate(newMail.cups, baseMail.cups);
+                    mailUpdate(newMail.cups, ref baseMail.cups);
                 }
                 if (newMail.ranks != null)
                 {
-                    mailUpdate(newMail.ranks, baseMail.ranks);
+                    mailUpdate(newMail.ranks, ref baseMail.ranks);
                 }
                 if (newMail.friends != null)
                 {
-                    mailUpdate(newMail.friends, baseMail.friends);
+                    mailUpdate(newMail.friends, ref baseMail.friends);
                 }
                 if (newMail.stars != null)
                 {
-                    mailUpdate(newMail.stars, baseMail.stars);
+                    mailUpdate(newMail.stars, ref baseMail.stars);
                 }
             }
         }
@@ -879,9 +879,7 @@ public class DataFactory
     /// deleted and a state 0 mail is never added. A matching mail with any other state replaces the
     /// stored copy, and an unknown id is placed at the front.
     /// </summary>
-    void mailUpdate(List<MailData> n, List<MailData> baseData) {
-        // The new list made here is not stored anywhere, so when baseData is null the changes in n
-        // are lost.
+    void mailUpdate(List<MailData> n, ref List<MailData> baseData) {
         if (baseData == null) {
             baseData = new List<MailData>();
         }

@@ -85,15 +85,14 @@ public class MailView : MonoBehaviour
             type = 4;
         }
 
-        this.showPage(type);
-
-        // This runs after showPage, so the page already shown is unchanged; only the stored tab
-        // index is forced to the cup tab (1), which later button handlers then use to look up mail
-        // data.
+        // Back from a cup replay (openPage "Mail", set by lookCupFight) the cup tab (1) is shown.
         if (HomeCtor.openPage == "Mail")
         {
+            HomeCtor.openPage = string.Empty;
             this.type = 1;
         }
+
+        this.showPage(type);
 
         NGUITools.SetActive(this.transform.FindChild("dynamic/Buttons/btn0/new").gameObject, this.getIsNew(0));
         NGUITools.SetActive(this.transform.FindChild("dynamic/Buttons/btn1/new").gameObject, this.getIsNew(1));

@@ -294,7 +294,12 @@ public class GameServer
                 pushes.Add(Entry("RoleInfo", Copy(state.Role)));
                 return null;
             default:
-                entry = Load(name, user);
+                // A reply kept for one item or piece (the request's tid or id, or a gift code) comes
+                // before the command's own: <request>.<tid, id or code>.json. A file that holds
+                // {"code": "<error code>"} answers with that error.
+                string one = Str(r, "tid") ?? Str(r, "id") ?? Str(r, "code");
+                entry = (one != null ? Load(name + "." + one, user) : null) ?? Load(name, user);
+                if (entry != null && entry.ContainsKey("code")) return (string)entry["code"];
                 return entry == null ? Missing(name) : null;
         }
     }
