@@ -16,10 +16,16 @@ public static partial class Scenes
     //       mallList/Box            hidden: the day card template the page clones (SignView.cs:104,116)
     // The dialogs of the resource bar, DialogEnergy and DialogBuyMoney, are prefabs loaded from
     // Resources (DialogEnergy.cs:14, DialogBuyMoney.cs:15), not parts of the scene.
+    // The guides of newly opened side menus are prefabs too, Prefabs/OpenMenu/<menu>
+    // (MainPageAnimation.cs:167); those of 球市, 图鉴 and 突破 carry GuideFix, which puts their
+    // pointer by the button (GuideFix.cs:42-48).
     static partial void HallPages(GameObject main)
     {
         var registry = Path(main, "Registry", false);
         var sign = registry.AddComponent<SignView>();
         Path(sign._Page, "mallList/Box", false);
+
+        foreach (var menu in new[] { "球市", "图鉴", "突破" })
+            Resources.Load<GameObject>("Prefabs/OpenMenu/" + menu).GetComponent<GuideFix>();
     }
 }

@@ -26,6 +26,8 @@ public static partial class Scenes
     // UI Root/Main/ExChange [ExChangeView]  hidden; MainHallView.cs:151 (球员市场/Items/bt1)
     //   back                        ExChangeView.cs:37
     //   dynamic/Scroll View/UIGrid  ExChangeView.UIGrid
+    //   _ItemModel/box/s1, s2       the positions' labels of the cell template, which
+    //                               ExChangeView.cs:186,196 finds with GetComponentInChildren<UILabel>
     //   dynamic/Scroll Bar          ExChangeView.cs:22 GameObject.Find("Scroll Bar")
     //   dynamic/DropContent         hidden; the position filter (ExChangeView.cs:23), its buttons
     //     All, FW ... GK/sActive    ExChangeView.cs:43,101 (the marks hidden)
@@ -87,6 +89,8 @@ public static partial class Scenes
         var exChangeView = exChange.AddComponent<ExChangeView>();
         Path(exChange, "back", true);
         Wire(exChangeView, ref exChangeView.UIGrid, Path(exChange, "dynamic/Scroll View/UIGrid", true).transform);
+        Path(exChangeView._ItemModel, "box/s1/Content", true).AddComponent<UILabel>();
+        Path(exChangeView._ItemModel, "box/s2/Content", true).AddComponent<UILabel>();
         Path(exChange, "dynamic/Scroll Bar", true);
         Path(exChange, "dynamic/DropContent", false);
         foreach (var pos in new[] { "All", "FW", "ST", "AMF", "SMF", "DMF", "SB", "CB", "GK" })

@@ -3,15 +3,15 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    // UI Root/Main/Friends          hidden; HomeCtor.cs:506 and MailView.cs:469 UISwitch(..., "Friends", "Main");
+    // UI Root/Main/Friends          hidden; HomeCtor.cs:506 and MailView.cs:473 UISwitch(..., "Friends", "Main");
     //                               FriendsListView.cs:24 goPa
-    //   back                        FriendsListView.cs:75, FriendsInfo.cs:47 GameObject.Find("back"),
+    //   back                        FriendsListView.cs:75, FriendsInfo.cs:45 GameObject.Find("back"),
     //                               shared by the list and the detail
     //   FriendList [FriendsListView]  FriendsInfo.cs:218 (the detail's back shows it again)
     //     Scroll View/UIGrid        FriendsListView.cs:25 GameObject.Find("Scroll View"); FriendsListView.UIGrid
     //     Scroll Bar                FriendsListView.cs:27
     //     Buttons/input/NickName [UIInput]  FriendsListView.cs:28 (the search name; FriendsListView.NickName)
-    //     Buttons/addBtn            FriendsListView.cs:104
+    //     Buttons/addBtn            FriendsListView.cs:100
     //     (friendBtn, pushFriendBtn, friendNumTxt and the row template _ItemModel: blank children
     //     named after the fields; a row's Lv, VIPLV, Pow, ite/Logo, ite/LName, bt1/Tpow, bt2 are
     //     created where FriendsListView.cs:220-227 looks them up)
@@ -48,7 +48,7 @@ public static partial class Scenes
     }
 
     // UI Root/Main/Mail [MailView]  hidden; HomeCtor.cs:418,432 UISwitch(..., "Mail", "Main"), and
-    //                               HomeCtor.InitData after a cup replay (openPage "Mail", MailView.cs:538)
+    //                               HomeCtor.InitData after a cup replay (openPage "Mail", MailView.cs:518)
     //   BackButton                  MailView.cs:53 GameObject.Find("BackButton")
     //   dynamic/Buttons/btn0..btn4  the five tabs (MailView.cs:25-49), each with its "new" mark (MailView.cs:98-102)
     //   Scroll View/UIGrid          MailView.cs:20 GameObject.Find("Scroll View"); MailView.UIGrid
@@ -90,7 +90,8 @@ public static partial class Scenes
     //   Buttons/TopButton/Item1     hidden: the row template the lists clone (TaskView.cs:57,111); its
     //                               Award/award1..award3 the reward slots, each with TContent (TaskView.cs:304,329)
     //   Buttons/TopButton/UIScroll/item0, item1 [UIScrollView]  the lists (TaskView.cs:78, Scroll):
-    //     Scrollbar, UIScroll [UIPanel]/Group [UITable]
+    //     Scrollbar, UIScroll [UIPanel]/Group [UITable]; item1's hidden until its tab is chosen
+    //     (Scroll.Show, TaskView.cs:155,342)
     //   Element/prompt              TaskView.cs:23, shown when the tab has no task
     //   PopReward [StarPopRewardView]  hidden; TaskView.cs:22
     static void TaskPage(GameObject main)
@@ -109,9 +110,9 @@ public static partial class Scenes
         {
             var scroll = Path(taskGo, "Buttons/TopButton/UIScroll/item" + i, true);
             scroll.AddComponent<UIScrollView>();
-            Path(scroll, "Scrollbar", true);
+            Path(scroll, "Scrollbar", i == 0);
             Path(scroll, "UIScroll", true).AddComponent<UIPanel>();
-            Path(scroll, "UIScroll/Group", true).AddComponent<UITable>();
+            Path(scroll, "UIScroll/Group", i == 0).AddComponent<UITable>();
         }
         Wire(task, ref task._prompt, Path(taskGo, "Element/prompt", true));
         PopReward(taskGo);

@@ -16,7 +16,7 @@ public static partial class Scenes
     //     CreateStar                StarCraftCreateView.cs:17 GameObject.Find("CreateStar")
     //   CreateLogo [StarCraftCreateLogoView]  hidden; StarCraftView._StarCraftCreateLogoView
     //     dynamic/logo, arrowL, arrowR, nextBtn, Lineup   StarCraftCreateLogoView.cs:20-36
-    //     Shading, NickName [UIInput]   the fields (the name is typed into NickName)
+    //     Shading, NickName [UIInput]   the fields' blank children (the name is typed into NickName)
     //     LineupList                StarCraftCreateLogoView._LineupGo: the formation list
     //                               (ChangePlayerView.cs:939-943), which Awake flips to hidden
     //       Scroll/C1               hidden: the row template AddLine clones into Scroll/Line
@@ -70,8 +70,6 @@ public static partial class Scenes
         var logo = Path(page, "CreateLogo", false).AddComponent<StarCraftCreateLogoView>();
         Wire(logo, ref logo._StarCraftView, view);
         Wire(view, ref view._StarCraftCreateLogoView, logo);
-        Wire(logo, ref logo.Shading, Path(logo.gameObject, "Shading", true).AddComponent<UISprite>());
-        Wire(logo, ref logo.NickName, Path(logo.gameObject, "NickName", true).AddComponent<UIInput>());
         Wire(logo, ref logo._LineupGo, StarLineupList(logo.gameObject));
 
         var team = Path(page, "CreateTeam", false).AddComponent<StarCraftCreateTeamView>();

@@ -52,6 +52,9 @@ public static partial class Scenes
     // Scripts     [UpdateNet, LoginNet]  one object: UpdateNet.cs:199 transform.GetComponent<LoginNet>();
     //                               LoginNet._SignUpView, LoginNet._LoginView (LoginNet.cs:6-7)
     //   (忠告, 傻逼logo, the pages' labels and buttons: created where the code looks them up)
+    // UmengManager [GameAnalytics, UmengManager]  analytics: GameAnalytics.Awake starts the session
+    //                               once (GameAnalytics.cs:13), UmengManager.Start keeps its own root
+    //                               for the game's life (UmengManager.cs:16 DontDestroyOnLoad)
     static void LoginScene()
     {
         var main = Path(new GameObject("UI Root"), "Main", true);
@@ -80,6 +83,10 @@ public static partial class Scenes
         Wire(loginNet, ref loginNet._SignUpView, signUp);
         Wire(loginNet, ref loginNet._LoginView, loginView);
         scripts.SetActive(true);
+
+        var umeng = new GameObject("UmengManager");
+        umeng.AddComponent<GameAnalytics>();
+        umeng.AddComponent<UmengManager>();
     }
 
     /// <summary>

@@ -774,9 +774,8 @@ public class ChangePlayerView : MonoBehaviour
                         _GoHost.GetComponent<UISprite>().spriteName = "主角图标";
                     }
 
-                    // The badge shows for the role's player or when skills is non-null. An empty
-                    // skills string shows the badge but keeps whatever sprite it had.
-                    _GoHost.gameObject.SetActive(condition || pla.skills != null);
+                    // The badge shows for the role's player or a player with a skill.
+                    _GoHost.gameObject.SetActive(condition || pla.skills != string.Empty);
                 }
 
                 if (_GoLease != null)

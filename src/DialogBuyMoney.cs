@@ -35,9 +35,9 @@ public class DialogBuyMoney : Dialog
         dialogYes._LabelMessage.text = "花费[ffc600]" + (PlayerData.roleInfo.buyMoney * 25 + 50) + "[-]";
         if (PlayerData.roleInfo.vip > 0)
         {
-            // The daily limit is a base of 3 plus the VIP table's energyCount for the player's
+            // The daily limit is a base of 3 plus the VIP table's moneyCount for the player's
             // level; VIP 0 gets only the base.
-            vipCount += int.Parse(PlayerData.dataConfig.Vip["" + PlayerData.roleInfo.vip].energyCount);
+            vipCount += int.Parse(PlayerData.dataConfig.Vip["" + PlayerData.roleInfo.vip].moneyCount);
         }
         dialogYes._LabelMessage2.text = "今天剩余购买次数：" + (vipCount - PlayerData.roleInfo.buyMoney) + "/" + vipCount;
         dialogYes._VIPLV.spriteName = "s" + PlayerData.roleInfo.vip;

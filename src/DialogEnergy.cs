@@ -34,8 +34,7 @@ public class DialogEnergy : Dialog
         dialogYes._LabelMessage.text = "花费[ffc600]" + ((PlayerData.roleInfo.buyEnergy / 2 + 1) * 50) + "[-]";
         if (PlayerData.roleInfo.vip > 0)
         {
-            // The daily limit is a base of 3 plus the VIP table's energyCount, the same field the
-            // coin dialog reads.
+            // The daily limit is a base of 3 plus the VIP table's energyCount.
             vipCount += int.Parse(PlayerData.dataConfig.Vip["" + PlayerData.roleInfo.vip].energyCount);
         }
         dialogYes._LabelMessage2.text = "今天剩余购买次数：" + (vipCount - PlayerData.roleInfo.buyEnergy) + "/" + vipCount;

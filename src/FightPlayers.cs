@@ -622,13 +622,13 @@ public class FightPlayers
                     p += players.huwan.shootPre;
 
                 if (players.qiushan != null)
-                    p += players.huwan.shootPre;
+                    p += players.qiushan.shootPre;
 
                 if (players.qiuxie != null)
-                    p += players.huwan.shootPre;
+                    p += players.qiuxie.shootPre;
 
                 if (players.hutui != null)
-                    p += players.huwan.shootPre;
+                    p += players.hutui.shootPre;
 
                 break;
             case "passPre":
@@ -636,13 +636,13 @@ public class FightPlayers
                     p += players.huwan.passPre;
 
                 if (players.qiushan != null)
-                    p += players.huwan.passPre;
+                    p += players.qiushan.passPre;
 
                 if (players.qiuxie != null)
-                    p += players.huwan.passPre;
+                    p += players.qiuxie.passPre;
 
                 if (players.hutui != null)
-                    p += players.huwan.passPre;
+                    p += players.hutui.passPre;
 
                 break;
             case "throughPre":
@@ -650,13 +650,13 @@ public class FightPlayers
                     p += players.huwan.throughPre;
 
                 if (players.qiushan != null)
-                    p += players.huwan.throughPre;
+                    p += players.qiushan.throughPre;
 
                 if (players.qiuxie != null)
-                    p += players.huwan.throughPre;
+                    p += players.qiuxie.throughPre;
 
                 if (players.hutui != null)
-                    p += players.huwan.throughPre;
+                    p += players.hutui.throughPre;
 
                 break;
             case "tacklePre":
@@ -664,13 +664,13 @@ public class FightPlayers
                     p += players.huwan.tacklePre;
 
                 if (players.qiushan != null)
-                    p += players.huwan.tacklePre;
+                    p += players.qiushan.tacklePre;
 
                 if (players.qiuxie != null)
-                    p += players.huwan.tacklePre;
+                    p += players.qiuxie.tacklePre;
 
                 if (players.hutui != null)
-                    p += players.huwan.tacklePre;
+                    p += players.hutui.tacklePre;
 
                 break;
             case "headOffPre":
@@ -678,13 +678,13 @@ public class FightPlayers
                     p += players.huwan.headOffPre;
 
                 if (players.qiushan != null)
-                    p += players.huwan.headOffPre;
+                    p += players.qiushan.headOffPre;
 
                 if (players.qiuxie != null)
-                    p += players.huwan.headOffPre;
+                    p += players.qiuxie.headOffPre;
 
                 if (players.hutui != null)
-                    p += players.huwan.headOffPre;
+                    p += players.hutui.headOffPre;
 
                 break;
             case "savePre":
@@ -692,13 +692,13 @@ public class FightPlayers
                     p += players.huwan.savePre;
 
                 if (players.qiushan != null)
-                    p += players.huwan.savePre;
+                    p += players.qiushan.savePre;
 
                 if (players.qiuxie != null)
-                    p += players.huwan.savePre;
+                    p += players.qiuxie.savePre;
 
                 if (players.hutui != null)
-                    p += players.huwan.savePre;
+                    p += players.hutui.savePre;
 
                 break;
         }

@@ -211,8 +211,7 @@ public class FightStartView : MonoBehaviour {
 
 		Left._fc = _FightCtor;
 		Left._ids = _FightCtor.myTeam.cAllBuffs;
-		// The type value 3 marks this team's buff box and 4 the rival's; setAutoData uses 3 for
-		// both.
+		// The type value 3 marks this team's buff box and 4 the rival's.
 		Left.type = 3;
 		Left.init ();
 		
@@ -265,7 +264,7 @@ public class FightStartView : MonoBehaviour {
 		
 		Right._fc = _FightCtor;
 		Right._ids = _FightCtor.rivalTeam.cAllBuffs;
-		Right.type = 3;
+		Right.type = 4;
 		Right.init ();
 	}
 

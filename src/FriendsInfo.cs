@@ -213,7 +213,9 @@ public class FriendsInfo : MonoBehaviour {
 				_StarCraftView.infoMain();
 			}
 		} else if(isLeague) {
-			NGUITools.SetActive(GameObject.Find("Main").transform.FindChild("League").FindChild("Info").gameObject, true);
+			// Opened from the leaderboard (Leaderboard/FriendInfo), the board is still showing under it.
+			if(transform.parent.name == "League")
+				NGUITools.SetActive(GameObject.Find("Main").transform.FindChild("League").FindChild("Info").gameObject, true);
 		} else {
 			NGUITools.SetActive(GameObject.Find("Main").transform.FindChild("Friends").FindChild("FriendList").gameObject, true);
 		}

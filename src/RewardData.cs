@@ -117,10 +117,10 @@ public class RewardData {
 
         if (_Rd.playerCards != null)
         {
-            foreach (var v in _Rd.equips)
+            foreach (var v in _Rd.playerCards)
             {
-                EquipConf _conf = PlayerData.dataConfig.Equips[v.tid.ToString()];
-                list.Add(new RewardData(_conf.resID, _conf.name, "1"));
+                PlayerConf _conf = PlayerData.dataConfig.Players[v.tid.ToString()];
+                list.Add(new RewardData(_conf.resID, _conf.name, v.num + ""));
             }
         }
         return list;

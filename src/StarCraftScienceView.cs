@@ -62,6 +62,7 @@ public class StarCraftScienceView : MonoBehaviour {
 
     void setIsUp()
     {
+        isUp = false;
         List<StData> temp = PlayerData.starCraftResp.sts;
         for (int i = 0; i < temp.Count; i++)
         {

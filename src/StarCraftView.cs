@@ -172,7 +172,7 @@ public class StarCraftView : MonoBehaviour
 	void createDeletePlayer(){
 		foreach(KeyValuePair<string,string> player in _CreateStarCraftReq.players){
 			if(player.Value != PlayerData.roleInfo.rid){
-				StarFriendData deletePlayerData = PlayerData.starCraftResp.starFriends.Where(n => n.id == player.Value).First();
+				StarFriendData deletePlayerData = PlayerData.starCraftResp.starFriends.Where(n => n.id == player.Value).FirstOrDefault();
 				PlayerData.starCraftResp.starFriends.Remove(deletePlayerData);
 			}
 		}

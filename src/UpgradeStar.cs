@@ -147,6 +147,7 @@ public class UpgradeStar : MonoBehaviour {
 				} else {
 					PlayerData.roleInfo.players.Remove (rightPlayer);
 				}
+				rightPlayer = null;
 			},false ,true);
 		} else {
 			Toast.Show ("请先选择被融合的球员!");

@@ -286,6 +286,8 @@ public class GameServer
                 return null;
             case "createRole":
                 if (state.Role != null || !IsNewAccount(user)) return "ROLE_OUT_OF_NUMBERS";
+                // The server's own refusal of a blank name (the client sends what was typed, or its suggestion).
+                if (string.IsNullOrWhiteSpace(Str(r, "teamName"))) return "NAME_MUST_NOT_NULL";
                 entry = Load(name, user);
                 JsonData role = Load("role", user)?["response"];
                 if (entry == null || role == null) return Missing(name);
@@ -346,7 +348,7 @@ public class GameServer
         return Directory.Exists(dir) ? dir : null;
     }
 
-    /// <summary>The data file of a request (the user's own first), with {self} and {nowMs} filled in; null if none.</summary>
+    /// <summary>The data file of a request (the user's own first), with {self}, {nowMs} and {localNowMs} filled in; null if none.</summary>
     JsonData Load(string name, string user)
     {
         if (name.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || name.StartsWith(".")) return null;
@@ -356,7 +358,8 @@ public class GameServer
         if (!File.Exists(file)) return null;
         string text = File.ReadAllText(file, Encoding.UTF8)
             .Replace("{self}", Url)
-            .Replace("\"{nowMs}\"", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString());
+            .Replace("\"{nowMs}\"", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString())
+            .Replace("\"{localNowMs}\"", (DateTimeOffset.UtcNow + DateTimeOffset.Now.Offset - TimeSpan.FromHours(8)).ToUnixTimeMilliseconds().ToString());
         return JsonMapper.ToObject(text);
     }
 

@@ -43,7 +43,7 @@ namespace UnityEngine
         /// <summary>A WWW in flight or a level load pending.</summary>
         public static bool Busy
         {
-            get { lock (wwws) { wwws.RemoveAll(w => w.isDone); return wwws.Count > 0 || pendingLevel != null; } }
+            get { lock (wwws) { wwws.RemoveAll(w => w.isDone); return wwws.Count > 0 || LevelDue; } }
         }
 
         /// <summary>"A/B/C" from the scene roots, active or not; creates nothing; null if missing.</summary>
@@ -110,7 +110,7 @@ namespace UnityEngine
             }
 
             RunDestroys();
-            if (pendingLevel != null) SwapLevel();
+            if (LevelDue) SwapLevel();
             behaviours.RemoveAll(b => b.isDestroyed);
             bodies.RemoveAll(b => b.isDestroyed);
             Input.EndFrame();
@@ -128,6 +128,8 @@ namespace UnityEngine
         static readonly List<string> levels = new List<string>();
         static string pendingLevel;
         static AsyncOperation pendingOp;
+        /// <summary>A load is pending and may go ahead: LoadLevelAsync's waits while allowSceneActivation is false.</summary>
+        static bool LevelDue { get { return pendingLevel != null && (pendingOp == null || pendingOp.allowSceneActivation); } }
         internal static GameObject constructingFor;
         static readonly List<Component> filling = new List<Component>();
         static readonly Type[] artTypes = { typeof(Material), typeof(Texture), typeof(Texture2D), typeof(Shader), typeof(AudioClip), typeof(Mesh), typeof(PhysicMaterial), typeof(AnimationClip) };

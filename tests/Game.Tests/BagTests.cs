@@ -26,7 +26,7 @@ public class BagTests
     {
         using var game = GameProcess.InHall();
         game.Run("click UI Root/Main/MainHall/Buttons/BButton/Backpack");
-        Assert.Equal("10/50", game.Label(Bag + "dynamic/numItemTxt"));
+        Assert.Equal("12/50", game.Label(Bag + "dynamic/numItemTxt"));
         game.Run("click " + Bag + "dynamic/rightContent0/suitBtn");
         Assert.Equal("Star Set", game.Label(Bag + "dynamic/rightContent0/suitPop/title"));
 
@@ -48,9 +48,9 @@ public class BagTests
         Assert.Equal("100", game.Label(Bag + "dynamic/rightContent3/soulTxt"));
         game.Run("click " + Bag + "dynamic/rightContent3/btnRight");
         Assert.Equal("[0498ff]Vic Lane", game.Label(Bag + "pop/PopPlayer/dynamic/nameTxt"));
-        Assert.Equal(14, game.Get("PlayerData", "roleInfo.players.Count"));
+        Assert.Equal(15, game.Get("PlayerData", "roleInfo.players.Count"));
         Assert.Equal(50, ItemNum(game, 14));
-        Assert.Equal("8/50", game.Label(Bag + "dynamic/numItemTxt"));
+        Assert.Equal("10/50", game.Label(Bag + "dynamic/numItemTxt"));
     }
 
     [Fact]
@@ -66,7 +66,7 @@ public class BagTests
         SetRole(game, "bagLimit", 10);
         game.Run("click " + Bag + "dynamic/btn/btn3");
         Assert.Contains("背包或替补球员已满，请整理后再试！", game.Run("click " + Bag + "dynamic/rightContent3/btnRight", "show UI Root"));
-        Assert.Equal(13, game.Get("PlayerData", "roleInfo.players.Count"));
+        Assert.Equal(14, game.Get("PlayerData", "roleInfo.players.Count"));
     }
 
     [Fact]

@@ -77,7 +77,7 @@ public class EventTests
         game.Run("click " + items + "item0/bar3/goBtn");
         Assert.Equal("您级别需要25级哦！", game.Label(Toast));
         game.Run("click " + items + "item3/bar1/goBtn");
-        game.Run("show UI Root/Main/Mall");
+        game.Run("show UI Root/Main/Mall/Page");
         Assert.Contains("not active", game.Try("show UI Root/Main/BeStrong"));
     }
 }

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 /// <summary>J15 the match, J4 role creation: a new account's first match, then its role.</summary>
@@ -33,10 +36,157 @@ public class FightTests
         game.Run(Player + "Sprite/Buttons/headR", Player + "Sprite/Buttons/hairR", Player + "Sprite/Buttons/skinColorR", Player + "next");
         Assert.Contains("CreateTeam", game.Run("show UI Root/Main/CreateRole"));
         game.Run("click UI Root/Main/CreateRole/CreateTeam/rightL", "click UI Root/Main/CreateRole/CreateTeam/Logos/CT_btn2");
+        // A blank name is sent as typed (CreateRoleCtor.cs:51) and the server refuses it.
+        game.Run("type UI Root/Main/CreateRole/CreateTeam/name \"  \"");
+        Assert.Contains("名字不能空！", game.Try("click UI Root/Main/CreateRole/CreateTeam/next") + game.Run("wait 1", "show UI Root"));
+        Assert.Equal("Login", game.Get("UnityEngine.Application", "loadedLevelName"));
         game.Run("type UI Root/Main/CreateRole/CreateTeam/name Harbour Kings", "click UI Root/Main/CreateRole/CreateTeam/next", "wait 3");
         Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
         Assert.Contains("TName  label=\"Harbour Kings\"", game.Run("show UI Root/Main/MainHall/PlayerInfoBar"));
         Assert.Equal("Bayern", game.Get("PlayerData", "roleInfo.shirtLogo"));
         Assert.Equal(100003, game.Get("PlayerData", "roleInfo.teamLogo"));
+    }
+    /// <summary>Sets a field of the object at a static path ("PlayerData", "tempData", "module", 2).</summary>
+    static void SetIn(GameProcess game, string type, string path, string field, object value)
+    {
+        var o = game.Get(type, path);
+        o.GetType().GetField(field).SetValue(o, value);
+    }
+
+    /// <summary>Calls a static method of a game or engine type in the game's own context.</summary>
+    static object Call(GameProcess game, string type, string method, params object[] args)
+    {
+        var t = game.Assemblies.Select(a => a.GetType(type)).First(x => x != null);
+        return t.GetMethod(method, args.Select(a => a.GetType()).ToArray()).Invoke(null, args);
+    }
+
+    [Fact]
+    public void MatchFromTheMapSendsItsScoreAndGoesBackToMain()
+    {
+        using var game = GameProcess.InHall();
+        // What the stage page's challenge button does (RaidsView.cs:225-244) before it loads the
+        // match; the map pages come with J14. FightCtor asks for the fight reply.
+        SetIn(game, "PlayerData", "tempData", "matchNum", "11");
+        SetIn(game, "PlayerData", "tempData", "module", 2);
+        game.Set("PlayerData", "autoFlag", false);
+        Call(game, "UnityEngine.Random", "InitState", 7);
+        Call(game, "UnityEngine.Application", "LoadLevel", "Fight");
+        game.Run("wait 3");
+        Assert.Contains("teamNameR  label=\"Dock Rovers\"", game.Run("show UI Root/Main/FightStart"));
+        game.Run("click UI Root/Main/FightStart/startFight");
+        // The result screens open once the fightResult reply (ac) has come.
+        for (int t = 0; t < 600 && !(bool)game.Get("PlayerData", "isAC"); t += 5)
+            game.Run("wait 5");
+        Assert.True((bool)game.Get("PlayerData", "isAC"));
+
+        // Every fragment was played; each goal is a save the keeper lost.
+        const string Fc = "_thisInst._FightCtor.";
+        int fragments = (int)game.Get("PlayerController", Fc + "fragmentData.Count");
+        Assert.Equal(fragments - 1, game.Get("PlayerController", Fc + "curF"));
+        int my = (int)game.Get("PlayerController", Fc + "myScore"), rival = (int)game.Get("PlayerController", Fc + "rivalScore");
+        int SavesLost(string team) => ((System.Collections.IEnumerable)game.Get("PlayerController", Fc + team + ".players.Values"))
+            .Cast<object>().Sum(p => (int)p.GetType().GetField("saveFailNum").GetValue(p));
+        Assert.Equal(my, SavesLost("rivalTeam"));
+        Assert.Equal(rival, SavesLost("myTeam"));
+        Assert.True(my > rival, "seed 7 is a win");
+        Assert.Equal(my + " - " + rival, game.Label("socre"));
+        // The win screen waits for its button (LoadSceneTools holds the loaded Main till then).
+        game.Run("wait 5");
+        Assert.Contains("FightResult", game.Run("show UI Root/Main"));
+        game.Run("click go_btn", "wait 3");
+        Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
+        Assert.Contains("PlayerInfoBar", game.Run("show UI Root/Main/MainHall"));
+    }
+
+    // ---- the duels (FightPlayers.tackle, headOff, save), called directly ----
+
+    /// <summary>A fragment of our attack (tactic 1, formation 1, no tactics or buffs) and its match.</summary>
+    static FightCtor Match()
+    {
+        Fresh.Start();
+        // The duels' draws (Random.value) come as 0.95, 0.75, 0.76, 0.69.
+        UnityEngine.Random.InitState(10);
+        PlayerData.dataConfig.Tactics["1"] = new TacticsConf { tid = "1", targetDefTactics = "2" };
+        PlayerData.dataConfig.Formation["1"] = new FormationConf { tid = "1", shoot = "0", pass = "0", through = "0", defen = "0", save = "0" };
+        PlayerData.roleInfo = new RoleInfoResp { formations = new List<Formation> { new Formation { tid = 1, level = 1, use = true } }, tactical = new List<Tactical>() };
+        PlayerData.fightResp = new FightResp { fmTid = 1, fmLevel = 1, tactical = new List<Tactical>() };
+        // The odds panel the duels show (FightMainUI.SetPKPanel).
+        Path(new GameObject("UI Root"), "Main").AddComponent<FightMainUI>();
+        var fc = new GameObject("Scripts").AddComponent<FightCtor>();
+        fc.myTeam = new UseTeam();
+        fc.rivalTeam = new UseTeam();
+        fc.fragmentData.Add(new FragmentData { tid = 1, isSelf = true });
+        return fc;
+    }
+
+    static GameObject Path(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    /// <summary>A player of one side, with his scripted moves (AI names).</summary>
+    static FightPlayers Player(FightCtor fc, bool attacker, string id, string ai, int value)
+    {
+        var own = attacker ? fc.myTeam : fc.rivalTeam;
+        var p = new Players { id = id, name = id, quality = "1", through = value, pass = value, shoot = value, defen = value, save = value };
+        p.clearNum();
+        own.players[id] = p;
+        return new FightPlayers
+        {
+            fC = fc, players = p, position = (attacker ? "A" : "B") + id, myTeam = own, rivalTeam = attacker ? fc.rivalTeam : fc.myTeam,
+            ais = new List<List<AIData>> { new List<AIData> { new AIData { ai = ai } } },
+        };
+    }
+
+    static PersonAi OnPitch(FightPlayers fp)
+    {
+        var pai = new GameObject(fp.position).AddComponent<PersonAi>();
+        pai.fp = fp;
+        return pai;
+    }
+
+    [Fact]
+    public void TackleAndInterceptionGoToTheStrongerSideOnlyAgainstADribble()
+    {
+        var fc = Match();
+        int energy = 100;
+        var carrier = OnPitch(Player(fc, true, "fw", "T1", 10));
+        var cb = Player(fc, false, "cb", "D1", 99);
+        // A carrier who is not dribbling past (no Dribbles yet) always gets by.
+        Assert.False(cb.tackle(carrier, ref energy));
+        Assert.Equal(1, cb.players.shovelFailNum);
+        Assert.Equal(1, fc.myTeam.players["fw"].throughSucNum);
+        carrier.Dribbles();
+        Assert.True(cb.tackle(carrier, ref energy));
+        Assert.Equal(1, cb.players.shovelSucNum);
+        Assert.Equal(-1 + 2, fc.rivalTeam.morale);
+        // A pass: a weak interceptor wins 3 in 100 (0.76 < 0.97), a strong one at best one in two (0.69 > 0.5).
+        var passer = OnPitch(Player(fc, true, "mf", "P1", 99));
+        var dm = Player(fc, false, "dm", "D1", 10);
+        Assert.False(dm.headOff(passer, ref energy));
+        Assert.Equal(1, dm.players.stealsFailNum);
+        var weakPasser = OnPitch(Player(fc, true, "sb", "P1", 10));
+        Assert.True(cb.headOff(weakPasser, ref energy));
+        Assert.Equal(1, fc.myTeam.players["sb"].passFailNum);
+        Assert.Equal(4, fc.fragmentData[0].triggerNum);
+    }
+
+    [Fact]
+    public void OnlyAKeeperWithASaveMoveCanStopAShot()
+    {
+        var fc = Match();
+        int energy = 100;
+        var striker = OnPitch(Player(fc, true, "fw", "S1", 10));
+        var keeper = Player(fc, false, "gk", "D1", 99);
+        Assert.False(keeper.save(striker, ref energy));
+        Assert.Equal(1, keeper.players.saveFailNum);
+        Assert.Equal(1, fc.myTeam.players["fw"].shootSucNum);
+        Assert.True(fc.fragmentData[0].isShoot);
+        keeper.ais[0][0].ai = "K1";
+        Assert.True(keeper.save(striker, ref energy));
+        Assert.Equal(1, keeper.players.saveSucNum);
+        Assert.Equal(1, fc.myTeam.players["fw"].shootFailNum);
     }
 }

@@ -1,0 +1,143 @@
+using System.Linq;
+using Xunit;
+
+/// <summary>J14 the campaign map, stage and sweep; J16 the ranked ladder.</summary>
+public class MapTests
+{
+    const string Map = "UI Root/Main/GameMap/";
+    const string Rank = "UI Root/Main/Rank/_Page1/";
+
+    /// <summary>Seeds the engine's Random in the game's own context: seed 7 is a win.</summary>
+    static void Seed(GameProcess game)
+    {
+        var t = game.Assemblies.Select(a => a.GetType("UnityEngine.Random")).First(x => x != null);
+        t.GetMethod("InitState", new[] { typeof(int) }).Invoke(null, new object[] { 7 });
+    }
+
+    /// <summary>Starts the match on the screen and plays it to its win screen, then back to Main.</summary>
+    static void PlayTheMatch(GameProcess game)
+    {
+        game.Run("wait 3", "click UI Root/Main/FightStart/startFight");
+        for (int t = 0; t < 600 && !(bool)game.Get("PlayerData", "isAC"); t += 5)
+            game.Run("wait 5");
+        game.Run("wait 5");
+        Assert.Contains("FightResult", game.Run("show UI Root/Main"));
+        game.Run("click go_btn", "wait 3");
+        Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
+    }
+
+    [Fact]
+    public void StageFromTheMapIsPlayedAndTheHallReopensOnTheMap()
+    {
+        using var game = GameProcess.InHall();
+        game.Run("click UI Root/Main/MainHall/Buttons/BButton/Challenge", "wait 2");
+        var chapter = game.Run("show " + Map + "Maps/M1/c");
+        Assert.Contains("S3", chapter);                     // 1-1 has three stars
+        Assert.DoesNotContain("Lock", chapter);             // 1-1 .. 1-3 are open
+        Assert.Equal("第一章 一箭封喉", game.Label(Map + "mapname"));
+
+        // Elite mode: the luck points; chapter two is open, its second stage locked.
+        game.Run("click " + Map + "buttonChange", "wait 1");
+        Assert.Equal("[ffff00]幸运点7/90[-]", game.Label(Map + "_LuckStar/T"));
+        Assert.Contains("sprite=\"gk10\"", game.Run("show " + Map + "Maps/M1/c/C1"));
+        game.Run("click " + Map + "buttonChange", "click " + Map + "buttonR", "wait 1");
+        Assert.Equal("第二章 梅开二度", game.Label(Map + "mapname"));
+        Assert.Contains("Lock", game.Run("show " + Map + "Maps/M2/c/C2"));
+        game.Run("click " + Map + "buttonL", "wait 1");
+
+        // The boss stage costs 36 energy of the 30 the role has; below level 15 there is no sweep.
+        game.Run("click " + Map + "Maps/M1/c/C3/Oc", "click " + Map + "Raids/_Challenge");
+        Assert.Contains("体力不足!", game.Run("show UI Root/PanelToast(Clone)"));
+        Assert.Contains("can't be clicked", game.Try("click " + Map + "Raids/_RaidsButton"));
+        game.Run("click " + Map + "Raids/_BackButton");
+
+        game.Run("click " + Map + "Maps/M1/c/C1/Oc");
+        Assert.Equal("Dock Rovers", game.Label(Map + "Raids/_TeamName"));
+        Assert.Equal("挑战次数10/10", game.Label(Map + "Raids/_Frequency"));
+        Seed(game);
+        game.Run("click " + Map + "Raids/_Challenge", "wait 2");
+        Assert.Equal("Fight", game.Get("UnityEngine.Application", "loadedLevelName"));
+        Assert.Equal(2, game.Get("PlayerData", "tempData.module"));
+        Assert.Equal(101, game.Get("PlayerData", "tempData.levelId"));
+        PlayTheMatch(game);
+        Assert.Contains("Maps", game.Run("show " + Map));
+        Assert.Equal(18, game.Get("PlayerData", "roleInfo.energy"));
+    }
+
+    [Fact]
+    public void SweepSpendsATicketAndEnergy()
+    {
+        using var game = GameProcess.InHall("veteran");
+        game.Run("click UI Root/Main/MainHall/Buttons/BButton/Challenge", "wait 2");
+        game.Run("click " + Map + "Maps/M1/c/C1/Oc", "click " + Map + "Raids/_RaidsButton", "wait 1");
+        Assert.Equal("扫荡卷 [2bde02]12[-]", game.Label(Map + "Reward/_EnergyCard"));
+        Assert.Equal("消耗能量 [008bf6]120[-]", game.Label(Map + "Reward/_ten"));
+
+        game.Run("click " + Map + "Reward/_buttonOne", "wait 1");
+        Assert.Equal("金钱 ×600", game.Label(Map + "Reward/PopReward/UIGrid/item1/item/txt"));
+        Assert.Equal("剩余能量 [008bf6]138[-]", game.Label(Map + "Reward/_Energy"));
+        Assert.Equal("扫荡卷 [2bde02]11[-]", game.Label(Map + "Reward/_EnergyCard"));
+        Assert.Equal("挑战次数9/10", game.Label(Map + "Reward/_Frequency"));
+        Assert.Equal(25600, game.Get("PlayerData", "roleInfo.money"));
+        // Ten sweeps need ten tries left.
+        Assert.Contains("can't be clicked", game.Try("click " + Map + "Reward/_buttonTen"));
+    }
+
+    [Fact]
+    public void LadderChallengeIsPlayedAndTheHallReopensOnTheLadder()
+    {
+        using var game = GameProcess.InHall();
+        game.Run("click UI Root/Main/MainHall/Buttons/BButton/Qualifying", "wait 2");
+        Assert.Equal("当前排名[ffff00]57[-]位", game.Label(Rank + "Labels/MyRank"));
+        Assert.Equal("剩余挑战次数2/6", game.Label(Rank + "Labels/ChallengeCount"));
+        Assert.Equal("Dock Rovers", game.Label(Rank + "Buttons/TopButton/item1/Tname"));
+        Assert.DoesNotContain("bt", game.Run("show " + Rank + "Buttons/TopButton/item4"));   // our own row
+
+        game.Run("click " + Rank + "Buttons/Helper");
+        Assert.Equal("(51名-101名)", game.Label(Rank + "DialogHelp/LMyRank2"));
+        game.Run("click " + Rank + "DialogHelp/ButtonCancel");
+
+        // The rank reward lists its player card (RewardData.GetData).
+        game.Run("click " + Rank + "Buttons/ReceiveAwards", "wait 1");
+        Assert.Equal("Vic Lane", game.Label(Rank + "Dialog/item2/LName"));
+        Assert.Equal(26000, game.Get("PlayerData", "roleInfo.money"));
+        game.Run("click " + Rank + "Dialog/ButtonNo");
+
+        game.Run("click " + Rank + "Buttons/AddChance", "click UI Root/Dialog(Clone)/_ButtonYes", "wait 1");
+        Assert.Equal("剩余挑战次数6/6", game.Label(Rank + "Labels/ChallengeCount"));
+        Assert.Equal(400, game.Get("PlayerData", "roleInfo.rmb"));
+
+        game.Run("click " + Rank + "Buttons/PlayerList", "wait 1", "click UI Root/Main/Rank/_Page2/Buttons/RButton/扑救榜");
+        Assert.Equal("Olly Park", game.Label("UI Root/Main/Rank/_Page2/Buttons/TopButton/UIScroll/item5/UIScroll/Group/Item1(Clone)/Tname"));
+        game.Run("click UI Root/Main/Rank/_Page2/Buttons/BackButton");
+
+        // Opened again, one countdown runs (the first stopped with the page).
+        game.Run("click " + Rank + "Buttons/BackButton", "click UI Root/Main/MainHall/Buttons/BButton/Qualifying", "wait 5");
+        Assert.Equal("[i]59:55[-]", game.Label(Rank + "Labels/RankTime"));
+
+        Seed(game);
+        game.Run("click " + Rank + "Buttons/TopButton/item1/bt", "wait 2");
+        Assert.Equal(3, game.Get("PlayerData", "tempData.module"));
+        PlayTheMatch(game);
+        Assert.Contains("_Page1", game.Run("show UI Root/Main/Rank"));
+    }
+
+    [Fact]
+    public void LadderIsClosedBelowLevelTen()
+    {
+        using var game = GameProcess.InHall("rookie");
+        game.Run("click UI Root/Main/MainHall/Buttons/BButton/Qualifying");
+        Assert.Contains("您级别需要10级哦！", game.Run("show UI Root/PanelToast(Clone)"));
+        Assert.Contains("not active", game.Try("show UI Root/Main/Rank"));
+    }
+
+    [Fact]
+    public void EquipRatesAddEachWornPiece()
+    {
+        var fp = new FightPlayers { players = new Players() };
+        fp.players.huwan = new Equip { shoot_Pre = "0" };
+        fp.players.qiushan = new Equip { shoot_Pre = "0.05" };
+        fp.players.qiuxie = new Equip { shoot_Pre = "0.02" };
+        Assert.Equal(0.07, fp.getEquipPre("shootPre"), 6);
+    }
+}
