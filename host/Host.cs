@@ -145,13 +145,19 @@ public static class Host
         Settle();
     }
 
-    static void Press(string path)
+    static void Press(string rest)
     {
+        // press <path> [seconds]: the press is held for that game time (a long press), else one frame.
+        string path = rest;
+        float hold = 0;
+        int sp = rest.LastIndexOf(' ');
+        if (sp > 0 && float.TryParse(rest.Substring(sp + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out hold))
+            path = rest.Substring(0, sp);
         var go = Target(path, "press");
         if (go == null) return;
         go.SendMessage("OnPress", true);
         CheckException();
-        Frame();
+        if (hold > 0) Frames(hold); else Frame();
         if (go) go.SendMessage("OnPress", false);
         CheckException();
         Settle();

@@ -13,7 +13,7 @@ static class Program
         "  --resources  the resource server (loopback), default: the same as --server\n" +
         "  --user       who the platform sign-in signs in, default demo\n" +
         "  --verbose    the game's Debug.Log output on stderr\n" +
-        "commands on stdin: click <path> | type <path> <text> | press <path> | drop <path> <onto-path>\n" +
+        "commands on stdin: click <path> | type <path> <text> | press <path> [seconds] | drop <path> <onto-path>\n" +
         "  | key <KeyCode> | wait <seconds> | show [path] | quit      (# starts a comment)";
 
     static int Main(string[] args)

@@ -1,5 +1,6 @@
 // The match scene (J15) and the role creation page of the Login scene (J4).
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
@@ -26,12 +27,21 @@ public static partial class Scenes
     //   FightStart [FightStartView] hidden; FightCtor._FightStartView, shown by FightCtor.Init
     //     SelectTactical [SelectTacticalView]  hidden; FightStartView._SelectTacticalView
     //     TimeView [TimeView]       FightStartView._TimeView (hides itself outside friend/league/ladder)
+    //     back_btn, tM, tR, tL      FightStartView.cs:42,144-146 GameObject.Find
+    //     LeftFC, RightFC [FightFormationCom]  the two line-ups (FightStartView.cs:171-174), with no ChangePlayer
     //   FightFragmentInfo [FightFragmentInfo]  hidden; FightCtor._FightFragmentInfo, the tactic duels
     //   FightResult [FightResultView]  hidden; FightCtor._FightResultView, the win screen
+    //     dynamic/myLogo, rivalLogo, socre, report_btn, go_btn  FightResultView.cs:35-40 GameObject.Find
     //   FightEnd [FightEndView]     hidden; FightResultView._FightEndView, the report
+    //     dynamic/back_btn, myLogo, rivalLogo, socre, my/rival Shoot/Pass/Through/Control/Name/ShootNum Text
+    //                               FightEndView.cs:15-57 GameObject.Find
     //   FightFail [FightFailResult] hidden; FightEndView._FightFailResult, the defeat screen
+    //     dynamic/myLogo, rivalLogo, socre  FightFailResult.cs:13-15 GameObject.Find
     //   FightWeakl [FightWeaklResult]  hidden
-    //   RoleAE [RoleAE]             hidden; FightCtor._RoleAE
+    //     dynamic/back_btn          FightWeaklResult.cs:14 GameObject.Find
+    //   RoleAE [RoleAE]             hidden; FightCtor._RoleAE, shown after a win whose reply carries growth
+    //     btn                       RoleAE.cs:56, opens RoleAbilityExp (RoleAE.cs:88)
+    //     RoleAbilityExp            hidden; the six growth bars (clones of the blank _ItemModel) under Flash
     // UI Root/PlayerUI              StatusBar.cs:70, the players' status bars
     static partial void FightScene()
     {
@@ -85,8 +95,26 @@ public static partial class Scenes
             v._SelectTacticalView = select.AddComponent<SelectTacticalView>();
             v._TimeView = Engine.AddComponent<TimeView>(time, t => t._FightCtor = fc);
         });
+        foreach (var n in new[] { "back_btn", "tM", "tR", "tL" })
+            Path(start, n, true);
+        Wire(startView.LeftFC, ref startView.LeftFC._ChangePlayer, null);
+        Wire(startView.RightFC, ref startView.RightFC._ChangePlayer, null);
 
         var info = Path(main, "FightFragmentInfo", false).AddComponent<FightFragmentInfo>();
+
+        // The names the result screens look up all over the scene, each under its own screen: the
+        // lookup finds the one on the screen being shown.
+        string[] logos = { "myLogo", "rivalLogo", "socre" };
+        foreach (var n in logos.Concat(new[] { "report_btn", "go_btn" }))
+            Path(main, "FightResult/dynamic/" + n, true);
+        foreach (var n in logos.Concat(new[] { "back_btn", "myNameText", "rivalNameText" }))
+            Path(main, "FightEnd/dynamic/" + n, true);
+        foreach (var side in new[] { "my", "rival" })
+            foreach (var n in new[] { "ShootText", "PassText", "ThroughText", "ControlText", "ShootNumText" })
+                Path(main, "FightEnd/dynamic/" + side + n, true);
+        foreach (var n in logos)
+            Path(main, "FightFail/dynamic/" + n, true);
+        Path(main, "FightWeakl/dynamic/back_btn", true);
 
         var weakl = Engine.AddComponent<FightWeaklResult>(Path(main, "FightWeakl", false), v => v._FightCtor = fc);
         var fail = Engine.AddComponent<FightFailResult>(Path(main, "FightFail", false), v =>
@@ -107,7 +135,9 @@ public static partial class Scenes
             v._FightEndView = end;
         });
         Wire(end, ref end._FightResultView, result);
-        var roleAE = Path(main, "RoleAE", false).AddComponent<RoleAE>();
+        var roleAEGo = Path(main, "RoleAE", false);
+        Path(roleAEGo, "RoleAbilityExp", false);
+        var roleAE = roleAEGo.AddComponent<RoleAE>();
 
         var skillBase = Engine.AddComponent<SkillBase>(scripts, s => s.mcManage = cameraManage);
         // One grass and one ball picture: FightScene.Show indexes them (FightScene.cs:80,89).

@@ -20,6 +20,8 @@ public static partial class Scenes
     //                               GameMapView.cs:580)
     //         Lock                  GameMapView.cs:478, shown until the stage opens (SetOpen)
     //     Raids [RaidsView]         hidden; GameMapView._RaidsView, shown by RaidsView.Show
+    //       Challenge               RaidsView._Challenge, the stage's challenge button, which the
+    //                               guides find by name (FirstMapGuide.cs:59, TaskGuideAction.cs:116)
     //     PlayerInfoBar [PlayerInfoBar]  the map's resource bar, RewardView._playerInfoBar (refreshed
     //                               by RewardView.InitData, which RaidsView.cs:99 calls before the
     //                               sweep page first wakes: the bar is the page's, awake with it)
@@ -44,7 +46,8 @@ public static partial class Scenes
             }
         }
 
-        var raids = Path(page, "Raids", false).AddComponent<RaidsView>();
+        var raidsGo = Path(page, "Raids", false);
+        var raids = Engine.AddComponent<RaidsView>(raidsGo, v => v._Challenge = Path(raidsGo, "Challenge", true));
         var bar = Path(page, "PlayerInfoBar", true).AddComponent<PlayerInfoBar>();
         var reward = Path(page, "Reward", false);
         var pop = Path(reward, "PopReward", false).AddComponent<StarPopRewardView>();

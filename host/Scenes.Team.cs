@@ -12,8 +12,9 @@ public static partial class Scenes
     //   players/<formation name without "-">/<position>
     //                               hidden; the layouts setData places the lineup cards by
     //                               (ChangePlayerView.cs:341-352): one a row of the Formation table
-    //   CardLeft/L1..L11            the lineup's cards (CardBox.AddChild, ChangePlayerView.cs:172); the
-    //                               "L" in the name marks a lineup card for ChangePlayerDrop.cs:33
+    //   CardLeft/LC1..LC11          the lineup's cards (CardBox.AddChild, ChangePlayerView.cs:165); the
+    //                               "L" in the name marks a lineup card for ChangePlayerDrop.cs:33, and
+    //                               the guides find them by name (TeamGuideAction.cs:62, PlayerUpGuide.cs:56)
     //   PanelCard [UIPanel]         ChangePlayerView.cs:56, the bench's box
     //     C1                        hidden; the bench card template (CardBox.InitCard, ChangePlayerView.cs:446)
     //     Right [UITable]           the bench cards (ChangePlayerView.cs:450)
@@ -33,7 +34,7 @@ public static partial class Scenes
             Path(page, "Buttons/" + name, true);
         Layouts(Path(page, "players", false));
         for (int i = 1; i <= 11; i++)
-            Path(page, "CardLeft/L" + i, true);
+            Path(page, "CardLeft/LC" + i, true);
         Path(page, "PanelCard", true).AddComponent<UIPanel>();
         Path(page, "PanelCard/C1", false);
         Path(page, "PanelCard/Right", true).AddComponent<UITable>();

@@ -564,9 +564,13 @@ public class HomeCtor : MonoBehaviour
             if (!PList.ContainsKey(go))
             {
                 PList.Add(go, act);
-                // showPageGo is set only on the first add and never changes after that.
+                // showPageGo is set only on the first add and never changes after that; that popup
+                // is shown at once.
                 if (showPageGo == null)
+                {
                     showPageGo = go;
+                    act();
+                }
                 else
                 {
                 }

@@ -1,3 +1,4 @@
+// Stand-in for the game server and its resource server: replies from plain data files under data/, no game rules.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +12,8 @@ using LitJson;
 /// <summary>
 /// The game-server stand-in. It re-implements no game rules: each reply comes from a data file,
 /// data/cmds/&lt;request&gt;.json (or data/users/&lt;user&gt;/&lt;request&gt;.json for a user with its own
-/// data), holding one result entry {"name": "&lt;Reply&gt;", "response": {...}}. It keeps in memory only
+/// data), holding one result entry {"name": "&lt;Reply&gt;", "response": {...}} (or an array of them: the
+/// reply, then what is pushed after it). It keeps in memory only
 /// what the client sent that a later reply must carry: sign-in tickets, session ids, the role made by
 /// createRole and the guide step sent by setGuide.
 /// </summary>
@@ -301,6 +303,9 @@ public class GameServer
                 // {"code": "<error code>"} answers with that error.
                 string one = Str(r, "tid") ?? Str(r, "id") ?? Str(r, "code");
                 entry = (one != null ? Load(name + "." + one, user) : null) ?? Load(name, user);
+                // A file that holds an array: its first entry is the reply, the others are pushed after it.
+                for (int k = 1; entry != null && entry.IsArray && k < entry.Count; k++) pushes.Add(entry[k]);
+                if (entry != null && entry.IsArray) entry = entry[0];
                 if (entry != null && entry.ContainsKey("code")) return (string)entry["code"];
                 return entry == null ? Missing(name) : null;
         }

@@ -1,3 +1,4 @@
+// Stand-in for the game server: the console start of GameServer (port and data folder from the command line).
 using System;
 using System.Threading;
 

@@ -72,7 +72,7 @@ public class CompetitionTests
         Assert.Equal(1, game.Get("PlayerController", "_thisInst._FightCtor.rivalScore"));
 
         // Back in the hall the cup page opens on the bracket again.
-        game.Run("click back_btn", "wait 3");
+        game.Run("click UI Root/Main/FightEnd/dynamic/back_btn", "wait 3");
         Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
         Assert.Contains("championTxt  label=\"Dock Rovers\"", game.Run("show " + Cup + "Result"));
     }
@@ -101,7 +101,7 @@ public class CompetitionTests
         game.Run("click " + League + "Main/dynamic/nextRound/nextBtn", "wait 3");
         Assert.Equal(6, game.Get("PlayerData", "tempData.module"));
         PlayOut(game, false);
-        game.Run("wait 2", "click go_btn", "wait 3");
+        game.Run("wait 2", "click UI Root/Main/FightResult/dynamic/go_btn", "wait 3");
         var fixtures = (System.Collections.IList)game.Get("PlayerData", "leagueDataResp.leagueData");
         var score = (string)fixtures[9].GetType().GetField("homeScore").GetValue(fixtures[9]);
         var goals = score.Split(':').Select(int.Parse).ToArray();

@@ -73,6 +73,9 @@ public class FightTests
         Call(game, "UnityEngine.Application", "LoadLevel", "Fight");
         game.Run("wait 3");
         Assert.Contains("teamNameR  label=\"Dock Rovers\"", game.Run("show UI Root/Main/FightStart"));
+        // Each line-up shows its own side (FightFormationCom with no ChangePlayer of the team page).
+        Assert.Equal("[36ff82]Leo Hart[-]", game.Label("UI Root/Main/FightStart/LeftFC/442/RST/name"));
+        Assert.Equal("[36ff82]Hal Crow[-]", game.Label("UI Root/Main/FightStart/RightFC/442/RST/name"));
         game.Run("click UI Root/Main/FightStart/startFight");
         // The result screens open once the fightResult reply (ac) has come.
         for (int t = 0; t < 600 && !(bool)game.Get("PlayerData", "isAC"); t += 5)
@@ -89,13 +92,38 @@ public class FightTests
         Assert.Equal(my, SavesLost("rivalTeam"));
         Assert.Equal(rival, SavesLost("myTeam"));
         Assert.True(my > rival, "seed 7 is a win");
-        Assert.Equal(my + " - " + rival, game.Label("socre"));
+        Assert.Equal(my + " - " + rival, game.Label("UI Root/Main/FightResult/dynamic/socre"));
         // The win screen waits for its button (LoadSceneTools holds the loaded Main till then).
         game.Run("wait 5");
         Assert.Contains("FightResult", game.Run("show UI Root/Main"));
-        game.Run("click go_btn", "wait 3");
+        game.Run("click UI Root/Main/FightResult/dynamic/go_btn", "wait 3");
         Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
         Assert.Contains("PlayerInfoBar", game.Run("show UI Root/Main/MainHall"));
+    }
+
+    [Fact]
+    public void GrowthAfterAMatchShowsOnRoleAE()
+    {
+        // grower: the demo team, whose fightResult reply carries a Changes entry with growth.
+        using var game = GameProcess.InHall("grower");
+        const string Map = "UI Root/Main/GameMap/";
+        game.Run("click UI Root/Main/MainHall/Buttons/BButton/Challenge", "wait 2", "click " + Map + "Maps/M1/c/C1/Oc");
+        Call(game, "UnityEngine.Random", "InitState", 7);
+        game.Run("click " + Map + "Raids/Challenge", "wait 3", "click UI Root/Main/FightStart/startFight");
+        for (int t = 0; t < 600 && !(bool)game.Get("PlayerData", "isAC"); t += 5)
+            game.Run("wait 5");
+        // The win screen, and over it RoleAE with the hero's gains (the Changes entry less the hall's roleGrowth).
+        Assert.Contains("btn [click]", game.Run("show UI Root/Main/RoleAE"));
+        game.Run("click UI Root/Main/RoleAE/btn", "wait 3");
+        const string Bars = "UI Root/Main/RoleAE/RoleAbilityExp/Flash/";
+        Assert.Equal("耐力", game.Label(Bars + "item1/name"));
+        Assert.Equal("+4", game.Label(Bars + "item1/num"));
+        Assert.Equal("+0", game.Label(Bars + "item4/num"));
+        Assert.Contains("flash", game.Run("show " + Bars + "item5"));   // shoot is full: its star
+        Assert.Null(game.Get("PlayerData", "roleGrowthResp"));
+        game.Run("click UI Root/Main/RoleAE/RoleAbilityExp/goThroughBtn", "wait 5");
+        Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
+        Assert.Contains("ProtagonistUpgrade", game.Run("show UI Root/Main"));
     }
 
     // ---- the duels (FightPlayers.tackle, headOff, save), called directly ----

@@ -3,9 +3,9 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// J31 the beginner guides, from the hall: the users "guide" (a role at guide step 2), "pupil" and
-/// "starguide" (past the steps, none of the one-time pages seen yet); J32 the platform SDK and
-/// analytics on their stand-ins.
+/// J31 the beginner guides, from the hall: the users "guide" (a role at guide step 2), "guidemap"
+/// (step 4) and "guidetask" (step 6), "pupil" and "starguide" (past the steps, none of the one-time
+/// pages seen yet); J32 the platform SDK and analytics on their stand-ins.
 /// </summary>
 public class GuideTests
 {
@@ -60,6 +60,110 @@ public class GuideTests
         Assert.Equal("选择要上场的球员。", game.Label(G + "Dialog/LabelContent"));
         game.Run("click " + G + "_spriteMask");
         Assert.Equal("Nick Shaw", game.Label(G + "_itemRoot/C1(Clone)/lName"));
+        game.Run("click " + G + "_spriteMask");
+        Assert.Equal("这边是赛场上的球员。", game.Label(G + "Dialog/LabelContent"));
+        // the lineup's fourth card, which the bench card is shown sliding onto
+        game.Run("click " + G + "_spriteMask");
+        Assert.Equal("Tom Hale", game.Label(G + "_itemRoot/LC4/lName"));
+        game.Run("click " + G + "_spriteMask", "click " + G + "_spriteMask", "wait 2");
+        Assert.Equal("你可以自己动手操作一下。", game.Label(G + "Dialog/LabelContent"));
+        Assert.Equal(4, game.Get("PlayerData", "getGuideResp.step"));
+
+        // back in the hall, step 4 takes the team to the map
+        game.Run("click " + G + "_spriteMask", "click UI Root/Main/ChangePlayer/Buttons/back");
+        Assert.StartsWith("新老队员都需要热身", game.Label(G + "Dialog/LabelContent"));
+    }
+
+    [Fact]
+    public void MapGuideLeadsToTheFirstStageThenTheTrainingGuide()
+    {
+        using var game = GameProcess.InHall("guidemap");
+        Assert.StartsWith("新老队员都需要热身", game.Label(G + "Dialog/LabelContent"));
+        game.Run("click " + G + "_spriteMask", "click " + G + "_itemRoot/Challenge", "wait 2");
+        Assert.StartsWith("从这里开始踏上征途", game.Label(G + "Dialog/LabelContent"));
+        game.Run("click " + G + "_spriteMask", "click " + G + "_itemRoot/Oc", "wait 1");
+        Assert.Equal("点击挑战按钮开始挑战第一关。", game.Label(G + "Dialog/LabelContent"));
+        game.Run("click " + G + "_spriteMask");
+        Assert.Equal("Dock Rovers", game.Label("UI Root/Main/GameMap/Raids/_TeamName"));
+        Seed(game);
+        game.Run("click " + G + "_itemRoot/Challenge", "wait 2");
+        Assert.Equal(101, game.Get("PlayerData", "tempData.levelId"));
+        PlayTheMatch(game);
+
+        // the server's reply to the match pushes step 5: the training guide
+        Assert.Equal(5, game.Get("PlayerData", "getGuideResp.step"));
+        Assert.StartsWith("球员的成长需要训练", game.Label(G + "Dialog/LabelContent"));
+        game.Run("click " + G + "_spriteMask", "click " + G + "_itemRoot/TeamManagement");
+        Assert.Equal("选择要训练的球员！", game.Label(G + "Dialog/LabelContent"));
+        game.Run("click " + G + "_spriteMask", "click " + G + "_itemRoot/LC1", "click " + G + "_itemRoot/PlayerStrengthen", "wait 1");
+        Assert.StartsWith("点击球员升级", game.Label(G + "Dialog/LabelContent"));
+        game.Run("click " + G + "_spriteMask", "click " + G + "_itemRoot/btn1", "wait 1");
+        Assert.Equal("请选择要被融合的球员。", game.Label(G + "Dialog/LabelContent"));
+        game.Run("click " + G + "_spriteMask");
+        Assert.Equal("Kai Brook", game.Label(G + "_itemRoot/item0/lName"));
+        // the level-up sends setGuide 6 with it
+        game.Run("click " + G + "_itemRoot/item0", "click " + G + "_itemRoot/levelBtn", "wait 1");
+        Assert.StartsWith("训练之后能力会明显上涨", game.Label(G + "Dialog/LabelContent"));
+        Assert.Equal(6, game.Get("PlayerData", "getGuideResp.step"));
+
+        // back in the hall, step 6 takes the team to its tasks
+        game.Run("click " + G + "_spriteMask", "click UI Root/Main/Player/UpgradeLevel/back", "click UI Root/Main/ChangePlayer/Buttons/back");
+        Assert.StartsWith("不知不觉就完成了一个任务", game.Label(G + "Dialog/LabelContent"));
+    }
+
+    [Fact]
+    public void TaskGuidesLeadToTheSecondStageThenEndWithTheFirstRechargeOffer()
+    {
+        using var game = GameProcess.InHall("guidetask");
+        Assert.StartsWith("不知不觉就完成了一个任务", game.Label(G + "Dialog/LabelContent"));
+        game.Run("click " + G + "_spriteMask", "click " + G + "_itemRoot/Task", "wait 1", "click " + G + "_spriteMask");
+        Assert.Equal("First win", game.Label(G + "_itemRoot/Item1(Clone)/ite/LName"));
+
+        // the claim's reply pushes step 7, which waits while this guide runs; the reward shows
+        game.Run("click " + G + "_itemRoot/Round", "wait 1");
+        Assert.Equal(7, game.Get("PlayerData", "getGuideResp.step"));
+        Assert.Equal("这里是你获得奖励。", game.Label(G + "Dialog/LabelContent"));
+        Assert.Equal("金钱 ×500", game.Label("UI Root/Main/Task/PopReward/UIGrid/item1/item/txt"));
+        game.Run("click " + G + "_itemRoot/BackButton", "wait 1", "click " + G + "_spriteMask", "click " + G + "_itemRoot/Challenge", "wait 2");
+        Assert.Equal("挑战第二关", game.Label(G + "Dialog/LabelContent"));
+        game.Run("click " + G + "_spriteMask", "click " + G + "_itemRoot/Oc", "wait 1", "click " + G + "_spriteMask");
+        Seed(game);
+        game.Run("click " + G + "_itemRoot/Challenge", "wait 2");
+        Assert.Equal(102, game.Get("PlayerData", "tempData.levelId"));
+        PlayTheMatch(game);
+
+        // step 7 after the match: the last task guide sends 9999
+        Assert.StartsWith("又有任务完成了", game.Label(G + "Dialog/LabelContent"));
+        game.Run("click " + G + "_spriteMask", "click " + G + "_itemRoot/Task", "wait 1");
+        Assert.StartsWith("领取奖励，以后靠你自己了", game.Label(G + "Dialog/LabelContent"));
+        game.Run("click " + G + "_spriteMask", "wait 1");
+        Assert.Equal(9999, game.Get("PlayerData", "getGuideResp.step"));
+        Assert.Equal(true, game.Get("PlayerData", "loginInfo.hasReward"));
+        Assert.DoesNotContain("BeginnersGuideDialog", game.Run("show UI Root"));
+
+        // back in the hall, the first-recharge offer the claim's reply flagged pops up in its place
+        game.Run("click UI Root/Main/Task/Buttons/BackButton", "wait 1");
+        Assert.Contains("ButtonYes", game.Run("show UI Root/Main/FirstRecharge"));
+        Assert.DoesNotContain("MainHall", game.Run("show UI Root/Main"));
+        game.Run("click UI Root/Main/FirstRecharge/Buttons/ButtonExit");
+        Assert.Contains("MainHall", game.Run("show UI Root/Main"));
+    }
+
+    /// <summary>Seeds the engine's Random in the game's own context: seed 7 is a win.</summary>
+    static void Seed(GameProcess game)
+    {
+        var t = game.Assemblies.Select(a => a.GetType("UnityEngine.Random")).First(x => x != null);
+        t.GetMethod("InitState", new[] { typeof(int) }).Invoke(null, new object[] { 7 });
+    }
+
+    /// <summary>Starts the match on the screen and plays it to its win screen, then back to Main.</summary>
+    static void PlayTheMatch(GameProcess game)
+    {
+        game.Run("wait 3", "click UI Root/Main/FightStart/startFight");
+        for (int t = 0; t < 600 && !(bool)game.Get("PlayerData", "isAC"); t += 5)
+            game.Run("wait 5");
+        game.Run("wait 5", "click UI Root/Main/FightResult/dynamic/go_btn", "wait 3");
+        Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
     }
 
     [Fact]

@@ -22,7 +22,7 @@ public class MapTests
             game.Run("wait 5");
         game.Run("wait 5");
         Assert.Contains("FightResult", game.Run("show UI Root/Main"));
-        game.Run("click go_btn", "wait 3");
+        game.Run("click UI Root/Main/FightResult/dynamic/go_btn", "wait 3");
         Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
     }
 
@@ -46,7 +46,7 @@ public class MapTests
         game.Run("click " + Map + "buttonL", "wait 1");
 
         // The boss stage costs 36 energy of the 30 the role has; below level 15 there is no sweep.
-        game.Run("click " + Map + "Maps/M1/c/C3/Oc", "click " + Map + "Raids/_Challenge");
+        game.Run("click " + Map + "Maps/M1/c/C3/Oc", "click " + Map + "Raids/Challenge");
         Assert.Contains("体力不足!", game.Run("show UI Root/PanelToast(Clone)"));
         Assert.Contains("can't be clicked", game.Try("click " + Map + "Raids/_RaidsButton"));
         game.Run("click " + Map + "Raids/_BackButton");
@@ -55,7 +55,7 @@ public class MapTests
         Assert.Equal("Dock Rovers", game.Label(Map + "Raids/_TeamName"));
         Assert.Equal("挑战次数10/10", game.Label(Map + "Raids/_Frequency"));
         Seed(game);
-        game.Run("click " + Map + "Raids/_Challenge", "wait 2");
+        game.Run("click " + Map + "Raids/Challenge", "wait 2");
         Assert.Equal("Fight", game.Get("UnityEngine.Application", "loadedLevelName"));
         Assert.Equal(2, game.Get("PlayerData", "tempData.module"));
         Assert.Equal(101, game.Get("PlayerData", "tempData.levelId"));

@@ -21,7 +21,12 @@ public class ShopTests
         Assert.Equal("宝石不足", game.Label("UI Root/PanelToast(Clone)/_LabelMessage"));
         Assert.Equal(500, game.Get("PlayerData", "roleInfo.rmb"));
 
-        game.Run("click " + Mall + "DialogBuy/ButtonCut", "click " + Mall + "DialogBuy/ButtonYes", "wait 1");
+        // a long press keeps counting, up to the day's limit of 5 and down to 1
+        game.Run("press " + Mall + "DialogBuy/ButtonAdd 1");
+        Assert.Equal("1,500", game.Label(Mall + "DialogBuy/Money"));
+        game.Run("press " + Mall + "DialogBuy/ButtonCut 1");
+        Assert.Equal("300", game.Label(Mall + "DialogBuy/Money"));
+        game.Run("click " + Mall + "DialogBuy/ButtonYes", "wait 1");
         Assert.Contains("购买成功", game.Run("show UI Root"));
         Assert.Equal("200", game.Label(Mall + "Page/Labels/RMB"));
         Assert.Equal("今日限购 4件", game.Label(Mall + "Page/Info/Labels/lcount2"));

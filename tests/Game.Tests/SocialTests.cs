@@ -60,7 +60,7 @@ public class SocialTests
         game.Run("click UI Root/Main/FightStart/startFight");
         for (int t = 0; t < 600 && !(bool)game.Get("PlayerData", "isAC"); t += 5)
             game.Try("wait 5");
-        game.Run("wait 2", "click go_btn", "wait 3");
+        game.Run("wait 2", "click UI Root/Main/FightResult/dynamic/go_btn", "wait 3");
         Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
         Assert.Equal("剩余切磋次数 [ffff00]4", game.Label(Info + "Labels/remain"));
         Assert.Equal(4, game.Get("PlayerData", "roleInfo.frFightNum"));
@@ -101,7 +101,7 @@ public class SocialTests
         Assert.Equal("Fight", game.Get("UnityEngine.Application", "loadedLevelName"));
         for (int t = 0; t < 600 && game.Try("show UI Root/Main/FightEnd").Contains("error:"); t += 5)
             game.Try("wait 5");
-        game.Run("click back_btn", "wait 3");
+        game.Run("click UI Root/Main/FightEnd/dynamic/back_btn", "wait 3");
 
         // Back in Main the cup tab is shown, and its rows are the cup mails.
         Assert.Contains("btn1  sprite=\"phb24\"", game.Run("show " + Mail + "dynamic/Buttons"));

@@ -118,7 +118,7 @@ public class StarCraftTests
         game.Run("click UI Root/Main/FightStart/startFight");
         for (int t = 0; t < 600 && !(bool)game.Get("PlayerData", "isAC"); t += 5)
             game.Run("wait 5");
-        game.Run("wait 2", "click go_btn", "wait 3");
+        game.Run("wait 2", "click UI Root/Main/FightResult/dynamic/go_btn", "wait 3");
 
         // Back on the star map: Orion Works is gone, the loot and the new place are shown.
         Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));

@@ -31,14 +31,14 @@ public class TeamTests
         using var game = AtTeam();
         Assert.Equal("替补3/47", game.Label(Team + "Labels/Limit"));
         // No skill badge on a player without a skill (ChangePlayerView.cs:780).
-        Assert.DoesNotContain("Host", game.Run("show " + Team + "CardLeft/L2"));
+        Assert.DoesNotContain("Host", game.Run("show " + Team + "CardLeft/LC2"));
 
-        game.Run("drop " + Bench + "#1 " + Team + "CardLeft/L2", "wait 1");
-        Assert.Equal("Nick Shaw", game.Label(Team + "CardLeft/L2/lName"));
+        game.Run("drop " + Bench + "#1 " + Team + "CardLeft/LC2", "wait 1");
+        Assert.Equal("Nick Shaw", game.Label(Team + "CardLeft/LC2/lName"));
         Assert.Equal("战斗力 565", game.Label(Team + "Labels/Pow"));
 
         game.Run("click " + Team + "Buttons/autoFm", "wait 1");
-        Assert.Equal("Leo Hart", game.Label(Team + "CardLeft/L2/lName"));
+        Assert.Equal("Leo Hart", game.Label(Team + "CardLeft/LC2/lName"));
 
         game.Run("click " + Team + "Buttons/Lineup", "click " + Team + "_LineupGo/Scroll/Line/C2", "wait 1");
         Assert.Equal("当前阵型 4-3-3", game.Label(Team + "Buttons/Lineup/Label"));
@@ -52,7 +52,7 @@ public class TeamTests
     public void SellingALineupPlayerOrTheRolesOwnIsRefused()
     {
         using var game = AtTeam();
-        foreach (var card in new[] { "L1", "L3" })
+        foreach (var card in new[] { "LC1", "LC3" })
         {
             game.Run("click " + Team + "CardLeft/" + card, "click " + Team + "Buttons/CardSell");
             Assert.Contains("替补与非主角球员才能出售！", game.Run("show UI Root/PanelToast(Clone)"));
