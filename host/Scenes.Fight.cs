@@ -71,8 +71,13 @@ public static partial class Scenes
         ballGo.AddComponent<SphereCollider>();
         var ball = Engine.AddComponent<BallFly>(ballGo, b => b.sroot = soccer.transform);
         Engine.AddComponent<SoccerRoot>(soccer, s => s.ball = ball);
-        new GameObject("AGoal").transform.position = new Vector3(-20, 0, 0);
-        new GameObject("BGoal").transform.position = new Vector3(20, 0, 0);
+        var aGoal = new GameObject("AGoal");
+        aGoal.transform.position = new Vector3(-20, 0, 0);
+        var bGoal = new GameObject("BGoal");
+        bGoal.transform.position = new Vector3(20, 0, 0);
+        // BallFly and SkillBase ask these for a PersonAi and take null for "nobody"
+        foreach (var go in new[] { soccer, ballGo, aGoal, bGoal })
+            Engine.Complete(go);
 
         var root = new GameObject("UI Root");
         var main = Path(root, "Main", false);

@@ -333,14 +333,6 @@ public class PersonAi : MonoBehaviour
 
 	void Awake()
 	{
-		// Only a player object carries one. Asked for on the ball, its root or a goal (BallFly's
-		// GetPerson, GetTargetPoint), an engine that adds missing components would put one there: it
-		// goes at once, so the answer stays "nobody".
-		if (gameObject.GetComponents<BallFly>().Length > 0 || gameObject.GetComponents<SoccerRoot>().Length > 0 || name == "Soccer" || name == "AGoal" || name == "BGoal")
-		{
-			DestroyImmediate(this);
-			return;
-		}
 		playAction = new PlayAction(this);
 		moveTarget = transform.position;
 	}

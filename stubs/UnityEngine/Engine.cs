@@ -58,6 +58,12 @@ namespace UnityEngine
         /// <summary>The scene roots, DontDestroyOnLoad ones included (prefab assets are not in the scene).</summary>
         public static List<GameObject> Roots() { return roots.Where(r => !r.isDestroyed).ToList(); }
 
+        /// <summary>
+        /// The host's scene holds all of this object's components: GetComponent of a missing one
+        /// answers null here instead of adding it.
+        /// </summary>
+        public static void Complete(GameObject go) { go.complete = true; }
+
         /// <summary>Input.GetKeyDown(key) is true during the next frame.</summary>
         public static void KeyDown(KeyCode key) { Input.queued.Add(key); }
 

@@ -12,6 +12,7 @@ namespace UnityEngine
         internal bool activeFlag = true;
         internal bool assetFlag;   // root of a prefab asset (Resources.Load): not in the scene
         internal bool keepOnLoad;  // DontDestroyOnLoad
+        internal bool complete;    // Engine.Complete: its scene fixes its components, GetComponent adds none
         string tagName = "Untagged";
         public int layer;
 
@@ -91,14 +92,14 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             if (isDestroyed) return null;
-            return Existing(type) ?? (Engine.CanAdd(type) ? AddComponent(type) : null);
+            return Existing(type) ?? (!complete && Engine.CanAdd(type) ? AddComponent(type) : null);
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(string type)
         {
             foreach (var c in comps) if (!c.isDestroyed && c.GetType().Name == type) return c;
             var t = Engine.FindType(type);
-            return t != null && Engine.CanAdd(t) ? AddComponent(t) : null;
+            return t != null && !complete && Engine.CanAdd(t) ? AddComponent(t) : null;
         }
         public Component[] GetComponents(Type type) { return comps.Where(c => !c.isDestroyed && type.IsInstanceOfType(c)).ToArray(); }
         public T[] GetComponents<T>() { return comps.Where(c => !c.isDestroyed && c is T).Cast<T>().ToArray(); }
