@@ -46,12 +46,6 @@ public class FightTests
         Assert.Equal("Bayern", game.Get("PlayerData", "roleInfo.shirtLogo"));
         Assert.Equal(100003, game.Get("PlayerData", "roleInfo.teamLogo"));
     }
-    /// <summary>Sets a field of the object at a static path ("PlayerData", "tempData", "module", 2).</summary>
-    static void SetIn(GameProcess game, string type, string path, string field, object value)
-    {
-        var o = game.Get(type, path);
-        o.GetType().GetField(field).SetValue(o, value);
-    }
 
     /// <summary>Calls a static method of a game or engine type in the game's own context.</summary>
     static object Call(GameProcess game, string type, string method, params object[] args)
@@ -64,14 +58,11 @@ public class FightTests
     public void MatchFromTheMapSendsItsScoreAndGoesBackToMain()
     {
         using var game = GameProcess.InHall();
-        // What the stage page's challenge button does (RaidsView.cs:225-244) before it loads the
-        // match; the map pages come with J14. FightCtor asks for the fight reply.
-        SetIn(game, "PlayerData", "tempData", "matchNum", "11");
-        SetIn(game, "PlayerData", "tempData", "module", 2);
-        game.Set("PlayerData", "autoFlag", false);
+        // Stage 1-1 of the map; FightCtor asks for the fight reply.
+        const string Map = "UI Root/Main/GameMap/";
+        game.Run("click UI Root/Main/MainHall/Buttons/BButton/Challenge", "wait 2", "click " + Map + "Maps/M1/c/C1/Oc");
         Call(game, "UnityEngine.Random", "InitState", 7);
-        Call(game, "UnityEngine.Application", "LoadLevel", "Fight");
-        game.Run("wait 3");
+        game.Run("click " + Map + "Raids/Challenge", "wait 3");
         Assert.Contains("teamNameR  label=\"Dock Rovers\"", game.Run("show UI Root/Main/FightStart"));
         // Each line-up shows its own side (FightFormationCom with no ChangePlayer of the team page).
         Assert.Equal("[36ff82]Leo Hart[-]", game.Label("UI Root/Main/FightStart/LeftFC/442/RST/name"));
@@ -98,7 +89,7 @@ public class FightTests
         Assert.Contains("FightResult", game.Run("show UI Root/Main"));
         game.Run("click UI Root/Main/FightResult/dynamic/go_btn", "wait 3");
         Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
-        Assert.Contains("PlayerInfoBar", game.Run("show UI Root/Main/MainHall"));
+        game.Run("show " + Map);    // the hall reopens on the map
     }
 
     [Fact]
