@@ -61,6 +61,7 @@ static class Program
             Console.Write(Host.Run(line));
             Console.Out.Flush();
         }
+        Engine.Quit();
         return 0;
     }
 

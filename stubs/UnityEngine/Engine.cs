@@ -58,6 +58,13 @@ namespace UnityEngine
         /// <summary>The scene roots, DontDestroyOnLoad ones included (prefab assets are not in the scene).</summary>
         public static List<GameObject> Roots() { return roots.Where(r => !r.isDestroyed).ToList(); }
 
+        /// <summary>The player quits: OnApplicationQuit goes to every behaviour, as Unity sends it.</summary>
+        public static void Quit()
+        {
+            foreach (var b in behaviours.ToList())
+                if (!b.isDestroyed) Message(b, "OnApplicationQuit");
+        }
+
         /// <summary>
         /// The host's scene holds all of this object's components: GetComponent of a missing one
         /// answers null here instead of adding it.
