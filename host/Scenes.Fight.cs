@@ -16,8 +16,11 @@ public static partial class Scenes
     //   PlayerMode                  hidden; PlayerController._PlayerMode, cloned per player
     //                               (PlayerController.cs:179-184): "Player" [PersonAi, PersonLooks] with
     //     Player/myBall, Player/Skin  PersonAi.myBall, PersonLooks.cs:24
+    //     Player/Shadow [PersonShadow]  the shadow under each player, following it (PersonShadow._Player)
+    //   FightSound [FightSound]     the crowd, louder as the ball nears a goal (FightSound.ballFly)
     // Soccer [SoccerRoot]           BallFly.cs:44,73 GameObject.Find("Soccer"); SoccerRoot.ball
     //   Ball [BallFly, Rigidbody]   PlayerController.ballFly
+    //   BallShadow [BallShadow]     BallFly.shadow, following the ball (BallShadow.footBall)
     // AGoal, BGoal                  PersonAi.enemyGoal (Team1 attacks BGoal); at x = -20 / +20, where
     //                               SoccerRoot.cs:9 counts a goal
     // UI Root/Main [FightMainUI]    PlayerController.fightMainUI; FightMainUI.cs:47 transform.Find("Sprites/Logo1"),
@@ -62,14 +65,17 @@ public static partial class Scenes
         Path(player, "myBall", true);
         Path(player, "Skin", true);
         player.AddComponent<PersonLooks>();
-        player.AddComponent<PersonAi>();
+        var ai = player.AddComponent<PersonAi>();
+        Engine.AddComponent<PersonShadow>(Path(player, "Shadow", true), s => s._Player = ai);
 
         var soccer = new GameObject("Soccer");
         soccer.SetActive(false);
         var ballGo = Path(soccer, "Ball", true);
         ballGo.AddComponent<Rigidbody>();
         ballGo.AddComponent<SphereCollider>();
-        var ball = Engine.AddComponent<BallFly>(ballGo, b => b.sroot = soccer.transform);
+        var ballShadow = Engine.AddComponent<BallShadow>(Path(soccer, "BallShadow", true), s => s.footBall = ballGo.transform);
+        var ball = Engine.AddComponent<BallFly>(ballGo, b => { b.sroot = soccer.transform; b.shadow = ballShadow; });
+        Engine.AddComponent<FightSound>(Path(scripts, "FightSound", true), s => s.ballFly = ballGo);
         Engine.AddComponent<SoccerRoot>(soccer, s => s.ball = ball);
         var aGoal = new GameObject("AGoal");
         aGoal.transform.position = new Vector3(-20, 0, 0);
