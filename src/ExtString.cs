@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using LitJson;
 
@@ -37,39 +36,11 @@ public static class ExtString
     }
 
     /// <summary>
-    /// Copies the public fields and writable properties of t2 onto the same-named members of t
-    /// when the types fit; null values are skipped. Returns t.
+    /// Copies the same-named public fields of t2 onto t, as Tools.CopyData does; returns t.
     /// </summary>
     public static T Merge<T, T2>(this T t, T2 t2)
     {
-        Type from = t2.GetType();
-        foreach (FieldInfo field in t.GetType().GetFields())
-        {
-            FieldInfo src = from.GetField(field.Name);
-            if (src == null || !field.FieldType.IsAssignableFrom(src.FieldType))
-            {
-                continue;
-            }
-            object value = src.GetValue(t2);
-            if (value != null)
-            {
-                field.SetValue(t, value);
-            }
-        }
-        foreach (PropertyInfo prop in t.GetType().GetProperties())
-        {
-            PropertyInfo src = from.GetProperty(prop.Name);
-            if (!prop.CanWrite || src == null || !src.CanRead || !prop.PropertyType.IsAssignableFrom(src.PropertyType))
-            {
-                continue;
-            }
-            object value = src.GetValue(t2, null);
-            if (value != null)
-            {
-                prop.SetValue(t, value, null);
-            }
-        }
-        return t;
+        return Tools.CopyData(t, t2);
     }
 
     /// <summary>
