@@ -38,7 +38,7 @@ public class FightTests
         game.Run("click UI Root/Main/CreateRole/CreateTeam/rightL", "click UI Root/Main/CreateRole/CreateTeam/Logos/CT_btn2");
         // A blank name is sent as typed (CreateRoleCtor.cs:51) and the server refuses it.
         game.Run("type UI Root/Main/CreateRole/CreateTeam/name \"  \"");
-        Assert.Contains("名字不能空！", game.Try("click UI Root/Main/CreateRole/CreateTeam/next") + game.Run("wait 1", "show UI Root"));
+        Assert.Contains("名字不能空！", game.Run("click UI Root/Main/CreateRole/CreateTeam/next") + game.Run("wait 1", "show UI Root"));
         Assert.Equal("Login", game.Get("UnityEngine.Application", "loadedLevelName"));
         game.Run("type UI Root/Main/CreateRole/CreateTeam/name Harbour Kings", "click UI Root/Main/CreateRole/CreateTeam/next", "wait 3");
         Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));

@@ -59,7 +59,7 @@ public class SocialTests
         // back (a loss leads to the defeat screen's pages).
         game.Run("click UI Root/Main/FightStart/startFight");
         for (int t = 0; t < 600 && !(bool)game.Get("PlayerData", "isAC"); t += 5)
-            game.Try("wait 5");
+            game.Run("wait 5");
         game.Run("wait 2", "click UI Root/Main/FightResult/dynamic/go_btn", "wait 3");
         Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
         Assert.Equal("剩余切磋次数 [ffff00]4", game.Label(Info + "Labels/remain"));
@@ -100,7 +100,7 @@ public class SocialTests
         game.Run("click UI Root/Main/MainHall/MailButton", "click " + Mail + "dynamic/Buttons/btn1", "click " + MailRows + "item0/btnR");
         Assert.Equal("Fight", game.Get("UnityEngine.Application", "loadedLevelName"));
         for (int t = 0; t < 600 && game.Try("show UI Root/Main/FightEnd").Contains("error:"); t += 5)
-            game.Try("wait 5");
+            game.Run("wait 5");
         game.Run("click UI Root/Main/FightEnd/dynamic/back_btn", "wait 3");
 
         // Back in Main the cup tab is shown, and its rows are the cup mails.
