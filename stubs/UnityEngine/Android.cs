@@ -1,13 +1,11 @@
 // Stand-in for Unity's Android bridge; "currentActivity" stands in for the platform SDK (sign-in answers, payment never completes).
-using System;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
-        internal readonly string className;
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        public AndroidJavaObject(string className, params object[] args) { }
 
         /// <summary>Records the call; login/loginQQ/loginWX sign in Engine.SignInUser and answer next frame.</summary>
         public void Call(string methodName, params object[] args)
@@ -15,19 +13,12 @@ namespace UnityEngine
             Engine.AndroidCalls.Add(methodName);
             if (methodName == "login" || methodName == "loginQQ" || methodName == "loginWX") SignIn();
         }
-        public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return default(T); }
-        public void CallStatic(string methodName, params object[] args) { Engine.AndroidCalls.Add(methodName); }
-        public T CallStatic<T>(string methodName, params object[] args) { Engine.AndroidCalls.Add(methodName); return default(T); }
-        public T Get<T>(string fieldName) { return default(T); }
-        public void Set<T>(string fieldName, T value) { }
         public T GetStatic<T>(string fieldName)
         {
             if (fieldName == "currentActivity" && typeof(T).IsAssignableFrom(typeof(AndroidJavaObject)))
                 return (T)(object)new AndroidJavaObject("currentActivity");
             return default(T);
         }
-        public void SetStatic<T>(string fieldName, T value) { }
-        public void Dispose() { }
 
         /// <summary>The SDK's answer: SendMessage("SDKLogin", user) to the object holding a SignUpView, on the next frame; no user (null) never answers.</summary>
         static void SignIn()

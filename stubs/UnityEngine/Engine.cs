@@ -99,7 +99,7 @@ namespace UnityEngine
                 if (Runs(b) && !b.started)
                 {
                     b.started = true;
-                    if (CallMethod(b, "Start", null, false, out _) is IEnumerator e) StartCoroutine(b, e, null);
+                    if (CallMethod(b, "Start", null, false, out _) is IEnumerator e) StartCoroutine(b, e);
                 }
             foreach (var b in list) if (Runs(b) && b.started) Message(b, "FixedUpdate");
             foreach (var rb in bodies.ToList()) if (!rb.isDestroyed && rb.go.activeInHierarchy) rb.Step(Time.deltaTime);
@@ -176,7 +176,6 @@ namespace UnityEngine
             foreach (var r in roots.ToList()) if (!r.keepOnLoad) DestroyGameObject(r);
             Application.loadedLevelName = name;
             int index = LevelIndex(name);
-            Time.levelStart = Time.time;
             Guard(() => SceneLoader?.Invoke(name));
             foreach (var b in behaviours.ToList())
                 if (!b.isDestroyed && b.go.activeInHierarchy) CallMethod(b, "OnLevelWasLoaded", index, true, out _);
@@ -263,8 +262,7 @@ namespace UnityEngine
             if (type == typeof(Transform)) return g.tr;
             if (!CanAdd(type)) throw new ArgumentException("AddComponent: " + type + " is not a concrete component type");
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var rt in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (rt != null && g.Existing(rt) == null && CanAdd(rt)) AddComponent(g, rt);
+                if (req.m_Type0 != null && g.Existing(req.m_Type0) == null && CanAdd(req.m_Type0)) AddComponent(g, req.m_Type0);
             var c = NewComponent(type, g);
             setFields?.Invoke(c);
             Fill(c);
@@ -457,7 +455,7 @@ namespace UnityEngine
         }
 
         // ---- coroutines and invokes ----
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("StartCoroutine: routine is null");
             if (owner.isDestroyed || owner.go == null || !owner.go.activeInHierarchy)
@@ -465,7 +463,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, root = routine, methodName = methodName };
+            var c = new Coroutine { owner = owner, root = routine };
             c.stack.Push(routine);
             owner.coroutines.Add(c);
             coroutines.Add(c);

@@ -7,18 +7,14 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
-
     public class Object
     {
         static int nextId;
         readonly int instanceId = ++nextId;
         string objName = string.Empty;
         internal bool isDestroyed;
-        public HideFlags hideFlags;
 
         public virtual string name { get { return objName; } set { objName = value ?? string.Empty; } }
-        public int GetInstanceID() { return instanceId; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override int GetHashCode() { return instanceId; }
         public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && !Alive(this)); }
@@ -35,16 +31,14 @@ namespace UnityEngine
 
         // ---- Instantiate ----
         /// <summary>Clones a GameObject tree (or the tree holding a component) into the scene as "name(Clone)".</summary>
-        public static Object Instantiate(Object original) { return Instantiate(original, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate(original, (Vector3?)position, rotation); }
-        static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
+        public static Object Instantiate(Object original)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-            if (original is GameObject go) return Cloner.CloneTree(go, null, position, rotation);
+            if (original is GameObject go) return Cloner.CloneTree(go, null);
             if (original is Component c)
             {
                 var map = new Dictionary<Object, Object>();
-                Cloner.CloneTree(c.gameObject, map, position, rotation);
+                Cloner.CloneTree(c.gameObject, map);
                 return map[c];
             }
             var copy = original is Material mat ? new Material(mat) : (Object)original.MemberwiseCloneObject();
@@ -66,8 +60,7 @@ namespace UnityEngine
             if (obj is GameObject || obj is Component) Engine.ScheduleDestroy(obj, t);
             else obj.isDestroyed = true;
         }
-        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        public static void DestroyImmediate(Object obj)
         {
             if (!Alive(obj)) return;
             if (obj is GameObject g) Engine.DestroyGameObject(g);
@@ -79,33 +72,18 @@ namespace UnityEngine
             GameObject g = target as GameObject ?? (target as Component)?.gameObject;
             if (g != null) g.transform.root.gameObject.keepOnLoad = true;
         }
-
-        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            var list = new List<Object>();
-            foreach (var root in Engine.Roots())
-                foreach (var g in root.SelfAndDescendants())
-                {
-                    if (!g.activeInHierarchy) continue;
-                    if (type.IsInstanceOfType(g)) list.Add(g);
-                    foreach (var c in g.comps) if (type.IsInstanceOfType(c) && !c.isDestroyed) list.Add(c);
-                }
-            return list.ToArray();
-        }
     }
 
     /// <summary>Copies a GameObject tree with its components; references into the tree are pointed at the copy.</summary>
     static class Cloner
     {
-        public static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map, Vector3? position, Quaternion? rotation)
+        public static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
             map = map ?? new Dictionary<Object, Object>();
             GameObject clone = Copy(src, null, map);
             clone.name = src.name + "(Clone)";
-            clone.transform.localPosition = position ?? src.transform.position;
-            clone.transform.localRotation = rotation ?? src.transform.rotation;
+            clone.transform.localPosition = src.transform.position;
+            clone.transform.localRotation = src.transform.rotation;
             foreach (var pair in map.ToList())
                 if (pair.Key is Component sc) CopyFields(sc, (Component)pair.Value, map);
             Engine.Sync(clone);
@@ -173,23 +151,14 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
+    public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type t) { m_Type0 = t; }
-        public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
-        public RequireComponent(Type t, Type t1, Type t2) { m_Type0 = t; m_Type1 = t1; m_Type2 = t2; }
     }
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
-
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 }

@@ -10,11 +10,9 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         byte[] data = new byte[0];
-        public TextAsset() { }
         internal TextAsset(string name, byte[] bytes) { this.name = name; data = bytes ?? new byte[0]; }
         internal TextAsset(string name, string text) : this(name, Encoding.UTF8.GetBytes(text ?? "")) { }
         public string text { get { return Text.Decode(data); } }
-        public byte[] bytes { get { return data; } }
         public override string ToString() { return text; }
     }
 
@@ -69,19 +67,15 @@ namespace UnityEngine
             return result;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-        public static Object[] LoadAll(string path, Type type)
+        public static T[] LoadAll<T>(string path) where T : Object
         {
             string dir = Path.Combine(Engine.AssetsPath, "Resources", path ?? "");
-            if (!Directory.Exists(dir)) return new Object[0];
+            if (!Directory.Exists(dir)) return new T[0];
             return Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta"))
-                .Select(f => Load((path + "/" + Path.GetFileNameWithoutExtension(f)).Trim('/'), type))
-                .Where(o => o != null && type.IsInstanceOfType(o)).ToArray();
+                .Select(f => Load((path + "/" + Path.GetFileNameWithoutExtension(f)).Trim('/'), typeof(T))).OfType<T>().ToArray();
         }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { doneFlag = true }; }
-        public static void UnloadAsset(Object asset) { }
 
         static string FindFile(string path)
         {

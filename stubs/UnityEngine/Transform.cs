@@ -1,13 +1,10 @@
 // Stand-in for Unity's Transform: the parent/child tree, plain positions (world = parent's world + local), Find by path.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public enum Space { World = 0, Self = 1 }
-
     public class Transform : Component, IEnumerable
     {
         [EngineState] internal Transform parentT;
@@ -15,40 +12,30 @@ namespace UnityEngine
         internal Vector3 localPositionV;
         internal Quaternion localRotationQ = Quaternion.identity;
         internal Vector3 localScaleV = Vector3.one;
-        public bool hasChanged;
 
         // ---- tree ----
-        public Transform parent { get { return parentT; } set { SetParent(value, true); } }
-        public void SetParent(Transform p) { SetParent(p, true); }
-        public void SetParent(Transform p, bool worldPositionStays)
+        /// <summary>Setting it keeps the world position and rotation.</summary>
+        public Transform parent
         {
-            if (p == parentT || go == null || go.isDestroyed) return;
-            for (var a = p; a != null; a = a.parentT) if (a == this) return; // would make a loop
-            Vector3 wp = position; Quaternion wr = rotation;
-            bool wasRootAsset = parentT == null && go.assetFlag;
-            if (parentT != null) parentT.children.Remove(this); else Engine.roots.Remove(go);
-            parentT = p;
-            if (p != null) { p.children.Add(this); go.assetFlag = false; }
-            else if (!wasRootAsset) Engine.roots.Add(go);
-            if (worldPositionStays) { position = wp; rotation = wr; }
-            hasChanged = true;
-            Engine.Sync(go);
+            get { return parentT; }
+            set
+            {
+                if (value == parentT || go == null || go.isDestroyed) return;
+                for (var a = value; a != null; a = a.parentT) if (a == this) return; // would make a loop
+                Vector3 wp = position; Quaternion wr = rotation;
+                bool wasRootAsset = parentT == null && go.assetFlag;
+                if (parentT != null) parentT.children.Remove(this); else Engine.roots.Remove(go);
+                parentT = value;
+                if (value != null) { value.children.Add(this); go.assetFlag = false; }
+                else if (!wasRootAsset) Engine.roots.Add(go);
+                position = wp; rotation = wr;
+                Engine.Sync(go);
+            }
         }
         public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
-        public void DetachChildren() { foreach (var c in children.ToList()) c.parent = null; }
-        public int GetSiblingIndex() { return parentT != null ? parentT.children.IndexOf(this) : Engine.roots.IndexOf(go); }
-        public void SetSiblingIndex(int i)
-        {
-            if (parentT == null) return;
-            parentT.children.Remove(this);
-            parentT.children.Insert(Math.Max(0, Math.Min(i, parentT.children.Count)), this);
-        }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         /// <summary>Finds a child by "a/b/c" path; missing parts are created as blank active objects.</summary>
         public Transform Find(string path)
@@ -89,13 +76,13 @@ namespace UnityEngine
         }
 
         // ---- position, rotation, scale ----
-        public Vector3 localPosition { get { return localPositionV; } set { localPositionV = value; hasChanged = true; } }
+        public Vector3 localPosition { get { return localPositionV; } set { localPositionV = value; } }
         public Vector3 position
         {
             get { return parentT == null ? localPositionV : parentT.position + localPositionV; }
             set { localPosition = parentT == null ? value : value - parentT.position; }
         }
-        public Quaternion localRotation { get { return localRotationQ; } set { localRotationQ = value; hasChanged = true; } }
+        public Quaternion localRotation { get { return localRotationQ; } set { localRotationQ = value; } }
         public Quaternion rotation
         {
             get { return parentT == null ? localRotationQ : parentT.rotation * localRotationQ; }
@@ -103,38 +90,9 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotationQ.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 localScale { get { return localScaleV; } set { localScaleV = value; hasChanged = true; } }
+        public Vector3 localScale { get { return localScaleV; } set { localScaleV = value; } }
         public Vector3 lossyScale { get { return parentT == null ? localScaleV : Vector3.Scale(parentT.lossyScale, localScaleV); } }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-        public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-
-        public void Translate(Vector3 v) { Translate(v, Space.Self); }
-        public void Translate(Vector3 v, Space space) { position += space == Space.Self ? rotation * v : v; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Translate(float x, float y, float z, Space space) { Translate(new Vector3(x, y, z), space); }
-        public void Translate(Vector3 v, Transform relativeTo) { position += relativeTo != null ? relativeTo.rotation * v : v; }
-        public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
-        public void Rotate(Vector3 euler, Space space)
-        {
-            var q = Quaternion.Euler(euler);
-            if (space == Space.Self) localRotation = localRotationQ * q; else rotation = q * rotation;
-        }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-        public void Rotate(float x, float y, float z, Space space) { Rotate(new Vector3(x, y, z), space); }
-        public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-        public void Rotate(Vector3 axis, float angle, Space space)
-        {
-            var q = Quaternion.AngleAxis(angle, axis);
-            if (space == Space.Self) localRotation = localRotationQ * q; else rotation = q * rotation;
-        }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            var q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
         public void LookAt(Transform target) { if (target != null) LookAt(target.position, Vector3.up); }
         public void LookAt(Transform target, Vector3 worldUp) { if (target != null) LookAt(target.position, worldUp); }
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
@@ -143,11 +101,5 @@ namespace UnityEngine
             var d = worldPosition - position;
             if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, worldUp);
         }
-        // Points compose the same plain way as positions: offset by this transform's world position.
-        public Vector3 TransformPoint(Vector3 p) { return position + p; }
-        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
-        public Vector3 InverseTransformPoint(Vector3 p) { return p - position; }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
     }
 }

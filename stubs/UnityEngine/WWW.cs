@@ -5,13 +5,12 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Sockets;
-using System.Text;
 using System.Text.Json;
 using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient http = new HttpClient(new HttpClientHandler
         {
@@ -31,8 +30,6 @@ namespace UnityEngine
         public string url { get; private set; }
 
         public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url ?? "";
@@ -47,21 +44,14 @@ namespace UnityEngine
         }
 
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
-        public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s ?? ""); }
 
         public bool isDone { get { return done; } }
         public float progress { get { return done ? 1f : 0.5f; } }
-        public float uploadProgress { get { return done ? 1f : 0.5f; } }
         public string error { get { return done ? err : null; } }
         public byte[] bytes { get { return done ? data ?? new byte[0] : new byte[0]; } }
-        public int size { get { return bytes.Length; } }
         public string text { get { return done ? Text.Decode(data) : string.Empty; } }
         /// <summary>Header names upper-case as Unity 4 gives them, plus "STATUS" with the status line.</summary>
         public Dictionary<string, string> responseHeaders { get { return done ? headers : new Dictionary<string, string>(); } }
-        public Texture2D texture { get { return new Texture2D(4, 4); } }
-        public AudioClip audioClip { get { return new AudioClip(); } }
 
         /// <summary>The stand-in's bundle format: one JSON object from asset name to its text.</summary>
         public AssetBundle assetBundle
@@ -74,8 +64,6 @@ namespace UnityEngine
                 return bundle;
             }
         }
-
-        public void Dispose() { }
 
         async Task Fetch(byte[] postData, Dictionary<string, string> reqHeaders)
         {
@@ -142,19 +130,10 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Nothing reads a form back (the game posts its own bytes), so fields are not kept.</summary>
     public class WWWForm
     {
-        readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-        readonly Dictionary<string, string> hs = new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } };
-        public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-        public void AddBinaryData(string fieldName, byte[] contents) { AddField(fieldName, Encoding.UTF8.GetString(contents ?? new byte[0])); }
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType = null) { AddBinaryData(fieldName, contents); }
-        public Dictionary<string, string> headers { get { return hs; } }
-        public byte[] data
-        {
-            get { return Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value)))); }
-        }
+        public void AddField(string fieldName, string value) { }
     }
 
     /// <summary>A bundle is a file holding one JSON object from asset name to text; every asset is a TextAsset.</summary>
@@ -179,20 +158,7 @@ namespace UnityEngine
             catch (JsonException) { return null; }
         }
 
-        public static AssetBundle CreateFromMemoryImmediate(byte[] binary) { return Parse(binary, "memory"); }
-        public static AssetBundle CreateFromFile(string path) { return File.Exists(path) ? Parse(File.ReadAllBytes(path), Path.GetFileNameWithoutExtension(path)) : null; }
-
-        public Object mainAsset { get { return assets.FirstOrDefault(); } }
-        public bool Contains(string name) { return assets.Any(a => a.name == name); }
-        public Object Load(string name) { return Load(name, typeof(Object)); }
-        public Object Load(string name, Type type) { return assets.FirstOrDefault(a => a.name == name && type.IsInstanceOfType(a)); }
-        public T Load<T>(string name) where T : Object { return Load(name, typeof(T)) as T; }
-        public Object LoadAsset(string name) { return Load(name); }
-        public Object LoadAsset(string name, Type type) { return Load(name, type); }
-        public Object[] LoadAll() { return LoadAll(typeof(Object)); }
         public Object[] LoadAll(Type type) { return assets.Where(type.IsInstanceOfType).Cast<Object>().ToArray(); }
-        public Object[] LoadAllAssets() { return LoadAll(); }
-        public Object[] LoadAllAssets(Type type) { return LoadAll(type); }
         public void Unload(bool unloadAllLoadedObjects) { if (unloadAllLoadedObjects) foreach (var a in assets) a.isDestroyed = true; }
     }
 }
