@@ -27,11 +27,19 @@ public class StartTests
     }
 
     [Fact]
-    public void RefusedSignInShowsItsToast()
+    public void RefusedSignInShowsItsToastOrTheUpdateDialog()
     {
-        using var game = new GameProcess(user: "");
-        game.Run("wait 6");
-        Assert.Contains("登录失败1.0.8", game.Run("show UI Root"));
+        using (var game = new GameProcess(user: ""))
+        {
+            game.Run("wait 6");
+            Assert.Contains("登录失败1.0.8", game.Run("show UI Root"));
+        }
+        using (var game = new GameProcess(user: "outdated"))
+        {
+            game.Run("wait 6");
+            Assert.Contains("UpdateVersionDialog", game.Run("show UI Root/Main/Login"));
+            Assert.DoesNotContain("PanelToast", game.Run("show UI Root"));
+        }
     }
 
     [Fact]
