@@ -54,11 +54,6 @@ public static class Host
         CommParameter.ServerMasterIP = server;
         CommParameter.ServerIPSELF = server;
         CommParameter.ServerResouseIP = resources;
-        // AssetBundleLoader caches the resource address built from ServerResouseIP on first use;
-        // a fresh process would not have it yet.
-        var cache = typeof(AssetBundleLoader).GetField("getAssetPath", BindingFlags.NonPublic | BindingFlags.Static);
-        if (cache != null) cache.SetValue(null, string.Empty);
-
         Engine.SignInUser = user;
         Engine.SceneLoader = Scenes.Build;
         Engine.LoadFirstScene(FirstScene);

@@ -353,7 +353,7 @@ public class GameServer
         return Directory.Exists(dir) ? dir : null;
     }
 
-    /// <summary>The data file of a request (the user's own first), with {self}, {nowMs} and {localNowMs} filled in; null if none.</summary>
+    /// <summary>The data file of a request (the user's own first), with {self} and {localNowMs} filled in; null if none.</summary>
     JsonData Load(string name, string user)
     {
         if (name.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || name.StartsWith(".")) return null;
@@ -363,7 +363,6 @@ public class GameServer
         if (!File.Exists(file)) return null;
         string text = File.ReadAllText(file, Encoding.UTF8)
             .Replace("{self}", Url)
-            .Replace("\"{nowMs}\"", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString())
             .Replace("\"{localNowMs}\"", (DateTimeOffset.UtcNow + DateTimeOffset.Now.Offset - TimeSpan.FromHours(8)).ToUnixTimeMilliseconds().ToString());
         return JsonMapper.ToObject(text);
     }

@@ -13,7 +13,7 @@ namespace UnityEngine
         // ---- the host's side ----
         /// <summary>Set by the host: builds the named scene's roots and components.</summary>
         public static Action<string> SceneLoader;
-        /// <summary>Who the platform SDK's login signs in; null or empty makes the sign-in fail.</summary>
+        /// <summary>Who the platform SDK's login signs in; with null it never answers.</summary>
         public static string SignInUser;
         /// <summary>Debug.Log output on stderr.</summary>
         public static bool Verbose;

@@ -12,7 +12,6 @@ static class Fresh
     public static void Start()
     {
         Engine.Reset();
-        Engine.LastException = null;
     }
 
     /// <summary>Runs frames until the condition holds, the network included; fails after the game time given.</summary>
