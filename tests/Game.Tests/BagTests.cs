@@ -7,19 +7,7 @@ public class BagTests
     const string Growth = "UI Root/Main/ProtagonistUpgrade/";
     const string Tactics = "UI Root/Main/Tactics/";
 
-    static void SetRole(GameProcess game, string field, object value)
-    {
-        object role = game.Get("PlayerData", "roleInfo");
-        role.GetType().GetField(field).SetValue(role, value);
-    }
 
-    static int ItemNum(GameProcess game, int tid)
-    {
-        foreach (object item in (System.Collections.IEnumerable)game.Get("PlayerData", "roleInfo.items"))
-            if ((int)item.GetType().GetField("tid").GetValue(item) == tid)
-                return (int)item.GetType().GetField("num").GetValue(item);
-        return 0;
-    }
 
     [Fact]
     public void BagSellsACardUsesAnItemAndClaimsAPlayer()
@@ -49,7 +37,7 @@ public class BagTests
         game.Run("click " + Bag + "dynamic/rightContent3/btnRight");
         Assert.Equal("[0498ff]Vic Lane", game.Label(Bag + "pop/PopPlayer/dynamic/nameTxt"));
         Assert.Equal(15, game.Get("PlayerData", "roleInfo.players.Count"));
-        Assert.Equal(50, ItemNum(game, 14));
+        Assert.Equal(50, game.ItemNum(14));
         Assert.Equal("10/50", game.Label(Bag + "dynamic/numItemTxt"));
     }
 
@@ -58,12 +46,12 @@ public class BagTests
     {
         using var game = GameProcess.InHall();
         game.Run("click UI Root/Main/MainHall/Buttons/BButton/Backpack");
-        SetRole(game, "energy", 100);
+        game.SetRole("energy", 100);
         game.Run("click " + Bag + "dynamic/btn/btn1", "click " + Bag + "dynamic/Scroll View/UIGrid/item1");
         Assert.Contains("球队能量已满，请消耗部分后再试!", game.Run("click " + Bag + "dynamic/rightContent1/btnRight", "show UI Root"));
         Assert.Equal("×3", game.Label(Bag + "dynamic/rightContent1/numTxt"));
 
-        SetRole(game, "bagLimit", 10);
+        game.SetRole("bagLimit", 10);
         game.Run("click " + Bag + "dynamic/btn/btn3");
         Assert.Contains("背包或替补球员已满，请整理后再试！", game.Run("click " + Bag + "dynamic/rightContent3/btnRight", "show UI Root"));
         Assert.Equal(14, game.Get("PlayerData", "roleInfo.players.Count"));

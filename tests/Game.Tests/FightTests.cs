@@ -47,13 +47,6 @@ public class FightTests
         Assert.Equal(100003, game.Get("PlayerData", "roleInfo.teamLogo"));
     }
 
-    /// <summary>Calls a static method of a game or engine type in the game's own context.</summary>
-    static object Call(GameProcess game, string type, string method, params object[] args)
-    {
-        var t = game.Assemblies.Select(a => a.GetType(type)).First(x => x != null);
-        return t.GetMethod(method, args.Select(a => a.GetType()).ToArray()).Invoke(null, args);
-    }
-
     [Fact]
     public void MatchFromTheMapSendsItsScoreAndGoesBackToMain()
     {
@@ -61,16 +54,14 @@ public class FightTests
         // Stage 1-1 of the map; FightCtor asks for the fight reply.
         const string Map = "UI Root/Main/GameMap/";
         game.Run("click UI Root/Main/MainHall/Buttons/BButton/Challenge", "wait 2", "click " + Map + "Maps/M1/c/C1/Oc");
-        Call(game, "UnityEngine.Random", "InitState", 7);
+        game.Seed(7);
         game.Run("click " + Map + "Raids/Challenge", "wait 3");
         Assert.Contains("teamNameR  label=\"Dock Rovers\"", game.Run("show UI Root/Main/FightStart"));
         // Each line-up shows its own side (FightFormationCom with no ChangePlayer of the team page).
         Assert.Equal("[36ff82]Leo Hart[-]", game.Label("UI Root/Main/FightStart/LeftFC/442/RST/name"));
         Assert.Equal("[36ff82]Hal Crow[-]", game.Label("UI Root/Main/FightStart/RightFC/442/RST/name"));
-        game.Run("click UI Root/Main/FightStart/startFight");
         // The result screens open once the fightResult reply (ac) has come.
-        for (int t = 0; t < 600 && !(bool)game.Get("PlayerData", "isAC"); t += 5)
-            game.Run("wait 5");
+        game.PlayToResult();
         Assert.True((bool)game.Get("PlayerData", "isAC"));
 
         // Every fragment was played; each goal is a save the keeper lost.
@@ -99,10 +90,9 @@ public class FightTests
         using var game = GameProcess.InHall("grower");
         const string Map = "UI Root/Main/GameMap/";
         game.Run("click UI Root/Main/MainHall/Buttons/BButton/Challenge", "wait 2", "click " + Map + "Maps/M1/c/C1/Oc");
-        Call(game, "UnityEngine.Random", "InitState", 7);
-        game.Run("click " + Map + "Raids/Challenge", "wait 3", "click UI Root/Main/FightStart/startFight");
-        for (int t = 0; t < 600 && !(bool)game.Get("PlayerData", "isAC"); t += 5)
-            game.Run("wait 5");
+        game.Seed(7);
+        game.Run("click " + Map + "Raids/Challenge", "wait 3");
+        game.PlayToResult();
         // The win screen, and over it RoleAE with the hero's gains (the Changes entry less the hall's roleGrowth).
         Assert.Contains("btn [click]", game.Run("show UI Root/Main/RoleAE"));
         game.Run("click UI Root/Main/RoleAE/btn", "wait 3");

@@ -68,6 +68,32 @@ sealed class GameProcess : AssemblyLoadContext, IDisposable
         return go.GetComponent("UILabel").text;
     }
 
+    /// <summary>Seeds the engine's Random in the game's own context (seed 7 wins the matches the tests play).</summary>
+    public void Seed(int seed) => Type("UnityEngine.Random").GetMethod("InitState").Invoke(null, new object[] { seed });
+
+    /// <summary>Starts the match on the screen and plays on until the fightResult reply (isAC) has come.</summary>
+    public void PlayToResult()
+    {
+        Run("click UI Root/Main/FightStart/startFight");
+        for (int t = 0; t < 600 && !(bool)Get("PlayerData", "isAC"); t += 5)
+            Run("wait 5");
+    }
+
+    /// <summary>How many of the item tid the role holds.</summary>
+    public int ItemNum(int tid)
+    {
+        foreach (dynamic item in (System.Collections.IEnumerable)Get("PlayerData", "roleInfo.items"))
+            if (item.tid == tid) return item.num;
+        return 0;
+    }
+
+    /// <summary>Sets a field of PlayerData.roleInfo.</summary>
+    public void SetRole(string field, object value)
+    {
+        object role = Get("PlayerData", "roleInfo");
+        role.GetType().GetField(field).SetValue(role, value);
+    }
+
     public void Set(string type, string field, object value) => Type(type).GetField(field).SetValue(null, value);
 
     Type Type(string name) => Assemblies.Select(a => a.GetType(name)).First(t => t != null);

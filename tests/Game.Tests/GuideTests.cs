@@ -85,7 +85,7 @@ public class GuideTests
         Assert.Equal("点击挑战按钮开始挑战第一关。", game.Label(G + "Dialog/LabelContent"));
         game.Run("click " + G + "_spriteMask");
         Assert.Equal("Dock Rovers", game.Label("UI Root/Main/GameMap/Raids/_TeamName"));
-        Seed(game);
+        game.Seed(7);
         game.Run("click " + G + "_itemRoot/Challenge", "wait 2");
         Assert.Equal(101, game.Get("PlayerData", "tempData.levelId"));
         PlayTheMatch(game);
@@ -127,7 +127,7 @@ public class GuideTests
         game.Run("click " + G + "_itemRoot/BackButton", "wait 1", "click " + G + "_spriteMask", "click " + G + "_itemRoot/Challenge", "wait 2");
         Assert.Equal("挑战第二关", game.Label(G + "Dialog/LabelContent"));
         game.Run("click " + G + "_spriteMask", "click " + G + "_itemRoot/Oc", "wait 1", "click " + G + "_spriteMask");
-        Seed(game);
+        game.Seed(7);
         game.Run("click " + G + "_itemRoot/Challenge", "wait 2");
         Assert.Equal(102, game.Get("PlayerData", "tempData.levelId"));
         PlayTheMatch(game);
@@ -149,19 +149,11 @@ public class GuideTests
         Assert.Contains("MainHall", game.Run("show UI Root/Main"));
     }
 
-    /// <summary>Seeds the engine's Random in the game's own context: seed 7 is a win.</summary>
-    static void Seed(GameProcess game)
-    {
-        var t = game.Assemblies.Select(a => a.GetType("UnityEngine.Random")).First(x => x != null);
-        t.GetMethod("InitState", new[] { typeof(int) }).Invoke(null, new object[] { 7 });
-    }
-
     /// <summary>Starts the match on the screen and plays it to its win screen, then back to Main.</summary>
     static void PlayTheMatch(GameProcess game)
     {
-        game.Run("wait 3", "click UI Root/Main/FightStart/startFight");
-        for (int t = 0; t < 600 && !(bool)game.Get("PlayerData", "isAC"); t += 5)
-            game.Run("wait 5");
+        game.Run("wait 3");
+        game.PlayToResult();
         game.Run("wait 5", "click UI Root/Main/FightResult/dynamic/go_btn", "wait 3");
         Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
     }

@@ -122,7 +122,7 @@ public class HallTests
         Assert.Equal("钻石x50", game.Label(Sign + "Element/RMB/Item/item/txt"));
         Assert.Contains("Energy Drink\"\n                Active", page);
         Assert.Contains("ReceiveButton  sprite=\"rwl3\" [click]", page);
-        Assert.Equal(4, ItemNum(game, 2001));   // today's reward came with the sign reply
+        Assert.Equal(4, game.ItemNum(2001));   // today's reward came with the sign reply
 
         game.Run("click " + Sign + "Buttons/ReceiveButton");
         Assert.Contains("领取完成！", game.Run("show UI Root"));
@@ -134,10 +134,4 @@ public class HallTests
         Assert.Contains("\n  Registry\n", game.Run("show UI Root/Main"));
     }
 
-    static int ItemNum(GameProcess game, int tid)
-    {
-        foreach (dynamic item in (IEnumerable)game.Get("PlayerData", "roleInfo.items"))
-            if (item.tid == tid) return item.num;
-        return 0;
-    }
 }

@@ -7,19 +7,11 @@ public class MapTests
     const string Map = "UI Root/Main/GameMap/";
     const string Rank = "UI Root/Main/Rank/_Page1/";
 
-    /// <summary>Seeds the engine's Random in the game's own context: seed 7 is a win.</summary>
-    static void Seed(GameProcess game)
-    {
-        var t = game.Assemblies.Select(a => a.GetType("UnityEngine.Random")).First(x => x != null);
-        t.GetMethod("InitState", new[] { typeof(int) }).Invoke(null, new object[] { 7 });
-    }
-
     /// <summary>Starts the match on the screen and plays it to its win screen, then back to Main.</summary>
     static void PlayTheMatch(GameProcess game)
     {
-        game.Run("wait 3", "click UI Root/Main/FightStart/startFight");
-        for (int t = 0; t < 600 && !(bool)game.Get("PlayerData", "isAC"); t += 5)
-            game.Run("wait 5");
+        game.Run("wait 3");
+        game.PlayToResult();
         game.Run("wait 5");
         Assert.Contains("FightResult", game.Run("show UI Root/Main"));
         game.Run("click UI Root/Main/FightResult/dynamic/go_btn", "wait 3");
@@ -54,7 +46,7 @@ public class MapTests
         game.Run("click " + Map + "Maps/M1/c/C1/Oc");
         Assert.Equal("Dock Rovers", game.Label(Map + "Raids/_TeamName"));
         Assert.Equal("挑战次数10/10", game.Label(Map + "Raids/_Frequency"));
-        Seed(game);
+        game.Seed(7);
         game.Run("click " + Map + "Raids/Challenge", "wait 2");
         Assert.Equal("Fight", game.Get("UnityEngine.Application", "loadedLevelName"));
         Assert.Equal(2, game.Get("PlayerData", "tempData.module"));
@@ -115,7 +107,7 @@ public class MapTests
         game.Run("click " + Rank + "Buttons/BackButton", "click UI Root/Main/MainHall/Buttons/BButton/Qualifying", "wait 5");
         Assert.Equal("[i]59:55[-]", game.Label(Rank + "Labels/RankTime"));
 
-        Seed(game);
+        game.Seed(7);
         game.Run("click " + Rank + "Buttons/TopButton/item1/bt", "wait 2");
         Assert.Equal(3, game.Get("PlayerData", "tempData.module"));
         PlayTheMatch(game);

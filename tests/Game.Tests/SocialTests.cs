@@ -13,11 +13,6 @@ public class SocialTests
     const string Task = "UI Root/Main/Task/";
     const string Daily = Task + "Buttons/TopButton/UIScroll/item1/UIScroll/Group/";
 
-    static void SetRole(GameProcess game, string field, object value)
-    {
-        object role = game.Get("PlayerData", "roleInfo");
-        role.GetType().GetField(field).SetValue(role, value);
-    }
 
     [Fact]
     public void FriendsSearchAddDeleteAndView()
@@ -57,9 +52,7 @@ public class SocialTests
         Assert.Contains("teamNameR  label=\"Harbour United\"", game.Run("show UI Root/Main/FightStart"));
         // The friend's eleven is weak (lookFriend.json): the match is won, and the win screen leads
         // back (a loss leads to the defeat screen's pages).
-        game.Run("click UI Root/Main/FightStart/startFight");
-        for (int t = 0; t < 600 && !(bool)game.Get("PlayerData", "isAC"); t += 5)
-            game.Run("wait 5");
+        game.PlayToResult();
         game.Run("wait 2", "click UI Root/Main/FightResult/dynamic/go_btn", "wait 3");
         Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
         Assert.Equal("剩余切磋次数 [ffff00]4", game.Label(Info + "Labels/remain"));
@@ -139,16 +132,16 @@ public class SocialTests
         Assert.Contains("请输入玩家名!", game.Run("click " + List + "Buttons/addBtn", "show UI Root"));
         game.Run("click " + Friends + "back");
 
-        SetRole(game, "bagLimit", 0);
+        game.SetRole("bagLimit", 0);
         game.Run("click UI Root/Main/MainHall/MailButton", "click " + MailRows + "item0/btnR");
         Assert.Equal("背包或替补球员已满，请整理后再试！", game.Label("UI Root/DialogLimit(Clone)/_LabelMessage"));
         Assert.Equal(2, game.Get("PlayerData", "mails.systems.Count"));
         game.Run("click UI Root/DialogLimit(Clone)/_ButtonCancel", "click " + Mail + "BackButton");
 
-        SetRole(game, "level", 9);
+        game.SetRole("level", 9);
         game.Run("click UI Root/Main/MainHall/Buttons/BButton/Task");
         Assert.Contains("每日任务10级开启!", game.Run("click " + Task + "Buttons/RButton/每日任务", "show UI Root"));
-        SetRole(game, "level", 12);
+        game.SetRole("level", 12);
         game.Run("click " + Task + "Buttons/RButton/每日任务", "click " + Daily + "Item1(Clone)#1/Round");
         Assert.Equal("背包或替补球员已满，请整理后再试！", game.Label("UI Root/DialogLimit(Clone)/_LabelMessage"));
         Assert.Equal(25000, game.Get("PlayerData", "roleInfo.money"));

@@ -72,15 +72,9 @@ public class StarCraftTests
         Assert.Equal("0", game.Label(S + "CreateTeam/CardLeft/L5/powerTxt"));
         game.Run("click " + S + "CreateTeam/Admin/dynamic/recoverBtn");
         Assert.Equal("20", game.Label(S + "CreateTeam/CardLeft/L5/powerTxt"));
-        Assert.Equal(1, Count(game, 18));
+        Assert.Equal(1, game.ItemNum(18));
     }
 
-    static int Count(GameProcess game, int tid)
-    {
-        foreach (dynamic item in (IEnumerable)game.Get("PlayerData", "roleInfo.items"))
-            if (item.tid == tid) return item.num;
-        return 0;
-    }
 
     [Fact]
     public void TheMapCollectsMoneyAndShowsARivalButATiredSquadCannotRaid()
@@ -110,14 +104,11 @@ public class StarCraftTests
         using var game = InStarCraft();
         game.Run("click " + S + "MainMenu/dynamic/Btn/btn1", "click " + S + "CreateTeam/Admin/dynamic/recoverBtn", "click " + S + "back");
         // The match draws on the engine's random numbers; seed 7 is a win.
-        var random = game.Assemblies.Select(a => a.GetType("UnityEngine.Random")).First(t => t != null);
-        random.GetMethod("InitState").Invoke(null, new object[] { 7 });
+        game.Seed(7);
         game.Run("click " + S + "Map/MapScroll/StarData/Star3", "click " + S + "PopLook/Content/FightButton", "wait 3");
         Assert.Equal(5, game.Get("PlayerData", "tempData.module"));
         Assert.Contains("teamNameL  label=\"Vega Union\"", game.Run("show UI Root/Main/FightStart"));
-        game.Run("click UI Root/Main/FightStart/startFight");
-        for (int t = 0; t < 600 && !(bool)game.Get("PlayerData", "isAC"); t += 5)
-            game.Run("wait 5");
+        game.PlayToResult();
         game.Run("wait 2", "click UI Root/Main/FightResult/dynamic/go_btn", "wait 3");
 
         // Back on the star map: Orion Works is gone, the loot and the new place are shown.
