@@ -23,6 +23,7 @@ public class GameServer
     {
         public JsonData Role;   // set by createRole
         public JsonData Guide;  // set by setGuide
+        public readonly Dictionary<string, JsonData> Kept = new Dictionary<string, JsonData>(); // set by a reply's "keeps"
     }
 
     readonly object _lock = new object();
@@ -298,15 +299,24 @@ public class GameServer
                 pushes.Add(Entry("RoleInfo", Copy(state.Role)));
                 return null;
             default:
-                // A reply kept for one item or piece (the request's tid or id, or a gift code) comes
-                // before the command's own: <request>.<tid, id or code>.json. A file that holds
-                // {"code": "<error code>"} answers with that error.
-                string one = Str(r, "tid") ?? Str(r, "id") ?? Str(r, "code");
-                entry = (one != null ? Load(name + "." + one, user) : null) ?? Load(name, user);
+                // A reply kept for one item or piece comes before the command's own:
+                // <request>.<value>.json, tried with the request's tid, id and code, then its other
+                // values in order. A file that holds {"code": "<error code>"} answers with that error.
+                if (state.Kept.TryGetValue(name, out JsonData kept))
+                    entry = Copy(kept);
+                foreach (string key in ItemKeys(r))
+                    entry = entry ?? Load(name + "." + Str(r, key), user, r);
+                entry = entry ?? Load(name, user, r);
                 // A file that holds an array: its first entry is the reply, the others are pushed after it.
                 for (int k = 1; entry != null && entry.IsArray && k < entry.Count; k++) pushes.Add(entry[k]);
                 if (entry != null && entry.IsArray) entry = entry[0];
                 if (entry != null && entry.ContainsKey("code")) return (string)entry["code"];
+                if (entry != null && entry.ContainsKey("keeps"))
+                {
+                    // What this reply changed: the later replies to those requests, for this user.
+                    foreach (string key in entry["keeps"].Keys) state.Kept[key] = entry["keeps"][key];
+                    ((System.Collections.IDictionary)entry).Remove("keeps");
+                }
                 return entry == null ? Missing(name) : null;
         }
     }
@@ -353,8 +363,22 @@ public class GameServer
         return Directory.Exists(dir) ? dir : null;
     }
 
-    /// <summary>The data file of a request (the user's own first), with {self} and {localNowMs} filled in; null if none.</summary>
-    JsonData Load(string name, string user)
+    /// <summary>The request's values that may name a reply of its own: tid, id and code first, then the others.</summary>
+    static IEnumerable<string> ItemKeys(JsonData r)
+    {
+        var keys = new List<string> { "tid", "id", "code" };
+        keys.AddRange(r.Keys);
+        var seen = new HashSet<string> { "name" };
+        foreach (string key in keys)
+            if (seen.Add(key) && r.ContainsKey(key) && r[key] != null && !r[key].IsArray && !r[key].IsObject)
+                yield return key;
+    }
+
+    /// <summary>
+    /// The data file of a request (the user's own first), with {self} and {localNowMs} filled in, and
+    /// each "{field}" with that value of the request r; null if none.
+    /// </summary>
+    JsonData Load(string name, string user, JsonData r = null)
     {
         if (name.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || name.StartsWith(".")) return null;
         string dir = UserDir(user);
@@ -364,6 +388,8 @@ public class GameServer
         string text = File.ReadAllText(file, Encoding.UTF8)
             .Replace("{self}", Url)
             .Replace("\"{localNowMs}\"", (DateTimeOffset.UtcNow + DateTimeOffset.Now.Offset - TimeSpan.FromHours(8)).ToUnixTimeMilliseconds().ToString());
+        foreach (string key in r != null ? r.Keys : new string[0])
+            if (key != "name" && r[key] != null) text = text.Replace("\"{" + key + "}\"", r[key].ToJson());
         return JsonMapper.ToObject(text);
     }
 
