@@ -112,7 +112,7 @@ public class HallTests
     }
 
     [Fact]
-    public void SignInPopsUpAfterTheHallBatchAndClaimsTheReward()
+    public void SignInPopsUpAfterTheHallBatchAndClaimsTheRewardOnce()
     {
         using var game = GameProcess.InHall();
         var page = game.Run("show UI Root/Main/Registry");
@@ -127,6 +127,9 @@ public class HallTests
         game.Run("click " + Sign + "Buttons/ReceiveButton");
         Assert.Contains("领取完成！", game.Run("show UI Root"));
         Assert.Equal(550, game.Get("PlayerData", "roleInfo.rmb"));
+        // sign, asked again, has the day claimed: a second claim is refused
+        Assert.Equal("已签到4天", game.Label(Sign + "Info/Labels/leiji1"));
+        Assert.Contains("collider is off", game.Try("click " + Sign + "Buttons/ReceiveButton"));
 
         game.Run("click " + Sign + "Buttons/BackButton");
         Assert.DoesNotContain("\n  Registry\n", game.Run("show UI Root/Main"));
