@@ -18,6 +18,15 @@ public class MapTests
         Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
     }
 
+    /// <summary>The sweep page of stage 1-1 for veteran (level 16, twelve tickets, ten tries).</summary>
+    static GameProcess AtSweep()
+    {
+        var game = GameProcess.InHall("veteran");
+        game.Run("click UI Root/Main/MainHall/Buttons/BButton/Challenge", "wait 2");
+        game.Run("click " + Map + "Maps/M1/c/C1/Oc", "click " + Map + "Raids/_RaidsButton", "wait 1");
+        return game;
+    }
+
     [Fact]
     public void StageFromTheMapIsPlayedAndTheHallReopensOnTheMap()
     {
@@ -59,9 +68,7 @@ public class MapTests
     [Fact]
     public void SweepSpendsATicketAndEnergy()
     {
-        using var game = GameProcess.InHall("veteran");
-        game.Run("click UI Root/Main/MainHall/Buttons/BButton/Challenge", "wait 2");
-        game.Run("click " + Map + "Maps/M1/c/C1/Oc", "click " + Map + "Raids/_RaidsButton", "wait 1");
+        using var game = AtSweep();
         Assert.Equal("扫荡卷 [2bde02]12[-]", game.Label(Map + "Reward/_EnergyCard"));
         Assert.Equal("消耗能量 [008bf6]120[-]", game.Label(Map + "Reward/_ten"));
 
@@ -73,6 +80,14 @@ public class MapTests
         Assert.Equal(25600, game.Get("PlayerData", "roleInfo.money"));
         // Ten sweeps need ten tries left.
         Assert.Contains("can't be clicked", game.Try("click " + Map + "Reward/_buttonTen"));
+
+        // With ten tries left, ten sweeps: ten times the reward, energy, tickets and tries.
+        using var ten = AtSweep();
+        ten.Run("click " + Map + "Reward/_buttonTen", "wait 1");
+        Assert.Equal("金钱 ×6000", ten.Label(Map + "Reward/PopReward/UIGrid/item1/item/txt"));
+        Assert.Equal("剩余能量 [008bf6]30[-]", ten.Label(Map + "Reward/_Energy"));
+        Assert.Equal("扫荡卷 [2bde02]2[-]", ten.Label(Map + "Reward/_EnergyCard"));
+        Assert.Equal("挑战次数0/10", ten.Label(Map + "Reward/_Frequency"));
     }
 
     [Fact]
