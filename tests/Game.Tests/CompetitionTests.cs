@@ -126,7 +126,7 @@ public class CompetitionTests
         Assert.Contains("Tname  label=\"Cole Grant\"", game.Run("show " + Tops + "UIScroll/item2/UIScroll/Group/Item1(Clone)#2"));
 
         game.Run("click " + Tops + "UIScroll/item2/UIScroll/Group/Item1(Clone)#2");
-        Assert.Equal("612", game.Label(Board + "FriendInfo/Labels/Pow"));
+        Assert.Equal("5870", game.Label(Board + "FriendInfo/Labels/Pow"));   // Cole Grant's own team (lookFriend.r2.json)
         // The team's back leaves the board showing, and the league's rival page stays shut: the
         // league then opens on its season summary.
         game.Run("click " + Board + "FriendInfo/back");
