@@ -130,6 +130,8 @@ public class SocialTests
         using var game = GameProcess.InHall();
         game.Run("click UI Root/Main/Registry/_Page/Buttons/BackButton", "click UI Root/Main/MainHall/Buttons/LButton/Friends");
         Assert.Contains("请输入玩家名!", game.Run("click " + List + "Buttons/addBtn", "show UI Root"));
+        game.Run("type " + List + "Buttons/input/NickName Nobody");
+        Assert.Contains("无此用户,请检查用昵称!", game.Run("click " + List + "Buttons/addBtn", "show UI Root"));
         game.Run("click " + Friends + "back");
 
         game.SetRole("bagLimit", 0);
