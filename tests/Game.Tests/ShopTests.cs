@@ -61,7 +61,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void CardDrawRevealsAFreeCardAndSendsAPaidOneWithoutGemsToRecharge()
+    public void CardDrawRevealsAFreeCardSendsAPaidOneWithoutGemsToRechargeAndTenForTheGems()
     {
         using var game = GameProcess.InHall();
         game.Run("click UI Root/Main/MainHall/Package", "wait 1");
@@ -79,6 +79,12 @@ public class ShopTests
         Assert.Equal("宝石不足无法召唤，是否前往充值？", game.Label("UI Root/Dialog(Clone)/_LabelMessage"));
         game.Run("click UI Root/Dialog(Clone)/_ButtonYes", "wait 1");
         Assert.Contains("rateTxt  label=\"兑换比例 1:10\"", game.Run("show UI Root/Main/Recharge"));
+
+        // "rich" holds the 980 gems: ten cards show
+        using var rich = GameProcess.InHall("rich");
+        rich.Run("click UI Root/Main/MainHall/Package", "wait 1", "click UI Root/Main/OpenBox/card2/callBtn", "wait 8");
+        Assert.Equal("Nick Shaw", rich.Label("UI Root/Main/OpenBox/PopFlash10/item9/player/lName"));
+        Assert.Equal("520", rich.Label("UI Root/Main/OpenBox/PopFlash10/money"));
     }
 
     [Fact]
