@@ -301,11 +301,12 @@ public class GameServer
             default:
                 // A reply kept for one item or piece comes before the command's own:
                 // <request>.<value>.json, tried with the request's tid, id and code, then its other
-                // values in order. A file that holds {"code": "<error code>"} answers with that error.
+                // values in order (<request>.<field>.<value>.json first, for a value that another field
+                // may hold too). A file that holds {"code": "<error code>"} answers with that error.
                 if (state.Kept.TryGetValue(name, out JsonData kept))
                     entry = Copy(kept);
                 foreach (string key in ItemKeys(r))
-                    entry = entry ?? Load(name + "." + Str(r, key), user, r);
+                    entry = entry ?? Load(name + "." + key + "." + Str(r, key), user, r) ?? Load(name + "." + Str(r, key), user, r);
                 entry = entry ?? Load(name, user, r);
                 // A file that holds an array: its first entry is the reply, the others are pushed after it.
                 for (int k = 1; entry != null && entry.IsArray && k < entry.Count; k++) pushes.Add(entry[k]);
