@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -55,6 +56,11 @@ public static class Host
         CommParameter.ServerIPSELF = server;
         CommParameter.ServerResouseIP = resources;
         Engine.SignInUser = user;
+        // The working folder stands in for the device's storage, outside the checkout: the update
+        // dialog saves its download to the relative "sdcard//..." (UpdateVersionDialog.cs:16).
+        string device = Path.Combine(Path.GetTempPath(), "fkzq-device");
+        Directory.CreateDirectory(Path.Combine(device, "sdcard"));
+        Directory.SetCurrentDirectory(device);
         Engine.SceneLoader = Scenes.Build;
         Engine.LoadFirstScene(FirstScene);
         CheckException();
