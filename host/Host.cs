@@ -58,7 +58,7 @@ public static class Host
         Engine.SignInUser = user;
         // The working folder stands in for the device's storage, outside the checkout: the update
         // dialog saves its download to the relative "sdcard//..." (UpdateVersionDialog.cs:16).
-        string device = Path.Combine(Path.GetTempPath(), "fkzq-device");
+        string device = Path.Combine(Path.GetTempPath(), "game-device");
         Directory.CreateDirectory(Path.Combine(device, "sdcard"));
         Directory.SetCurrentDirectory(device);
         Engine.SceneLoader = Scenes.Build;

@@ -227,7 +227,7 @@ public class GameServer
             if (version != null && !Directory.Exists(Path.Combine(DataDir, "updates", version)))
             {
                 // A client version the resource server does not have: the client shows its update dialog.
-                entry = Entry("PlatformLogin", Json("{\"isLoginSucc\":false,\"updateUrl\":\"" + Url + "/updates/fkzq.apk\"}"));
+                entry = Entry("PlatformLogin", Json("{\"isLoginSucc\":false,\"updateUrl\":\"" + Url + "/updates/update.apk\"}"));
                 return null;
             }
             if (string.IsNullOrEmpty(userId))
