@@ -40,7 +40,7 @@ public static partial class Scenes
     //                               FightEndView.cs:15-57 GameObject.Find
     //   FightFail [FightFailResult] hidden; FightEndView._FightFailResult, the defeat screen
     //     dynamic/myLogo, rivalLogo, socre  FightFailResult.cs:13-15 GameObject.Find
-    //   FightWeakl [FightWeaklResult]  hidden
+    //   FightWeakl [FightWeaklResult]  hidden; FightFailResult._FightWeaklResult (btn1), the weak players
     //     dynamic/back_btn          FightWeaklResult.cs:14 GameObject.Find
     //   RoleAE [RoleAE]             hidden; FightCtor._RoleAE, shown after a win whose reply carries growth
     //     btn                       RoleAE.cs:56, opens RoleAbilityExp (RoleAE.cs:88)
@@ -140,6 +140,7 @@ public static partial class Scenes
             v._FightWeaklResult = weakl;
         });
         Wire(fail, ref fail._FightEndView, end);
+        Wire(weakl, ref weakl._FightFailResult, fail);
         var result = Engine.AddComponent<FightResultView>(Path(main, "FightResult", false), v =>
         {
             v._FightCtor = fc;
