@@ -59,7 +59,8 @@ public static partial class Scenes
 
     // UI Root/Main/Player           hidden; ChangePlayerView.cs:89 UISwitch(..., "Player", "Main");
     //                               UpEquip.cs:54, UpgradeLevel.cs:120, UpgradeStar.cs:24 goPa
-    //   UpEquip [UpEquip]           shown first; UpgradeLevel.cs:773, UpgradeStar.cs:325 by name
+    //   UpEquip [UpEquip]           shown first, on each visit (ChangePlayerView.cs:90, the pages' back
+    //                               hides it); UpgradeLevel.cs:773, UpgradeStar.cs:325 by name
     //     back                      UpEquip.cs:79 GameObject.Find("back") (each page has its own: only
     //                               the shown page's is found)
     //     Scroll View/UIGrid        UpEquip.cs:68 GameObject.Find("Scroll View"); UpEquip.UIGrid

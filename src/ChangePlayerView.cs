@@ -87,6 +87,7 @@ public class ChangePlayerView : MonoBehaviour
                 return;
             }
             Tools.UISwitch(this.gameObject, "Player", "Main");
+            NGUITools.SetActive(GameObject.Find("Main").transform.FindChild("Player").FindChild("UpEquip").gameObject, true);
         };
         UIEventListener.Get(AtlasFm).onClick = (go) =>
         {
