@@ -125,8 +125,8 @@ public class StarTeamPopView : MonoBehaviour
 	private void okBtnHandle(GameObject b){
 		NGUITools.SetActive(gameObject,false);
 		// The popup is already hidden here, so with no swaps left only the toast appears and ac
-		// receives neither true nor false. A swap while creating spends no change.
-		if(!isCreate && PlayerData.starCraftResp.cpNum<=0){Toast.Show("今日换阵次数已经用完!");return;}
+		// receives neither true nor false.
+		if(PlayerData.starCraftResp.cpNum<=0){Toast.Show("今日换阵次数已经用完!");return;}
 		ac(true);
 	}
 }
