@@ -264,6 +264,8 @@ public static class Host
             var t = mb.GetType();
             click |= Has(t, "OnClick"); press |= Has(t, "OnPress"); drop |= Has(t, "OnDrop");
         }
+        // as Click refuses it: a collider that is off takes no click
+        click &= go.GetComponents<Collider>().All(c => c.enabled);
         return (click ? " [click]" : "") + (press ? " [press]" : "") + (drop ? " [drop]" : "");
     }
 
