@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// AnySDK callback result codes. The user-system codes and the payment codes are two separate
 /// sets, each counted from 0, as the plug-in sends them to the two callbacks.

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Game-wide constants.
 /// </summary>
