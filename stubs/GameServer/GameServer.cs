@@ -43,11 +43,8 @@ public class GameServer
 
     /// <summary>The data folder: cmds/, users/ and updates/.</summary>
     public string DataDir { get; }
-    public int Port => _port;
     /// <summary>The base address, without a trailing slash, e.g. http://127.0.0.1:5555.</summary>
     public string Url => "http://127.0.0.1:" + _port;
-    /// <summary>Where missing data and bad requests are reported; stderr by default.</summary>
-    public TextWriter Log { get; set; } = Console.Error;
 
     /// <summary>stubs/GameServer/data under the folder holding Game.sln, found from the binary's folder up.</summary>
     public static string FindDataDir()
@@ -113,7 +110,7 @@ public class GameServer
             try { Serve(ctx); }
             catch (Exception e)
             {
-                Log.WriteLine("GameServer: " + ctx.Request.Url + ": " + e);
+                Console.Error.WriteLine("GameServer: " + ctx.Request.Url + ": " + e);
                 try { ctx.Response.StatusCode = 500; } catch (Exception) { }
             }
             finally
@@ -395,7 +392,7 @@ public class GameServer
 
     string Missing(string name)
     {
-        Log.WriteLine("GameServer: no data for request '" + name + "' (" + Path.Combine(DataDir, "cmds", name + ".json") + ")");
+        Console.Error.WriteLine("GameServer: no data for request '" + name + "' (" + Path.Combine(DataDir, "cmds", name + ".json") + ")");
         return "HAS_ERROR_MESSAGE";
     }
 

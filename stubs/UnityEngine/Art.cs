@@ -182,18 +182,15 @@ namespace UnityEngine
     {
         Vector3 force;
         public Vector3 velocity;
-        public float mass = 1f, drag, sleepVelocity = 0.005f;
-        public bool isKinematic;
-        public void AddForce(Vector3 f) { force += f / (mass > 0 ? mass : 1f); }
+        public void AddForce(Vector3 f) { force += f; }
         public void AddTorque(float x, float y, float z) { }
-        public bool IsSleeping() { return velocity.sqrMagnitude < sleepVelocity * sleepVelocity && force.sqrMagnitude == 0; }
+        /// <summary>Below Unity's default sleep velocity (0.005) with no force pending.</summary>
+        public bool IsSleeping() { return velocity.sqrMagnitude < 0.005f * 0.005f && force.sqrMagnitude == 0; }
 
         internal void Step(float dt)
         {
-            if (isKinematic) { force = Vector3.zero; return; }
             velocity += force * dt;
             force = Vector3.zero;
-            if (drag > 0) velocity *= Math.Max(0f, 1f - drag * dt);
             if (velocity.sqrMagnitude > 0) transform.position += velocity * dt;
         }
     }

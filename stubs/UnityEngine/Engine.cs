@@ -25,11 +25,10 @@ namespace UnityEngine
         public static Exception LastException;
 
         static string assetsPath;
-        /// <summary>Application.dataPath: the repo's Assets folder unless set.</summary>
+        /// <summary>Application.dataPath: the repo's Assets folder.</summary>
         public static string AssetsPath
         {
             get { return assetsPath ?? (assetsPath = FindAssets()); }
-            set { assetsPath = value; }
         }
 
         /// <summary>Sets Application.loadedLevelName and calls SceneLoader now.</summary>
