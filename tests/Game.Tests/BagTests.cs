@@ -31,7 +31,7 @@ public class BagTests
         Assert.Equal(40, game.Get("PlayerData", "roleInfo.energy"));
         Assert.Equal("×2", game.Label(Bag + "dynamic/rightContent1/numTxt"));
 
-        // The player-card tab, through its own tab button (BagView.cs:54 hooks btn3 now).
+        // The player-card tab.
         game.Run("click " + Bag + "dynamic/btn/btn3");
         Assert.Equal("100", game.Label(Bag + "dynamic/rightContent3/soulTxt"));
         game.Run("click " + Bag + "dynamic/rightContent3/btnRight");

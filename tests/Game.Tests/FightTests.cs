@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -48,42 +47,6 @@ public class FightTests
     }
 
     [Fact]
-    public void MatchFromTheMapSendsItsScoreAndGoesBackToMain()
-    {
-        using var game = GameProcess.InHall();
-        // Stage 1-1 of the map; FightCtor asks for the fight reply.
-        const string Map = "UI Root/Main/GameMap/";
-        game.Run("click UI Root/Main/MainHall/Buttons/BButton/Challenge", "wait 2", "click " + Map + "Maps/M1/c/C1/Oc");
-        game.Seed(7);
-        game.Run("click " + Map + "Raids/Challenge", "wait 3");
-        Assert.Contains("teamNameR  label=\"Dock Rovers\"", game.Run("show UI Root/Main/FightStart"));
-        // Each line-up shows its own side (FightFormationCom with no ChangePlayer of the team page).
-        Assert.Equal("[36ff82]Leo Hart[-]", game.Label("UI Root/Main/FightStart/LeftFC/442/RST/name"));
-        Assert.Equal("[36ff82]Hal Crow[-]", game.Label("UI Root/Main/FightStart/RightFC/442/RST/name"));
-        // The result screens open once the fightResult reply (ac) has come.
-        game.PlayToResult();
-        Assert.True((bool)game.Get("PlayerData", "isAC"));
-
-        // Every fragment was played; each goal is a save the keeper lost.
-        const string Fc = "_thisInst._FightCtor.";
-        int fragments = (int)game.Get("PlayerController", Fc + "fragmentData.Count");
-        Assert.Equal(fragments - 1, game.Get("PlayerController", Fc + "curF"));
-        int my = (int)game.Get("PlayerController", Fc + "myScore"), rival = (int)game.Get("PlayerController", Fc + "rivalScore");
-        int SavesLost(string team) => ((System.Collections.IEnumerable)game.Get("PlayerController", Fc + team + ".players.Values"))
-            .Cast<object>().Sum(p => (int)p.GetType().GetField("saveFailNum").GetValue(p));
-        Assert.Equal(my, SavesLost("rivalTeam"));
-        Assert.Equal(rival, SavesLost("myTeam"));
-        Assert.True(my > rival, "seed 7 is a win");
-        Assert.Equal(my + " - " + rival, game.Label("UI Root/Main/FightResult/dynamic/socre"));
-        // The win screen waits for its button (LoadSceneTools holds the loaded Main till then).
-        game.Run("wait 5");
-        Assert.Contains("FightResult", game.Run("show UI Root/Main"));
-        game.Run("click UI Root/Main/FightResult/dynamic/go_btn", "wait 3");
-        Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
-        game.Run("show " + Map);    // the hall reopens on the map
-    }
-
-    [Fact]
     public void GrowthAfterAMatchShowsOnRoleAE()
     {
         // grower: the demo team, whose fightResult reply carries a Changes entry with growth.
@@ -119,9 +82,9 @@ public class FightTests
         PlayerData.dataConfig.Formation["1"] = new FormationConf { tid = "1", shoot = "0", pass = "0", through = "0", defen = "0", save = "0" };
         PlayerData.roleInfo = new RoleInfoResp { formations = new List<Formation> { new Formation { tid = 1, level = 1, use = true } }, tactical = new List<Tactical>() };
         PlayerData.fightResp = new FightResp { fmTid = 1, fmLevel = 1, tactical = new List<Tactical>() };
-        // The odds panel the duels show (FightMainUI.SetPKPanel).
-        Path(new GameObject("UI Root"), "Main").AddComponent<FightMainUI>();
-        var fc = new GameObject("Scripts").AddComponent<FightCtor>();
+        // The duels read the match only; they show their odds on FightMainUI's panel (SetPKPanel).
+        var fc = new FightCtor();
+        Engine.AddComponent<FightMainUI>(Path(new GameObject("UI Root"), "Main"), m => m._FightCtor = fc);
         fc.myTeam = new UseTeam();
         fc.rivalTeam = new UseTeam();
         fc.fragmentData.Add(new FragmentData { tid = 1, isSelf = true });
@@ -180,6 +143,7 @@ public class FightTests
         Assert.True(cb.headOff(weakPasser, ref energy));
         Assert.Equal(1, fc.myTeam.players["sb"].passFailNum);
         Assert.Equal(4, fc.fragmentData[0].triggerNum);
+        Assert.Null(Engine.LastException);
     }
 
     [Fact]
@@ -197,5 +161,6 @@ public class FightTests
         Assert.True(keeper.save(striker, ref energy));
         Assert.Equal(1, keeper.players.saveSucNum);
         Assert.Equal(1, fc.myTeam.players["fw"].shootFailNum);
+        Assert.Null(Engine.LastException);
     }
 }

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>J14 the campaign map, stage and sweep; J16 the ranked ladder.</summary>
+/// <summary>J14 the campaign map, stage (its match, J15) and sweep; J16 the ranked ladder.</summary>
 public class MapTests
 {
     const string Map = "UI Root/Main/GameMap/";
@@ -51,7 +51,31 @@ public class MapTests
         Assert.Equal("Fight", game.Get("UnityEngine.Application", "loadedLevelName"));
         Assert.Equal(2, game.Get("PlayerData", "tempData.module"));
         Assert.Equal(101, game.Get("PlayerData", "tempData.levelId"));
-        PlayTheMatch(game);
+        game.Run("wait 3");
+        Assert.Contains("teamNameR  label=\"Dock Rovers\"", game.Run("show UI Root/Main/FightStart"));
+        // Each line-up shows its own side (FightFormationCom with no ChangePlayer of the team page).
+        Assert.Equal("[36ff82]Leo Hart[-]", game.Label("UI Root/Main/FightStart/LeftFC/442/RST/name"));
+        Assert.Equal("[36ff82]Hal Crow[-]", game.Label("UI Root/Main/FightStart/RightFC/442/RST/name"));
+        // The result screens open once the fightResult reply (ac) has come.
+        game.PlayToResult();
+        Assert.True((bool)game.Get("PlayerData", "isAC"));
+
+        // Every fragment was played; each goal is a save the keeper lost.
+        const string Fc = "_thisInst._FightCtor.";
+        int fragments = (int)game.Get("PlayerController", Fc + "fragmentData.Count");
+        Assert.Equal(fragments - 1, game.Get("PlayerController", Fc + "curF"));
+        int my = (int)game.Get("PlayerController", Fc + "myScore"), rival = (int)game.Get("PlayerController", Fc + "rivalScore");
+        int SavesLost(string team) => ((System.Collections.IEnumerable)game.Get("PlayerController", Fc + team + ".players.Values"))
+            .Cast<object>().Sum(p => (int)p.GetType().GetField("saveFailNum").GetValue(p));
+        Assert.Equal(my, SavesLost("rivalTeam"));
+        Assert.Equal(rival, SavesLost("myTeam"));
+        Assert.True(my > rival, "seed 7 is a win");
+        Assert.Equal(my + " - " + rival, game.Label("UI Root/Main/FightResult/dynamic/socre"));
+        // The win screen waits for its button (LoadSceneTools holds the loaded Main till then).
+        game.Run("wait 5");
+        Assert.Contains("FightResult", game.Run("show UI Root/Main"));
+        game.Run("click UI Root/Main/FightResult/dynamic/go_btn", "wait 3");
+        Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
         Assert.Contains("Maps", game.Run("show " + Map));
         Assert.Equal(18, game.Get("PlayerData", "roleInfo.energy"));
     }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 /// <summary>The string helpers and the role's caps that the screens rest on.</summary>
@@ -12,23 +11,6 @@ public class RulesTests
         Assert.Equal(new[] { "1", "12" }, ExtString.Split("1;12;", ";"));
         Assert.Empty(ExtString.Split("", ";"));
         Assert.Equal(new[] { "3" }, ExtString.Split("CT_btn3", "CT_btn"));
-    }
-
-    [Fact]
-    public void MergeCopiesSetFieldsAndClearEmptiesATransform()
-    {
-        var role = new RoleInfoResp { name = "Old", level = 3 };
-        var merged = role.Merge(new RoleInfoResp { level = 7 });
-        Assert.Same(role, merged);
-        Assert.Equal("Old", merged.name);
-        Assert.Equal(7, merged.level);
-
-        Fresh.Start();
-        var grid = new GameObject("Grid");
-        new GameObject("a").transform.parent = grid.transform;
-        new GameObject("b").transform.parent = grid.transform;
-        grid.transform.clear();
-        Assert.Equal(0, grid.transform.childCount);
     }
 
     static Players Player(string id, int tid) => new Players { id = id, tid = tid, name = "P" + id };

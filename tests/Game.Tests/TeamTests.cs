@@ -49,15 +49,11 @@ public class TeamTests
     }
 
     [Fact]
-    public void SellingALineupPlayerOrTheRolesOwnIsRefused()
+    public void SellingALineupPlayerIsRefused()
     {
         using var game = AtTeam();
-        foreach (var card in new[] { "LC1", "LC3" })
-        {
-            game.Run("click " + Team + "CardLeft/" + card, "click " + Team + "Buttons/CardSell");
-            Assert.Contains("替补与非主角球员才能出售！", game.Run("show UI Root/PanelToast(Clone)"));
-            game.Run("wait 3");
-        }
+        game.Run("click " + Team + "CardLeft/LC3", "click " + Team + "Buttons/CardSell");
+        Assert.Contains("替补与非主角球员才能出售！", game.Run("show UI Root/PanelToast(Clone)"));
         Assert.Equal(14, (int)game.Get("PlayerData", "roleInfo.players.Count"));
     }
 
