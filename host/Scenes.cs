@@ -21,14 +21,8 @@ public static partial class Scenes
             case "Login": LoginScene(); break;
             case "Main": MainScene(); break;
             case "Fight": FightScene(); break;
-            // Still to come with the jobs that need them:
-            //   "Fight"   (LoginNet.cs for a new account, HomeCtor.cs, FightEndView.cs ...): the
-            //             match, J15; FightCtor sits on a root "Scripts" (FightFragmentInfo.cs
-            //             finds GameObject.Find("Scripts").GetComponent<FightCtor>()).
-            //   The role creation page "CreateRole" (J4) is a page of the Login scene, not a
-            //   scene: see LoginCreateRole below.
-            //   "GetPic" (LoginView.cs) and "gameMain" (MainGameAction.cs) are loaded by code no
-            //   job reaches.
+            // "GetPic" (LoginView.cs) and "gameMain" (MainGameAction.cs) are loaded by code no job
+            // reaches.
             default:
                 Console.Error.WriteLine("scene loader: no scene \"" + name + "\" is built here; the scene is left empty");
                 break;
@@ -49,6 +43,8 @@ public static partial class Scenes
     //     Announcement              hidden; LoginView.cs:200, shown when there is one (LoginView.cs:224)
     //     SSelection                hidden; LoginView.cs:203, opened by ButtonSelect (LoginView.cs:217)
     //       TopButton/Item1         hidden: the server entry template the list clones (LoginView.cs:32,71)
+    //   CreateRole                  hidden; the role creation page (J4, in Scenes.Fight.cs), which
+    //                               UpdateNet.cs:39 switches to for guide step 1
     // Scripts     [UpdateNet, LoginNet]  one object: UpdateNet.cs:199 transform.GetComponent<LoginNet>();
     //                               LoginNet._SignUpView, LoginNet._LoginView (LoginNet.cs:6-7)
     //   (忠告, 傻逼logo, the pages' labels and buttons: created where the code looks them up)
@@ -73,7 +69,7 @@ public static partial class Scenes
         var dialog = Path(loginPage, "UpdateVersionDialog", false).AddComponent<UpdateVersionDialog>();
         Wire(signUp, ref signUp._updateVersionDialog, dialog);
 
-        LoginCreateRole(main);
+        CreateRolePage(main);
 
         var scripts = new GameObject("Scripts");
         scripts.SetActive(false);
@@ -87,16 +83,6 @@ public static partial class Scenes
         var umeng = new GameObject("UmengManager");
         umeng.AddComponent<GameAnalytics>();
         umeng.AddComponent<UmengManager>();
-    }
-
-    /// <summary>
-    /// The role creation page of the Login scene, which UpdateNet.cs:39 switches to for guide
-    /// step 1 (UISwitch(..., "CreateRole", "Main")). Left for role creation (J4): CreateRoleCtor
-    /// with CreatePlayerView / CreateTeamView goes here, the page hidden until then.
-    /// </summary>
-    static void LoginCreateRole(GameObject main)
-    {
-        CreateRolePage(main);
     }
 
     // ---- Main: the main hall (J5's screen) ----
@@ -126,7 +112,7 @@ public static partial class Scenes
     //     SettingPage [SettingPage] hidden; HomeCtor.cs:493 toggles it
     //     图鉴选择, 球员市场          hidden; MainHallView.cs:183-184, opened by PlayerAtlas / Exchange
     // Scripts     [HomeCtor]
-    //   (the pages the hall switches to, Registry, Task, Mall ... come with their jobs)
+    //   (the pages the hall switches to, Registry, Task, Mall ...: each job's, in Scenes.<Area>.cs)
     static void MainScene()
     {
         var main = Path(new GameObject("UI Root"), "Main", true);
