@@ -189,7 +189,9 @@ public static partial class Scenes
 
     // ---- Login: the role creation page (J4) ----
     //
-    // UI Root/Main/CreateRole [CreateRoleCtor]  hidden; UpdateNet.cs:39 UISwitch(..., "CreateRole", "Main")
+    // UI Root/Main/CreateRole [CreateRoleCtor, FightGuideAction]  hidden; UpdateNet.cs:39 UISwitch(...,
+    //                                "CreateRole", "Main"); FightGuideAction's Start in the Login scene
+    //                                gives the guide's talk 9 as the page opens (FightGuideAction.cs:61)
     //   CreatePlayer [CreatePlayerView]  CreateRoleCtor._CreatePlayerView, shown by CreateRoleCtor.Awake:
     //     head, hair, position, skinColor, next  CreatePlayerView.cs:67-71 GameObject.Find (labels, button)
     //     Sprite/Buttons/headL ... positionR      CreatePlayerView.cs:76-83, the arrows
@@ -204,6 +206,7 @@ public static partial class Scenes
         Path(person, "Skin", true);
         person.AddComponent<PersonLooks>();
         var model = person.transform.parent.gameObject;
+        page.AddComponent<FightGuideAction>();
 
         Engine.AddComponent<CreateRoleCtor>(page, ctor =>
         {

@@ -76,7 +76,7 @@ public class FightCtor : MonoBehaviour
 
 	List<List<FightPlayers>> attByF = new List<List<FightPlayers>>();
 	List<List<FightPlayers>> defByF = new List<List<FightPlayers>>();
-	bool ready, started, finished, guideMatch, guideLead;
+	bool ready, started, finished, guideMatch, guideBehind, guideLead;
 	int autoRound;
 	bool autoSkillUsed, autoCardPlayed;
 
@@ -103,21 +103,13 @@ public class FightCtor : MonoBehaviour
 	void Start()
 	{
 		guideMatch = string.IsNullOrEmpty(PlayerData.roleInfo.rid);
+		// The guide's match, a new account's first, is played as a replay of DataConfig.guideBattle
+		// (set before Init shows the start screen, whose views read it as they wake).
+		if (guideMatch)
+			autoFlag = true;
 		if (PlayerData.tempData.matchNum == null)
 			PlayerData.tempData.matchNum = "11";
-		// A first match (the new account's) comes without a fight reply: ask for one.
-		if (!autoFlag && string.IsNullOrEmpty(PlayerData.fightResp.battleId))
-		{
-			FightReq req = new FightReq();
-			req.name = "fight";
-			req.matchNum = PlayerData.tempData.matchNum;
-			req.module = PlayerData.tempData.module == 0 ? 1 : PlayerData.tempData.module;
-			List<object> reqs = new List<object>();
-			reqs.Add(req);
-			NetWorkBase.NetWorkFunc.Req(reqs, (Response data) => { Init(); }, false, true);
-		}
-		else
-			Init();
+		Init();
 	}
 
 	/// <summary>
@@ -127,7 +119,7 @@ public class FightCtor : MonoBehaviour
 	{
 		if (autoFlag)
 		{
-			autoBattle = PlayerData.battle ?? SimulationBattleDate.getBattleData();
+			autoBattle = guideMatch ? PlayerData.dataConfig.guideBattle : PlayerData.battle;
 			myTeam = TeamOf(autoBattle.myTeam, autoBattle.myContact);
 			rivalTeam = TeamOf(autoBattle.rivalTeam, autoBattle.rivalContact);
 			if (autoBattle.goals != null)
@@ -166,7 +158,7 @@ public class FightCtor : MonoBehaviour
 
 	/// <summary>
 	/// My side: the formation's team of this match (players copied, so the match's counters,
-	/// energy and buffs stay here), or for an account without one the guide's or a made-up team.
+	/// energy and buffs stay here).
 	/// </summary>
 	UseTeam MyTeamOf()
 	{
@@ -176,11 +168,6 @@ public class FightCtor : MonoBehaviour
 			src = PlayerData.playersFormation[matchNum];
 		else if (PlayerData.playersFormation.ContainsKey("11"))
 			src = PlayerData.playersFormation["11"];
-		if (src == null)
-		{
-			BattleData b = PlayerData.dataConfig.guideBattle ?? SimulationBattleDate.getBattleData();
-			return TeamOf(b.myTeam, b.myContact);
-		}
 		UseTeam t = new UseTeam();
 		t.players = CopyPlayers(src.players);
 		t.fightPoint = src.fightPoint;
@@ -201,11 +188,6 @@ public class FightCtor : MonoBehaviour
 	UseTeam RivalTeamOf()
 	{
 		FightResp f = PlayerData.fightResp;
-		if (f.teamResp == null || f.teamResp.players == null || f.teamResp.players.Count == 0)
-		{
-			BattleData b = PlayerData.dataConfig.guideBattle ?? SimulationBattleDate.getBattleData();
-			return TeamOf(b.rivalTeam, b.rivalContact);
-		}
 		UseTeam t = new UseTeam();
 		t.players = CopyPlayers(f.teamResp.players);
 		t.fightPoint = f.teamResp.fightPoint;
@@ -323,14 +305,6 @@ public class FightCtor : MonoBehaviour
 			sides[i] = sides[j];
 			sides[j] = s;
 		}
-		// The guide's match opens with our attack.
-		if (guideMatch && !sides[0])
-		{
-			int k = sides.IndexOf(true);
-			sides[k] = false;
-			sides[0] = true;
-		}
-
 		for (int i = 0; i < sides.Count; i++)
 		{
 			ActionConf action = PickAction(sides[i] ? mine : theirs);
@@ -850,26 +824,21 @@ public class FightCtor : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The guide's talks during its match: the rival is strong (2nd fragment), the skill button
-	/// (3rd), we lead.
+	/// The guide's next talk (FightGuideAction.Show) as a fragment starts: once when the rival
+	/// first leads (he is strong), once when we first lead.
 	/// </summary>
 	void GuideAt()
 	{
-		if (curF == 1)
-			GuideStep(2);
-		else if (curF == 2)
-			GuideStep(3);
-		else if (curF > 2 && !guideLead && myScore > rivalScore)
+		if (!guideBehind && rivalScore > myScore)
+		{
+			guideBehind = true;
+			FightGuideAction.Show();
+		}
+		else if (!guideLead && myScore > rivalScore)
 		{
 			guideLead = true;
-			GuideStep(6);
+			FightGuideAction.Show();
 		}
-	}
-
-	static void GuideStep(int step)
-	{
-		FightGuideAction._index = step - 1;
-		FightGuideAction.Show();
 	}
 
 	/// <summary>
@@ -883,7 +852,7 @@ public class FightCtor : MonoBehaviour
 		Time.timeScale = 1;
 		if (guideMatch)
 		{
-			GuideStep(8);
+			FightGuideAction.Show();
 			return;
 		}
 		if (autoFlag)
@@ -1074,6 +1043,9 @@ public class FightCtor : MonoBehaviour
 		if (a.rivalPowerList != null && round < a.rivalPowerList.Count)
 			rivalTeam.power = a.rivalPowerList[round];
 		RefreshMorale();
+		// The guide's next talk as our skill falls due, before the round's steps would play it.
+		if (guideMatch && a.skillId > 0 && a.isSkillMy && autoRound == a.skillProcessIndex)
+			FightGuideAction.Show();
 		if (!autoCardPlayed && a.cardId > 0 && round >= a.cardProcessIndex && PlayerData.dataConfig.Items.ContainsKey(a.cardId.ToString()))
 		{
 			autoCardPlayed = true;

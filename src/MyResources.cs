@@ -7,7 +7,9 @@ using LitJson;
 /// <summary>
 /// Reads a config bundle into PlayerData.dataConfig. Each TextAsset in the bundle is named after
 /// a table field of DataConfig and holds a JSON array of rows keyed by their "tid"; ActionPlayer
-/// gathers the rows of one tid into a list. Assets without a matching table are skipped.
+/// gathers the rows of one tid into a list. An asset named after another field of DataConfig (the
+/// client's own config, guideBattle) holds that field's value. Assets without a matching field are
+/// skipped.
 /// </summary>
 public static class MyResources
 {
@@ -17,8 +19,13 @@ public static class MyResources
         {
             TextAsset asset = (TextAsset)obj;
             FieldInfo field = typeof(DataConfig).GetField(asset.name);
-            if (field == null || !typeof(IDictionary).IsAssignableFrom(field.FieldType))
+            if (field == null)
             {
+                continue;
+            }
+            if (!typeof(IDictionary).IsAssignableFrom(field.FieldType))
+            {
+                field.SetValue(PlayerData.dataConfig, JsonMapper.ToObject(asset.text, field.FieldType));
                 continue;
             }
             IDictionary table = (IDictionary)field.GetValue(PlayerData.dataConfig);

@@ -7,16 +7,30 @@ using Xunit;
 public class FightTests
 {
     const string Mask = "click UI Root/Main/BeginnersGuideDialog(Clone)/_spriteMask";
+    const string Line = "show UI Root/Main/BeginnersGuideDialog(Clone)/Dialog/LabelContent";
 
-    /// <summary>Clicks the guide's talks away as they come until the scene is left; the mask is hidden between talks.</summary>
-    static void PlayUntil(GameProcess game, string level, int seconds)
+    /// <summary>
+    /// Clicks the guide's talks away as they come until the scene is left (the mask is hidden
+    /// between talks); returns the talk (FightGuideAction's step) of each line that showed.
+    /// </summary>
+    static List<int> PlayUntil(GameProcess game, string level, int seconds)
     {
+        var talks = new List<int>();
+        string last = "";
         for (int t = 0; t < seconds && (string)game.Get("UnityEngine.Application", "loadedLevelName") != level; t += 2)
         {
+            // A new line (a page between lines keeps the last one on the dialog).
+            string line = game.Try(Line);
+            if (line.StartsWith("LabelContent") && !line.Contains("\"\"") && line != last)
+            {
+                last = line;
+                talks.Add((int)game.Get("FightGuideAction", "_index"));
+            }
             game.Try(Mask);
             game.Run("wait 2");
         }
         Assert.Equal(level, game.Get("UnityEngine.Application", "loadedLevelName"));
+        return talks;
     }
 
     [Fact]
@@ -27,8 +41,16 @@ public class FightTests
         game.Run("wait 5");
         Assert.Contains("startFight", game.Run("show UI Root/Main/FightStart"));
         game.Run("click UI Root/Main/FightStart/startFight", "wait 1");
-        PlayUntil(game, "Login", 400);
+        // The guide's match (DataConfig.guideBattle) as its talks tell it: the rival wins.
+        Assert.Equal(new[] { 1, 1, 2, 3, 4, 5, 6, 6, 7, 8, 8, 8 }, PlayUntil(game, "Login", 400));
+        const string Fc = "_thisInst._FightCtor.";
+        Assert.Equal(2, game.Get("PlayerController", Fc + "myScore"));
+        Assert.Equal(3, game.Get("PlayerController", Fc + "rivalScore"));
+        // Role creation opens with the guide's talk 9 (FightGuideAction on the page).
         game.Run("wait 3");
+        Assert.Contains("组建角色与球队", game.Run(Line));
+        Assert.Equal(9, game.Get("FightGuideAction", "_index"));
+        game.Run(Mask);
         var page = game.Run("show UI Root/Main/CreateRole");
         Assert.Contains("CreatePlayer", page);
 
