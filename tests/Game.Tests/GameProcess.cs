@@ -79,6 +79,17 @@ sealed class GameProcess : AssemblyLoadContext, IDisposable
             Run("wait 5");
     }
 
+    /// <summary>Starts the match on the screen and plays it to its win screen, then back to Main.</summary>
+    public void PlayTheMatch()
+    {
+        Run("wait 3");
+        PlayToResult();
+        Run("wait 5");
+        Assert.Contains("FightResult", Run("show UI Root/Main"));
+        Run("click UI Root/Main/FightResult/dynamic/go_btn", "wait 3");
+        Assert.Equal("Main", Get("UnityEngine.Application", "loadedLevelName"));
+    }
+
     /// <summary>How many of the item tid the role holds.</summary>
     public int ItemNum(int tid)
     {

@@ -88,7 +88,7 @@ public class GuideTests
         game.Seed(7);
         game.Run("click " + G + "_itemRoot/Challenge", "wait 2");
         Assert.Equal(101, game.Get("PlayerData", "tempData.levelId"));
-        PlayTheMatch(game);
+        game.PlayTheMatch();
 
         // the server's reply to the match pushes step 5: the training guide
         Assert.Equal(5, game.Get("PlayerData", "getGuideResp.step"));
@@ -130,7 +130,7 @@ public class GuideTests
         game.Seed(7);
         game.Run("click " + G + "_itemRoot/Challenge", "wait 2");
         Assert.Equal(102, game.Get("PlayerData", "tempData.levelId"));
-        PlayTheMatch(game);
+        game.PlayTheMatch();
 
         // step 7 after the match: the last task guide sends 9999
         Assert.StartsWith("又有任务完成了", game.Label(G + "Dialog/LabelContent"));
@@ -149,14 +149,6 @@ public class GuideTests
         Assert.Contains("MainHall", game.Run("show UI Root/Main"));
     }
 
-    /// <summary>Starts the match on the screen and plays it to its win screen, then back to Main.</summary>
-    static void PlayTheMatch(GameProcess game)
-    {
-        game.Run("wait 3");
-        game.PlayToResult();
-        game.Run("wait 5", "click UI Root/Main/FightResult/dynamic/go_btn", "wait 3");
-        Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
-    }
 
     [Fact]
     public void OneTimePagesOpenOnceAndTheAllianceGuideClosesItself()

@@ -7,17 +7,6 @@ public class MapTests
     const string Map = "UI Root/Main/GameMap/";
     const string Rank = "UI Root/Main/Rank/_Page1/";
 
-    /// <summary>Starts the match on the screen and plays it to its win screen, then back to Main.</summary>
-    static void PlayTheMatch(GameProcess game)
-    {
-        game.Run("wait 3");
-        game.PlayToResult();
-        game.Run("wait 5");
-        Assert.Contains("FightResult", game.Run("show UI Root/Main"));
-        game.Run("click UI Root/Main/FightResult/dynamic/go_btn", "wait 3");
-        Assert.Equal("Main", game.Get("UnityEngine.Application", "loadedLevelName"));
-    }
-
     /// <summary>The sweep page of stage 1-1 for veteran (level 16, twelve tickets, ten tries).</summary>
     static GameProcess AtSweep()
     {
@@ -149,7 +138,7 @@ public class MapTests
         game.Seed(7);
         game.Run("click " + Rank + "Buttons/TopButton/item1/bt", "wait 2");
         Assert.Equal(3, game.Get("PlayerData", "tempData.module"));
-        PlayTheMatch(game);
+        game.PlayTheMatch();
         Assert.Contains("_Page1", game.Run("show UI Root/Main/Rank"));
     }
 
