@@ -104,12 +104,12 @@ public class ActivityView : MonoBehaviour
 			btns.FindChild ("btn" + i).gameObject.SetActive (false);
 		}
 
-		// With no started activity this still clicks btn1, and bHandle then indexes an empty list.
+		// Opens the first activity; with no started activity nothing is opened.
 		if (count == 7)
 		{
 			bHandle (btns.FindChild ("btn0").gameObject);
 		}
-		else
+		else if (count > 0)
 		{
 			bHandle (btns.FindChild ("btn1").gameObject);
 		}
