@@ -18,6 +18,10 @@ public class ArrowAnimation : MonoBehaviour
     }
     void OnDisable()
     {
+        if (timer > 0)
+        {
+            transform.localPosition = startPosition;
+        }
         timer = 0;
     }
     IEnumerator ArrowAnimaion()
@@ -45,11 +49,11 @@ public class ArrowAnimation : MonoBehaviour
             {
                 if (transform.localPosition.y < startPosition.y + 20)
                 {
-                    transform.localPosition = Vector3.Lerp(startPosition, startPosition + new Vector3(0, 20, 0), Time.time);
+                    transform.localPosition = Vector3.Lerp(startPosition, startPosition + new Vector3(0, 20, 0), Mathf.PingPong(timer / 0.4f, 1f));
                 }
                 else
                 {
-                    transform.localPosition = Vector3.Lerp(startPosition, startPosition + new Vector3(0, -20, 0), Time.time);
+                    transform.localPosition = Vector3.Lerp(startPosition, startPosition + new Vector3(0, 20, 0), Mathf.PingPong(timer / 0.4f, 1f));
 
 
                 }
@@ -58,7 +62,7 @@ public class ArrowAnimation : MonoBehaviour
             }
             else
             {
-                transform.localPosition = Vector3.Lerp(startPosition, startPosition + new Vector3(0, -20, 0), Time.time);
+                transform.localPosition = Vector3.Lerp(startPosition, startPosition + new Vector3(0, 20, 0), Mathf.PingPong(timer / 0.4f, 1f));
 
             }
         }
