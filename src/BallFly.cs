@@ -116,7 +116,7 @@ public class BallFly : MonoBehaviour
 		if (ai != null) {
 			var newTargetPoint = ai.moveTarget;
 			//计算目标点与新目标点的方向向量
-			var dir = Vector3.Normalize (ai.moveTarget - newTargetPoint);
+			var dir = Vector3.Normalize (newTargetPoint - target);
 			//计算目标点与新目标点的距离
 			var dis = Vector3.Distance (ai.transform.position, newTargetPoint);
 			var ballDis = Vector3.Distance (transform.position, newTargetPoint);
