@@ -259,6 +259,7 @@ public class BeginnersGuidePanel : MonoBehaviour
     public void SetAction(StateMachineDelegate action)
     {
         _stateMachine.count = 0;
+        _stateMachine.Continue();
         _clickMask = action;
         _stateMachine.ZeroAction();
         action(this, _stateMachine);
@@ -337,6 +338,7 @@ public class BeginnersGuidePanel : MonoBehaviour
     {
         if (_hlTarget.target != null)
         {
+            UIEventListener.Get(_hlTarget.target).onClick -= ButtonClick;
             ReductionhlTarget(_hlTarget);
         }
         if (_arrHLTarget.Count > 0)
