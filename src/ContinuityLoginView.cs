@@ -80,7 +80,7 @@ public class ContinuityLoginView : MonoBehaviour
             item.transform.FindChild("day0").gameObject.SetActive(false);
             // Days are shown 1-based; day 11 shows digits 1 and 1. Two digits only cover days up
             // to 99.
-            if (idx >= 10)
+            if (idx >= 9)
             {
                 item.transform.FindChild("day10").gameObject.SetActive(true);
                 // Tens and units of the 1-based day, e.g. idx 14 gives day 15, c 1, d 5.
