@@ -23,9 +23,9 @@ public class CupMainView : MonoBehaviour
         SoundDrive.RemoveSound("大厅背景音乐截取");
         SoundDrive.Play("music_cup_theme", -1, 0.6f, true);
         CupHistory history;
-        if (PlayerData.cupData.cupMain.history != null)
+        if (PlayerData.cupData.cupMain.history != null && PlayerData.cupData.cupMain.history.Count > 0)
         {
-            // Only a null list is handled; an empty non-null list would throw here.
+            // A null or empty list falls back to an empty history.
             history = PlayerData.cupData.cupMain.history[0];
         }
         else

@@ -39,6 +39,7 @@ public class CompetitionTests
     [Fact]
     public void CupSignUpBelowLevel15IsRefused()
     {
+        // cuprookie's server has not finished a cup yet: the history is empty.
         using var game = GameProcess.InHall("cuprookie");
         game.Run("click UI Root/Main/MainHall/Buttons/BButton/Cup", "click " + Cup + "Main/cup0/cupBtn", "click " + Cup + "Join/joinBtn");
         Assert.Contains("您级别需要15级才能参与哦！", game.Run("show UI Root"));
