@@ -34,9 +34,11 @@ public class Dialog : MonoBehaviour
 
         UIEventListener.Get(_ButtonYes).onClick = (_go) =>
         {
+            if (_DialogGo == gameObject)
+                _DialogGo = null;
             if (PressYes != null)
                 PressYes(true);
-            RemoveLoad();
+            Destroy(gameObject);
         };
 
         UIEventListener.Get(_ButtonCancel).onClick = (_go) =>
