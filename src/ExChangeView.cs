@@ -48,7 +48,12 @@ public class ExChangeView : MonoBehaviour
         GameObject dropMask = transform.FindChild("dynamic/DropContent/Mask").gameObject;
         UIEventListener.Get(dropMask).onClick = dropBackHandle;
         // The filter resets to "All" on every enable, matching the full list just drawn above.
+        if (curDrop != null)
+        {
+            NGUITools.SetActive(transform.FindChild("dynamic/DropContent/" + curDrop + "/sActive").gameObject, false);
+        }
         curDrop = "All";
+        transform.FindChild("dynamic/DropBar/txt").GetComponent<UILabel>().text = "全部球员";
     }
 
 
