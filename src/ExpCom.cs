@@ -17,10 +17,11 @@ public class ExpCom : MonoBehaviour
         int w = 158;
 
         int lvupExp = 0;
-        // At level 99 there is no next level; a divisor of 1 avoids dividing by zero.
+        // At level 99 there is no next level; dividing by the player's own exp (at least 1) shows a
+        // full bar and avoids dividing by zero.
         if (player.level >= 99)
         {
-            lvupExp = 1;
+            lvupExp = Mathf.Max(1, player.exp);
         }
         else
         {
