@@ -57,28 +57,28 @@ public class FrFightEndView : MonoBehaviour
 		// highlighted.
 		if(int.Parse(myShoot)>int.Parse(rivalShoot))
 		{
-			// Color takes values from 0 to 1, so these components are above the range.
-			myShootText.color=new Color(214,251,2);
+			// Color takes values from 0 to 1, so these components are divided by 255.
+			myShootText.color=new Color(214/255f,251/255f,2/255f);
 		}
 		else
 		{
-			rivalShootText.color=new Color(214,251,2);
+			rivalShootText.color=new Color(214/255f,251/255f,2/255f);
 		}
 		if(int.Parse(myPass)>int.Parse(rivalPass))
 		{
-			myPassText.color=new Color(214,251,2);
+			myPassText.color=new Color(214/255f,251/255f,2/255f);
 		}
 		else
 		{
-			rivalPassText.color=new Color(214,251,2);
+			rivalPassText.color=new Color(214/255f,251/255f,2/255f);
 		}
 		if(int.Parse(myThrough)>int.Parse(rivalThrough))
 		{
-			myThroughText.color=new Color(214,251,2);
+			myThroughText.color=new Color(214/255f,251/255f,2/255f);
 		}
 		else
 		{
-			rivalThroughText.color=new Color(214,251,2);
+			rivalThroughText.color=new Color(214/255f,251/255f,2/255f);
 		}
 
 		//双方控制率
@@ -87,11 +87,11 @@ public class FrFightEndView : MonoBehaviour
 		// Possession is highlighted against a fixed 50; exactly 50 highlights the rival.
 		if(int.Parse(response.myControlPev)>50)
 		{
-			myControlText.color=new Color(214,251,2);
+			myControlText.color=new Color(214/255f,251/255f,2/255f);
 		}
 		else
 		{
-			rivalControlText.color=new Color(214,251,2);
+			rivalControlText.color=new Color(214/255f,251/255f,2/255f);
 		}
 
 		int rightStartX=313;
