@@ -7,6 +7,9 @@ public class FrFightResultView : MonoBehaviour
 {
     public FrFightEndView _FrFightEndView;
     public FriendData friendInfo;
+    private GameObject star1;
+    private GameObject star2;
+    private GameObject star3;
 
     void OnEnable()
     {
@@ -16,9 +19,9 @@ public class FrFightResultView : MonoBehaviour
         GameObject go_report = GameObject.Find("report_btn");
         GameObject go_go = GameObject.Find("go_btn");
 
-        GameObject star1 = GameObject.Find("star1");
-        GameObject star2 = GameObject.Find("star2");
-        GameObject star3 = GameObject.Find("star3");
+        if (star1 == null) star1 = GameObject.Find("star1");
+        if (star2 == null) star2 = GameObject.Find("star2");
+        if (star3 == null) star3 = GameObject.Find("star3");
 
         LookFriendResp data = PlayerData.lookFriendResp;
         FightFriendResp data1 = PlayerData.fightFriendResp;
@@ -29,25 +32,16 @@ public class FrFightResultView : MonoBehaviour
         // Stars equal the goal margin capped at 3; e.g. 4-2 shows two stars, a draw or loss shows
         // none.
         int result = data1.myScore - data1.rivalScore;
-        if (result < 3)
-        {
-            NGUITools.SetActive(star3, false);
-        }
-        if (result < 2)
-        {
-            NGUITools.SetActive(star2, false);
-        }
-        if (result < 1)
-        {
-            NGUITools.SetActive(star1, false);
-        }
+        NGUITools.SetActive(star3, result >= 3);
+        NGUITools.SetActive(star2, result >= 2);
+        NGUITools.SetActive(star1, result >= 1);
 
         UIEventListener.Get(go_report).onClick = reportHandle;
         UIEventListener.Get(go_go).onClick = delegate (GameObject go)
         {
             // Re-enables the reward slots hidden by showReward so they are visible the next time
             // this screen opens.
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i <= 6; i++)
             {
                 GameObject goi = transform.FindChild("dynamic").FindChild("reward" + i).gameObject;
                 NGUITools.SetActive(goi, true);
@@ -65,7 +59,7 @@ public class FrFightResultView : MonoBehaviour
         Reward data = PlayerData.fightFriendResp.reward;
         if (data == null)
         {
-            // Hides slots reward0 to reward6, while the go button only re-enables 0 to 5.
+            // Hides slots reward0 to reward6; the go button re-enables them.
             for (int i = 0; i <= 6; i++)
             {
                 GameObject go_r = GameObject.Find("reward" + i);
