@@ -76,25 +76,29 @@ public class FriendsListView : MonoBehaviour {
 		UIEventListener.Get(back).onClick = backHandle;
 		
 		// Coming back from a fight, or from a mail that names a friend, goes straight to that
-		// friend's detail. frInfoId keeps its previous value when the mail's friend is not found,
+		// friend's detail. The list stays shown when the mail's friend is not found,
 		// and the index refers to the friends list even when the fight began from the suggested
 		// tab.
 		if(HomeCtor.openPage == "Friends") {
+			bool found = MailView.mailTemp == null;
 			if(MailView.mailTemp != null) {
-				for (int i = 0; i < friends.Count; i++) {
+				for (int i = 0; friends != null && i < friends.Count; i++) {
 					if(friends[i].id == MailView.mailTemp.fid) {
 						frInfoId = i;
+						found = true;
 						break;
 					}
 				}
 				MailView.mailTemp = null;
 			}
 			HomeCtor.openPage = string.Empty;
-			_FriendsInfo.friendInfo = friends[frInfoId];
-			_FriendsInfo.isStar = false;
-			
-			NGUITools.SetActive(gameObject, false);
-			NGUITools.SetActive(_FriendsInfo.gameObject, true);
+			if(found && friends != null) {
+				_FriendsInfo.friendInfo = friends[frInfoId];
+				_FriendsInfo.isStar = false;
+				
+				NGUITools.SetActive(gameObject, false);
+				NGUITools.SetActive(_FriendsInfo.gameObject, true);
+			}
 		}
 		
 		GameObject goAdd = transform.FindChild("Buttons/addBtn").gameObject;
