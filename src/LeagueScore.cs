@@ -76,9 +76,9 @@ public class LeagueScore : MonoBehaviour {
 			
 			if(data.isSelf) {
 				self = data;
-				// The player's own rank from this table overwrites the value shown on the main
-				// page.
-				PlayerData.leagueDataResp.ranking = index;
+				// The player's own rank from the current table overwrites the value shown on the
+				// main page.
+				if(type == 1) PlayerData.leagueDataResp.ranking = index;
 			}
 		}
 		
