@@ -41,6 +41,7 @@ public class LightBurst : MonoBehaviour
         if (getPic)
         {
             rect = new Rect(0, 0, Screen.width, Screen.height);
+            if (t2 != null) Destroy(t2);
             t2 = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
             t2.ReadPixels(rect, 0, 0);
             t2.Apply();
