@@ -171,13 +171,14 @@ public class MainPageAnimation : MonoBehaviour
                     insGo.transform.localScale = Vector3.one;
 
                     GameObject Mask = insGo.transform.Find("Mask").gameObject;
+                    List<Bitem> queuedItems = dicAnimationBitem.Values.ToList();
                     UIEventListener.Get(Mask).onClick = (g) =>
                     {
                         // Clicking the mask drops this key from the pending list, so the guide is
                         // not shown for it again. It also removes every unlock effect still
                         // attached to a queued item.
                         AddMenu.arrMenu.Remove(keyName);
-                        foreach (var item in dicAnimationBitem.Values)
+                        foreach (var item in queuedItems)
                         {
                             if (item.effectGo != null)
                             {
