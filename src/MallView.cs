@@ -70,6 +70,7 @@ public class MallView : MonoBehaviour
         public UITable _GroupGo;
 
         Dictionary<string, Scroll> _arrScroll = new Dictionary<string, Scroll>();
+        Dictionary<string, Vector3> _panelStart = new Dictionary<string, Vector3>();
 
         UILabel _RMBUI;
         UILabel _MoneyUI;
@@ -136,6 +137,7 @@ public class MallView : MonoBehaviour
                 for (int i = 0; i < tagArray.Count; i++)
                 {
                     _arrScroll.Add(tagArray[i], new Scroll(go.transform.Find("mallList/UIScroll/item" + i).gameObject));
+                    _panelStart[tagArray[i]] = _arrScroll[tagArray[i]]._GroupGo.transform.parent.localPosition;
                 }
 
                 _GroupGo = _arrScroll[_ActiveButton.name]._GroupGo;
@@ -219,7 +221,7 @@ public class MallView : MonoBehaviour
                 // Resets each list's scroll back to the start after a rebuild.
                 var uipanel = _GroupGo.transform.parent.GetComponent<UIPanel>();
                 uipanel.clipOffset = Vector2.zero;
-                uipanel.transform.position = Vector3.zero;
+                uipanel.transform.localPosition = _panelStart[v2.Key];
 
 
 
