@@ -676,9 +676,11 @@ public class PlayerController : MonoBehaviour
                     pai.ReadyGetBall(() =>
                     {
                         if (target)
+                        {
                             target.DribblesAnimation(false);
-                        target.SetBall(false);
-                        target.IsLife(false);
+                            target.SetBall(false);
+                            target.IsLife(false);
+                        }
                         pai.SetBall(true);
                         shot = false;//已拿到球
                         _sm._SkillPause.Add(pauseSkill);
@@ -691,9 +693,11 @@ public class PlayerController : MonoBehaviour
                         if (shot)
                         {
                             if (target)
+                            {
                                 target.DribblesAnimation(false);
-                            target.SetBall(false);
-                            target.IsLife(false);
+                                target.SetBall(false);
+                                target.IsLife(false);
+                            }
                             pai.SetBall(true);
                             shot = false;//已拿到球
                         }
@@ -1564,13 +1568,13 @@ public class PlayerController : MonoBehaviour
                             PersonAi target = ballFly.GetPerson();
                             Vector3 normal = Vector3.Normalize(ballFly.transform.position - pai.transform.position);
                             normal.y = 0;
-                            // The tackler snaps to 2 units behind the ball when farther away. This
-                            // needs a current carrier, because target is used without a check.
+                            // The tackler snaps to 2 units behind the ball when farther away. With
+                            // no carrier, the hit line ends at the ball.
                             if (Vector3.Distance(ballFly.transform.position, pai.transform.position) > 2)
                             {
                                 pai.transform.position = ballFly.transform.position - normal * 2;
                             }
-                            _FightCtor.startSkill(skillId, pai.fp, GetbuffPlayers(pai.transform.position, target.transform.position, 0.35f));
+                            _FightCtor.startSkill(skillId, pai.fp, GetbuffPlayers(pai.transform.position, target ? target.transform.position : ballFly.transform.position, 0.35f));
                             pai.SlidingTackle(true);
                             Debug.Log("111111111");
                             EndFragment();
