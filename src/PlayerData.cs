@@ -315,7 +315,7 @@ public class PlayerData
             foreach (var item in uT.players)
             {
                 Tools.countEquipPlayer(item.Value);
-                buffFm(item.Value, getUseFormation());
+                buffFm(item.Value, obj);
                 buffTactics(item.Value, AR, DR);
                 buffContact(item.Value, uT);
                 buffPlayer(item.Value, item.Key);
