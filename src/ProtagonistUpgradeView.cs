@@ -147,8 +147,8 @@ public class ProtagonistUpgradeView : MonoBehaviour {
 			player=PlayerData.dataConfig.Players[_ps.tid+""];
 		}
         Dictionary<string, RoleGrowthItem> dicGrowth = PlayerData.roleGrowth.growth;
-		// The six labels are only filled when growth data exists, but the button and slider loops
-		// below index dicGrowth by key without this check.
+		// The six labels are only filled when growth data exists; the button and slider loops
+		// below skip keys that dicGrowth does not hold.
 		if (dicGrowth.Count > 0) {
 			strLbl("txt1","耐力  [ffc600]"+dicGrowth["strength"].count+"[-]");
 			strLbl("txt2","射门  [ffc600]"+dicGrowth["shoot"].count+"[-]");
@@ -158,12 +158,14 @@ public class ProtagonistUpgradeView : MonoBehaviour {
 			strLbl("txt6","扑救  [ffc600]"+dicGrowth["save"].count+"[-]");	
 		}
 		foreach(KeyValuePair<string, Transform> t in _docButton) {
+			if (!dicGrowth.ContainsKey(t.Key)) continue;
 			// A button is clickable only while isMax is set for its skill; when it is not, the
 			// grey sprite is shown and its collider is turned off.
 			t.Value.GetComponent<UISprite>().spriteName=(dicGrowth[t.Key].isMax)?"sc10":"灰按钮";
             t.Value.gameObject.collider.enabled = dicGrowth[t.Key].isMax;
 		}
 		foreach(KeyValuePair<string, Transform> t in _docExp) {
+			if (!dicGrowth.ContainsKey(t.Key)) continue;
 			// A max of zero shows a full bar rather than dividing by zero; with progress 30 and
 			// max 120 the bar is at 0.25.
 			t.Value.GetComponent<UISlider>().value=(dicGrowth[t.Key].max==0)?1:(float)dicGrowth[t.Key].progress/(float)dicGrowth[t.Key].max;
@@ -248,7 +250,6 @@ public class ProtagonistUpgradeView : MonoBehaviour {
 
 	//	显示球员
 	public static void Show (Players ps) {
-        _ps = ps;
         // The view is found once by its path under "UI Root" and then cached; this static entry
         // point depends on that path.
         if (!_thisPIV)
@@ -256,6 +257,7 @@ public class ProtagonistUpgradeView : MonoBehaviour {
             _thisPIV = GameObject.Find("UI Root").transform.Find("Main/ProtagonistUpgrade").GetComponent<ProtagonistUpgradeView>();
         }
         _thisPIV.gameObject.SetActive(true);
+        _ps = ps;
         _thisPIV.Init();       
     }
 
