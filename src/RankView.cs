@@ -67,6 +67,7 @@ public class RankView : MonoBehaviour
 
         private List<ChallengeItem> _arrChallengeItem;
         private int _countdown;
+        private IEnumerator _countdownRoutine;
 
         private Dialogs _dialog;
         //帮助界面
@@ -225,11 +226,14 @@ public class RankView : MonoBehaviour
         public void RTime()
         {
             _countdown = PlayerData.rankResp.reTime;
-            // StopCoroutine is given a fresh iterator from a new RefreshTime() call rather than
-            // the running one, so it does not reliably halt an earlier countdown; each call to
-            // RTime can leave another loop decrementing the same _countdown.
-            _father.StopCoroutine(RefreshTime());
-            _father.StartCoroutine(RefreshTime());
+            // The running countdown is stopped through its stored iterator before a new one
+            // starts, so only one loop decrements _countdown.
+            if (_countdownRoutine != null)
+            {
+                _father.StopCoroutine(_countdownRoutine);
+            }
+            _countdownRoutine = RefreshTime();
+            _father.StartCoroutine(_countdownRoutine);
         }
 
         IEnumerator RefreshTime()
