@@ -379,7 +379,8 @@ public class Players : InitNullableBase,ICloneable
         int p=0;
         // Converting to float first keeps the division from being done in integers, where 3/4
         // would give 0.
-        p = Mathf.RoundToInt(Convert.ToSingle(shootSucNum) / (shootSucNum + shootFailNum) * 100);
+        if (shootSucNum + shootFailNum != 0)
+            p = Mathf.RoundToInt(Convert.ToSingle(shootSucNum) / (shootSucNum + shootFailNum) * 100);
         return p;
     }
 
@@ -387,7 +388,8 @@ public class Players : InitNullableBase,ICloneable
     public int getShovelPre()
     {
        int p=0;
-        p = Mathf.RoundToInt(Convert.ToSingle(shovelSucNum) / (shovelSucNum + shovelFailNum) * 100);
+        if (shovelSucNum + shovelFailNum != 0)
+            p = Mathf.RoundToInt(Convert.ToSingle(shovelSucNum) / (shovelSucNum + shovelFailNum) * 100);
         return p;
     }
 
@@ -395,7 +397,8 @@ public class Players : InitNullableBase,ICloneable
     public int getSavePre()
     {
         int p = 0;
-        p = Mathf.RoundToInt(Convert.ToSingle(saveSucNum) / (saveSucNum + saveFailNum) * 100);
+        if (saveSucNum + saveFailNum != 0)
+            p = Mathf.RoundToInt(Convert.ToSingle(saveSucNum) / (saveSucNum + saveFailNum) * 100);
         return p;
     }
 
@@ -403,7 +406,8 @@ public class Players : InitNullableBase,ICloneable
     public int getThroughPre()
     {
         int p = 0;
-        p = Mathf.RoundToInt(Convert.ToSingle(throughSucNum) / (throughSucNum + throughFailNum) * 100);
+        if (throughSucNum + throughFailNum != 0)
+            p = Mathf.RoundToInt(Convert.ToSingle(throughSucNum) / (throughSucNum + throughFailNum) * 100);
         return p;
     }
 
@@ -411,7 +415,8 @@ public class Players : InitNullableBase,ICloneable
     public int getPassPre()
     {
         int p = 0;
-        p = Mathf.RoundToInt(Convert.ToSingle(passSucNum) / (passSucNum + passFailNum) * 100);
+        if (passSucNum + passFailNum != 0)
+            p = Mathf.RoundToInt(Convert.ToSingle(passSucNum) / (passSucNum + passFailNum) * 100);
         return p;
     }
 }
