@@ -196,9 +196,9 @@ public class RewardView : MonoBehaviour
         _Frequency.text = _levelData.count==-1 ? string.Empty : "挑战次数" + _levelData.count + "/" + lc.challenge;
 		#endregion 
 		#region 按钮状态
-		Tools.ButtonEnable(_buttonOne, _levelData.count > 0 && PlayerData.roleInfo.energy >= raids1_eng &&    num >= raids1_num);
+		Tools.ButtonEnable(_buttonOne, (_levelData.count > 0 || _levelData.count == -1) && PlayerData.roleInfo.energy >= raids1_eng &&    num >= raids1_num);
         // Ten sweeps need at least ten attempts left.
-        Tools.ButtonEnable(_buttonTen, _levelData.count > 9 && PlayerData.roleInfo.energy >= raids2_eng && num >= raids2_num);
+        Tools.ButtonEnable(_buttonTen, (_levelData.count > 9 || _levelData.count == -1) && PlayerData.roleInfo.energy >= raids2_eng && num >= raids2_num);
 		#endregion
 		_playerInfoBar.InitData();
 
