@@ -47,8 +47,8 @@ public class RoleAE : MonoBehaviour {
             }
 
             // Bar fill as a fraction of max. For example, progress 30 of max 60 gives 0.5.
-            raeD.curNum = Convert.ToSingle(cur.progress) / Convert.ToSingle(cur.max);
-            raeD.tarNum = Convert.ToSingle(tar.progress) / Convert.ToSingle(tar.max);
+            raeD.curNum = cur.max == 0 ? 0f : Convert.ToSingle(cur.progress) / Convert.ToSingle(cur.max);
+            raeD.tarNum = tar.max == 0 ? 0f : Convert.ToSingle(tar.progress) / Convert.ToSingle(tar.max);
             // Points gained, counted up on the label by RoleAEFlash.
             raeD.num = tar.progress - cur.progress;
             data.Add(raeD);
