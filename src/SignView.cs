@@ -141,9 +141,11 @@ public class SignView : MonoBehaviour {
 				srConfig = srewList[0];
 			}
 
-			// If no row has rewardID2, srConfig stays null and RefreshCard will dereference it for
-			// this item.
-			_arrPItem.Add(new PlayerItem(_RightItem, srConfig));
+			// If no row has rewardID2, srConfig stays null and the right item gets no card.
+			if (srConfig != null)
+			{
+				_arrPItem.Add(new PlayerItem(_RightItem, srConfig));
+			}
 
 
 
@@ -281,7 +283,7 @@ public class SignView : MonoBehaviour {
 					// singNum.
 					r.ShowActive(int.Parse(play.src.singNum)<=PlayerData.signResp.signNum);
 				}
-					else
+					else if (this._arrRewardConfigData.ContainsKey(play.src.rewardID2))
 				{
 					r = this._arrRewardConfigData[play.src.rewardID2]._arrRD[0];
 					r.Show(play.go);
