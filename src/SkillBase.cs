@@ -66,8 +66,8 @@ public class SkillBase : MonoBehaviour
 			aaa.PlayAnimation ("待机", 0);
 		}
 		var skillGo = MyEffect.Play (host, true, effName, ground);
-		// Copies the host's facing onto the effect, which needs the host to have a PersonAi.
-		skillGo.transform.eulerAngles = aaa.transform.eulerAngles;
+		// Copies the host's facing onto the effect.
+		skillGo.transform.eulerAngles = host.transform.eulerAngles;
 		_AllSkill.Add (skillGo);
 	}
 	public GameObject PlayFollor (PersonAi host, string effName = "fengkuangpandai", float life = 2)
