@@ -135,6 +135,9 @@ public class Tactics : MonoBehaviour
                             fm.isModify = false;
                             f_data.Add(fm.Clone());
                         }
+                        NGUITools.SetActive(curPage, false);
+                        NGUITools.SetActive(curPageTitle, false);
+                        swBtn(att_btn);
                         curPage = tAtt;
                         curPageTitle = tAttTitle;
                         curBtn = att_btn;

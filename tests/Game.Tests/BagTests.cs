@@ -95,8 +95,13 @@ public class BagTests
         Assert.Equal(0, game.Get("PlayerData", "roleInfo.tacticalPoint"));
         Assert.Equal(1, game.Get("PlayerData", "roleInfo.tactical.Count"));
 
-        game.Run("click UI Root/Main/MainHall/Buttons/BButton/Tactical", "click " + Tactics + "dynamic/re_btn", "click UI Root/Dialog(Clone)/_ButtonYes");
+        // The reset from the formation tab goes back to the attack page alone.
+        game.Run("click UI Root/Main/MainHall/Buttons/BButton/Tactical", "click " + Tactics + "dynamic/fm_btn",
+            "click " + Tactics + "dynamic/re_btn", "click UI Root/Dialog(Clone)/_ButtonYes");
         Assert.Equal("战术点[bfbf00]2", game.Label(Tactics + "dynamic/tPoint"));
+        var pages = game.Run("show " + Tactics + "dynamic/Scroll View");
+        Assert.Contains("tAtt", pages);
+        Assert.DoesNotContain("tFm", pages);
         Assert.Equal(2, game.Get("PlayerData", "roleInfo.tacticalPoint"));
     }
 }
