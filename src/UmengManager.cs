@@ -7,10 +7,9 @@ using Umeng;
 public class UmengManager : MonoBehaviour
 {
 	/// <summary>
-	/// Starts true because the parameterless pause callback only toggles: the first call reports a
-	/// pause, the next a resume.
+	/// Last reported pause state; starts false because Start reports a resume.
 	/// </summary>
-	private bool isPause = true;
+	private bool isPause = false;
 	
 	private void Start()
 	{
@@ -18,15 +17,19 @@ public class UmengManager : MonoBehaviour
 		Analytics.onResume(Analytics.AppKey, Analytics.ChannelId);
 	}
 
-	private void OnApplicationPause()
+	private void OnApplicationPause(bool pauseStatus)
 	{
+		if(pauseStatus == isPause)
+		{
+			return;
+		}
+		isPause = pauseStatus;
 		if(isPause)
 		{
 			Analytics.onPause();
 		}else{
 			Analytics.onResume(Analytics.AppKey, Analytics.ChannelId);
 		}
-		isPause = !isPause;
 	}
 	
 	private void OnApplicationQuit()
