@@ -12,6 +12,7 @@ public class UpdateNet : MonoBehaviour
 	private Dictionary<string, AssetsVersion> arrAssetsVersion = new Dictionary<string, AssetsVersion> ();
 	private Dictionary<string, AssetsVersion> arrAVLocal = new Dictionary<string, AssetsVersion> ();
 	private Dictionary<string, AssetBundle> dicBundle = new Dictionary<string, AssetBundle> ();
+	private int finishedCount;
 	private int maxCount = 1;
 	
 	// Use this for initialization
@@ -132,8 +133,8 @@ public class UpdateNet : MonoBehaviour
 		yield return StartCoroutine (assetBundleLoader.LoadBundle (av.N, av.V));
 		if (assetBundleLoader.bundle != null) {
 			
-			// A duplicate pack name throws here. A failed load is never added, so the count check
-			// below never reaches the total and the update never finishes.
+			// A duplicate pack name throws here. A failed load is never added, but it still counts
+			// as finished below.
 			dicBundle.Add (av.N, assetBundleLoader.bundle);
 			Debug.Log (dicBundle.Count.ToString ());
 			// Progress counts loaded packs. For example, 3 of 4 gives 0.75 and "75%".
@@ -150,8 +151,9 @@ public class UpdateNet : MonoBehaviour
 		}
 		
 		downloadCount--;
+		finishedCount++;
 		// Only the coroutine whose pack makes the count complete starts the finish step.
-		if (dicBundle.Count == arrAssetsVersion.Count) {
+		if (finishedCount == arrAssetsVersion.Count) {
 			StartCoroutine (FinishUpdate ());
 		}
 	}
@@ -180,7 +182,8 @@ public class UpdateNet : MonoBehaviour
 
 		}
 		downloadCount--;
-		if (dicBundle.Count == arrAssetsVersion.Count) {
+		finishedCount++;
+		if (finishedCount == arrAssetsVersion.Count) {
 			StartCoroutine (FinishUpdate ());
 		}
 	}
