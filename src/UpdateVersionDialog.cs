@@ -68,6 +68,8 @@ public class UpdateVersionDialog : MonoBehaviour
         if (www.error != null)
         {
             Debug.LogWarning(www.error);
+            _buttonExit.SetActive(true);
+            _buttonYes.SetActive(true);
         }
         else
         {
