@@ -667,6 +667,7 @@ public class UpgradeLevel : MonoBehaviour
             allExp += addSum;
         }
         int num = 0;
+        int starLimit = int.Parse(PlayerData.dataConfig.PlayerAbilityConf[player.star.ToString()].levelLimit);
         // The target's leftover exp joins the pool before levels are counted.
         allExp += expPlayer.exp;
         // Each next level costs its table exp times the target's star addExp. A level is gained
@@ -685,9 +686,9 @@ public class UpgradeLevel : MonoBehaviour
             {
                 break;
             }
-            // When the team cap is reached the leftover exp is dropped, so the preview shows the
-            // capped level with an empty bar.
-            if (player.level + num >= Limit.levelMax)
+            // When the team or star cap is reached the leftover exp is dropped, so the preview shows
+            // the capped level with an empty bar.
+            if (player.level + num >= Limit.levelMax || player.level + num >= starLimit)
             {
                 allExp = 0;
                 break;
@@ -711,7 +712,7 @@ public class UpgradeLevel : MonoBehaviour
         useMoneyTxt.text = "花费[ffff00]" + spendMoney;
         // isLimit blocks any more selections once the preview reaches the cap. Deselecting
         // recounts it.
-        if (player.level + num >= Limit.levelMax)
+        if (player.level + num >= Limit.levelMax || player.level + num >= starLimit)
         {
             isLimit = true;
         }
