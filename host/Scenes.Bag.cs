@@ -1,4 +1,4 @@
-// The Main scene's pages of the bag (J11), hero growth (J12) and the tactics tree (J13).
+// The Main scene's pages of the bag, hero growth and the tactics tree.
 using UnityEngine;
 
 public static partial class Scenes

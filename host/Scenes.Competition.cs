@@ -1,4 +1,4 @@
-// The Main scene's pages of the cup (J17), the league (J18) and the leaderboards (J19).
+// The Main scene's pages of the cup, the league and the leaderboards.
 using UnityEngine;
 
 public static partial class Scenes
@@ -10,7 +10,7 @@ public static partial class Scenes
         LeaderboardPage(main);
     }
 
-    // ---- the cup (J17) ----
+    // ---- the cup ----
     //
     // UI Root/Main/Cup              hidden; HomeCtor.cs:360,487 UISwitch(..., "Cup", "Main"); the views'
     //                               goPa (CupMainView.cs:18, CupJoinView.cs:21)
@@ -75,7 +75,7 @@ public static partial class Scenes
         Wire(result, ref result._CupCheckView, check);
     }
 
-    // ---- the league (J18) ----
+    // ---- the league ----
     //
     // UI Root/Main/League           hidden; HomeCtor.cs:171 UISwitch(..., "League", "Main"), and again after
     //                               the league's match (LeagueMain.cs:205 HomeCtor.openPage = "League")
@@ -143,7 +143,7 @@ public static partial class Scenes
             Path(fc.gameObject, "442/" + pos, true);
     }
 
-    // ---- the leaderboards (J19) ----
+    // ---- the leaderboards ----
     //
     // UI Root/Main/Leaderboard [LeaderboardView]  hidden; HomeCtor.cs:370 UISwitch(..., "Leaderboard", "Main")
     //                               from the hall's 排行榜 button (MainHallView.Qualifying)

@@ -1,4 +1,4 @@
-// The Main scene's pages of the events and gift codes (J28) and "get stronger" (J29).
+// The Main scene's pages of the events and gift codes and "get stronger".
 using UnityEngine;
 
 public static partial class Scenes

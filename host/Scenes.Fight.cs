@@ -1,4 +1,4 @@
-// The match scene (J15) and the role creation page of the Login scene (J4).
+// The match scene and the role creation page of the Login scene.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -188,7 +188,7 @@ public static partial class Scenes
         scripts.SetActive(true);
     }
 
-    // ---- Login: the role creation page (J4) ----
+    // ---- Login: the role creation page ----
     //
     // UI Root/Main/CreateRole [CreateRoleCtor, FightGuideAction]  hidden; UpdateNet.cs:39 UISwitch(...,
     //                                "CreateRole", "Main"); FightGuideAction's Start in the Login scene

@@ -1,9 +1,9 @@
-// The beginner guides (J31): what the Main scene and the guides' prefabs hold for them.
+// The beginner guides: what the Main scene and the guides' prefabs hold for them.
 using UnityEngine;
 
 public static partial class Scenes
 {
-    // ---- Main: the beginner guides (J31) ----
+    // ---- Main: the beginner guides ----
     //
     // UI Root/Camera [Camera, UICamera]  the UI's camera: BeginnersGuidePanel.cs:118,174 turn the
     //                               arrow by where UICamera.mainCamera sees it

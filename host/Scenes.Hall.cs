@@ -1,10 +1,10 @@
-// The main hall's own pages (J5, J6): what the Main scene holds for the hall beyond MainScene's
+// The main hall's own pages: what the Main scene holds for the hall beyond MainScene's
 // part in Scenes.cs (the hall, its buttons, the resource bar and SettingPage).
 using UnityEngine;
 
 public static partial class Scenes
 {
-    // ---- Main: the daily sign-in (J6) ----
+    // ---- Main: the daily sign-in ----
     //
     // UI Root/Main
     //   Registry [SignView]         hidden; MainHallView.cs:230 shows it after the hall's batch

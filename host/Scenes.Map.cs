@@ -1,10 +1,10 @@
-// The campaign map with its stage and sweep pages (J14) and the ranked ladder (J16): pages of the
+// The campaign map with its stage and sweep pages and the ranked ladder: pages of the
 // Main scene.
 using UnityEngine;
 
 public static partial class Scenes
 {
-    // ---- Main: the campaign map (J14) ----
+    // ---- Main: the campaign map ----
     //
     // UI Root/Main
     //   GameMap [GameMapView]       hidden; HomeCtor.cs:266,273 UISwitch(..., "GameMap", "Main"), and
@@ -68,7 +68,7 @@ public static partial class Scenes
         RankPage(main);
     }
 
-    // ---- Main: the ranked ladder (J16) ----
+    // ---- Main: the ranked ladder ----
     //
     // UI Root/Main
     //   Rank [RankView]             hidden; HomeCtor.cs:384 UISwitch(..., "Rank", "Main") from the hall's

@@ -1,5 +1,5 @@
-// The Main scene's pages of the shop and VIP page (J23), recharge (J24), the card draw (J25), the
-// player market and lease (J26) and the atlases (J27).
+// The Main scene's pages of the shop and VIP page, recharge, the card draw, the
+// player market and lease and the atlases.
 using UnityEngine;
 
 public static partial class Scenes

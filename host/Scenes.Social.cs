@@ -1,4 +1,4 @@
-// The Main scene's pages of friends and the friendly match (J20), mail (J21) and tasks (J22).
+// The Main scene's pages of friends and the friendly match, mail and tasks.
 using UnityEngine;
 
 public static partial class Scenes

@@ -1,4 +1,4 @@
-// The Main scene's page of the star alliance (J30).
+// The Main scene's page of the star alliance.
 using UnityEngine;
 
 public static partial class Scenes

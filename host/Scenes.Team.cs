@@ -1,5 +1,5 @@
-// The Main scene's pages of team management (J7), the player details and the formation atlas (J8),
-// player training (J9) and the equipment upgrade (J10), and the old team page the code still names.
+// The Main scene's pages of team management, the player details and the formation atlas,
+// player training and the equipment upgrade, and the old team page the code still names.
 using UnityEngine;
 
 public static partial class Scenes

@@ -29,7 +29,7 @@ public static partial class Scenes
         }
     }
 
-    // ---- Login: boot (J1), sign-in and server choice (J2), game login (J3) ----
+    // ---- Login: boot, sign-in and server choice, game login ----
     //
     // UI Root/Main                  UpdateNet.cs:27 GameObject.Find("UI Root/Main"); Tools.UISwitch
     //                               switches pages by name under "Main" (Tools.cs:21-24)
@@ -43,7 +43,7 @@ public static partial class Scenes
     //     Announcement              hidden; LoginView.cs:200, shown when there is one (LoginView.cs:224)
     //     SSelection                hidden; LoginView.cs:203, opened by ButtonSelect (LoginView.cs:217)
     //       TopButton/Item1         hidden: the server entry template the list clones (LoginView.cs:32,71)
-    //   CreateRole                  hidden; the role creation page (J4, in Scenes.Fight.cs), which
+    //   CreateRole                  hidden; the role creation page (in Scenes.Fight.cs), which
     //                               UpdateNet.cs:39 switches to for guide step 1
     // Scripts     [UpdateNet, LoginNet]  one object: UpdateNet.cs:199 transform.GetComponent<LoginNet>();
     //                               LoginNet._SignUpView, LoginNet._LoginView (LoginNet.cs:6-7)
@@ -85,7 +85,7 @@ public static partial class Scenes
         umeng.AddComponent<UmengManager>();
     }
 
-    // ---- Main: the main hall (J5's screen) ----
+    // ---- Main: the main hall ----
     //
     // UI Root/Main                  HomeCtor.cs:58 GameObject.Find("UI Root/Main"); pages switch
     //                               under "Main" (Tools.UISwitch)

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>J11 bag, J12 hero growth and breakthrough, J13 tactics tree, played from the main hall.</summary>
+/// <summary>Bag, hero growth and breakthrough, tactics tree, played from the main hall.</summary>
 public class BagTests
 {
     const string Bag = "UI Root/Main/Bag/";

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>J17 the cup, J18 the league, J19 the leaderboards, played from the main hall.</summary>
+/// <summary>The cup, the league, the leaderboards, played from the main hall.</summary>
 public class CompetitionTests
 {
     const string Cup = "UI Root/Main/Cup/";

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>J28 events and gift codes, J29 "get stronger", played from the main hall.</summary>
+/// <summary>Events and gift codes, "get stronger", played from the main hall.</summary>
 public class EventTests
 {
     const string Activity = "UI Root/Main/Activity/";

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J15 the match, J4 role creation: a new account's first match, then its role.</summary>
+/// <summary>The match, role creation: a new account's first match, then its role.</summary>
 public class FightTests
 {
     const string Mask = "click UI Root/Main/BeginnersGuideDialog(Clone)/_spriteMask";

@@ -3,9 +3,9 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// J31 the beginner guides, from the hall: the users "guide" (a role at guide step 2), "guidemap"
+/// The beginner guides, from the hall: the users "guide" (a role at guide step 2), "guidemap"
 /// (step 4) and "guidetask" (step 6), "pupil" and "starguide" (past the steps, none of the one-time
-/// pages seen yet); J32 the platform SDK and analytics on their stand-ins.
+/// pages seen yet); the platform SDK and analytics on their stand-ins.
 /// </summary>
 public class GuideTests
 {

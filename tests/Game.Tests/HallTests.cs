@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using Xunit;
 
-/// <summary>J5 main hall (badges, level locks, notices, resource bar, settings), J6 daily sign-in.</summary>
+/// <summary>Main hall (badges, level locks, notices, resource bar, settings), daily sign-in.</summary>
 public class HallTests
 {
     const string Hall = "UI Root/Main/MainHall/";

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>J14 the campaign map, stage (its match, J15) and sweep; J16 the ranked ladder.</summary>
+/// <summary>The campaign map, stage (its match) and sweep; the ranked ladder.</summary>
 public class MapTests
 {
     const string Map = "UI Root/Main/GameMap/";

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>J23 shop and VIP page, J24 recharge, J25 card draw, J26 player market and lease, J27 atlases, played from the hall.</summary>
+/// <summary>Shop and VIP page, recharge, card draw, player market and lease, atlases, played from the hall.</summary>
 public class ShopTests
 {
     const string Mall = "UI Root/Main/Mall/";

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>J20 friends and the friendly match, J21 mail, J22 tasks, played from the main hall.</summary>
+/// <summary>Friends and the friendly match, mail, tasks, played from the main hall.</summary>
 public class SocialTests
 {
     const string Friends = "UI Root/Main/Friends/";

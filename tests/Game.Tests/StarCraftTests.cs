@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// J30 the star alliance, from the hall at level 25: the users "star" (an alliance), "starnew"
+/// The star alliance, from the hall at level 25: the users "star" (an alliance), "starnew"
 /// (eleven star friends, no alliance yet) and "starfew" (three star friends).
 /// </summary>
 public class StarCraftTests

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>J1 boot, J2 sign-in and server choice, J3 game login, played from the start.</summary>
+/// <summary>Boot, sign-in and server choice, game login, played from the start.</summary>
 public class StartTests
 {
     const string Servers = "UI Root/Main/ServerSelection/SSelection/TopButton/UIScroll/UIScroll/Group/";

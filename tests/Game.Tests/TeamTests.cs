@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>J7 team management, J8 player details and formation atlas, J9 training, J10 equipment upgrade.</summary>
+/// <summary>Team management, player details and formation atlas, training, equipment upgrade.</summary>
 public class TeamTests
 {
     const string Team = "UI Root/Main/ChangePlayer/";
