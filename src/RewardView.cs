@@ -171,15 +171,15 @@ public class RewardView : MonoBehaviour
         bool inEnoug = PlayerData.roleInfo.energy >= raids1_eng;
         bool numEnoug = num >= raids1_num;
 
-        bool innnEnoug = PlayerData.roleInfo.energy >= raids2_eng;
-        bool nuuumEnoug = num >= raids2_num;
+        bool inEnougTen = PlayerData.roleInfo.energy >= raids2_eng;
+        bool numEnougTen = num >= raids2_num;
 
         one.tili.SetActive(!inEnoug);
         one.shaodangjuan.SetActive(!numEnoug);
 
 
-        ten.tili.SetActive( !innnEnoug);
-        ten.shaodangjuan.SetActive(!nuuumEnoug);
+        ten.tili.SetActive( !inEnougTen);
+        ten.shaodangjuan.SetActive(!numEnougTen);
 
 
 
@@ -187,9 +187,9 @@ public class RewardView : MonoBehaviour
 
         _one2.text =  ( numEnoug? "[2bde02]" : "[ff0000]") + raids1_num + "[-]";
 
-        _ten.text = "消耗能量 " + (innnEnoug ? "[008bf6]" : "[ff0000]") + raids2_eng + "[-]";
+        _ten.text = "消耗能量 " + (inEnougTen ? "[008bf6]" : "[ff0000]") + raids2_eng + "[-]";
 
-        _ten2.text =  (nuuumEnoug ? "[2bde02]" : "[ff0000]") + raids2_num + "[-]";
+        _ten2.text =  (numEnougTen ? "[2bde02]" : "[ff0000]") + raids2_num + "[-]";
 
         #endregion
         #region 数据1

@@ -34,8 +34,8 @@ public class RoleAEFlash : MonoBehaviour {
         // The tween lasts num/20 seconds, matching count's one step every 1/20 s. For example, a
         // gain of 40 takes 2 s over 40 ticks.
         TweenWidth.Begin(pro, ss * 3, Convert.ToInt32(width * data.tarNum));
-        float ssss = 1f / 20;
-        InvokeRepeating("count", ssss, ssss);
+        float interval = 1f / 20;
+        InvokeRepeating("count", interval, interval);
     }
 
     void start() {

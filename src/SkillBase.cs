@@ -46,9 +46,9 @@ public class SkillBase : MonoBehaviour
 	/// </summary>
 	public void PlayNormal (GameObject host, string effName = "Shooting", bool ground = false)
 	{
-		PersonAi aaa = host.GetComponent<PersonAi> ();
-		if (aaa) {
-			aaa.PlayAnimation ("待机", 0);
+		PersonAi ai = host.GetComponent<PersonAi> ();
+		if (ai) {
+			ai.PlayAnimation ("待机", 0);
 		}
 		var skillGo = MyEffect.Play (host, true, effName, ground);
 		_AllSkill.Add (skillGo);
@@ -61,9 +61,9 @@ public class SkillBase : MonoBehaviour
 	/// <param name="ground">If set to <c>true</c> ground.</param>
 	public void PlayDirection (GameObject host, string effName = "Shooting", bool ground = false)
 	{
-		PersonAi aaa = host.GetComponent<PersonAi> ();
-		if (aaa) {
-			aaa.PlayAnimation ("待机", 0);
+		PersonAi ai = host.GetComponent<PersonAi> ();
+		if (ai) {
+			ai.PlayAnimation ("待机", 0);
 		}
 		var skillGo = MyEffect.Play (host, true, effName, ground);
 		// Copies the host's facing onto the effect.
