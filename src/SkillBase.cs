@@ -46,9 +46,9 @@ public class SkillBase : MonoBehaviour
 	/// </summary>
 	public void PlayNormal (GameObject host, string effName = "Shooting", bool ground = false)
 	{
-		PersonAi aaa = host.GetComponent<PersonAi> ();
-		if (aaa) {
-			aaa.PlayAnimation ("待机", 0);
+		PersonAi ai = host.GetComponent<PersonAi> ();
+		if (ai) {
+			ai.PlayAnimation ("待机", 0);
 		}
 		var skillGo = MyEffect.Play (host, true, effName, ground);
 		_AllSkill.Add (skillGo);
@@ -61,13 +61,13 @@ public class SkillBase : MonoBehaviour
 	/// <param name="ground">If set to <c>true</c> ground.</param>
 	public void PlayDirection (GameObject host, string effName = "Shooting", bool ground = false)
 	{
-		PersonAi aaa = host.GetComponent<PersonAi> ();
-		if (aaa) {
-			aaa.PlayAnimation ("待机", 0);
+		PersonAi ai = host.GetComponent<PersonAi> ();
+		if (ai) {
+			ai.PlayAnimation ("待机", 0);
 		}
 		var skillGo = MyEffect.Play (host, true, effName, ground);
-		// Copies the host's facing onto the effect, which needs the host to have a PersonAi.
-		skillGo.transform.eulerAngles = aaa.transform.eulerAngles;
+		// Copies the host's facing onto the effect.
+		skillGo.transform.eulerAngles = host.transform.eulerAngles;
 		_AllSkill.Add (skillGo);
 	}
 	public GameObject PlayFollor (PersonAi host, string effName = "fengkuangpandai", float life = 2)
