@@ -45,26 +45,7 @@ public class ArrowAnimation : MonoBehaviour
         }
         else
         {
-            if (transform.localPosition.y > startPosition.y)
-            {
-                if (transform.localPosition.y < startPosition.y + 20)
-                {
-                    transform.localPosition = Vector3.Lerp(startPosition, startPosition + new Vector3(0, 20, 0), Mathf.PingPong(timer / 0.4f, 1f));
-                }
-                else
-                {
-                    transform.localPosition = Vector3.Lerp(startPosition, startPosition + new Vector3(0, 20, 0), Mathf.PingPong(timer / 0.4f, 1f));
-
-
-                }
-
-
-            }
-            else
-            {
-                transform.localPosition = Vector3.Lerp(startPosition, startPosition + new Vector3(0, 20, 0), Mathf.PingPong(timer / 0.4f, 1f));
-
-            }
+            transform.localPosition = Vector3.Lerp(startPosition, startPosition + new Vector3(0, 20, 0), Mathf.PingPong(timer / 0.4f, 1f));
         }
 
 
