@@ -667,7 +667,8 @@ public class UpgradeLevel : MonoBehaviour
             allExp += addSum;
         }
         int num = 0;
-        int starLimit = int.Parse(PlayerData.dataConfig.PlayerAbilityConf[player.star.ToString()].levelLimit);
+        // The lower of the team cap and the target's star cap.
+        int levelCap = Math.Min(Limit.levelMax, int.Parse(PlayerData.dataConfig.PlayerAbilityConf[player.star.ToString()].levelLimit));
         // The target's leftover exp joins the pool before levels are counted.
         allExp += expPlayer.exp;
         // Each next level costs its table exp times the target's star addExp. A level is gained
@@ -688,7 +689,7 @@ public class UpgradeLevel : MonoBehaviour
             }
             // When the team or star cap is reached the leftover exp is dropped, so the preview shows
             // the capped level with an empty bar.
-            if (player.level + num >= Limit.levelMax || player.level + num >= starLimit)
+            if (player.level + num >= levelCap)
             {
                 allExp = 0;
                 break;
@@ -712,7 +713,7 @@ public class UpgradeLevel : MonoBehaviour
         useMoneyTxt.text = "花费[ffff00]" + spendMoney;
         // isLimit blocks any more selections once the preview reaches the cap. Deselecting
         // recounts it.
-        if (player.level + num >= Limit.levelMax || player.level + num >= starLimit)
+        if (player.level + num >= levelCap)
         {
             isLimit = true;
         }
