@@ -790,7 +790,7 @@ public class FightPlayers
         if(E>0.97)
             E = 0.97;
 
-        E += extra;
+        E += extra / 100;
 
         return E;
 

@@ -43,7 +43,7 @@ public class MyAnySDK : MonoBehaviour
         string appKey = "YOUR_ANYSDK_APP_KEY";
         string appSecret = "YOUR_ANYSDK_APP_SECRET";
         string privateKey = "YOUR_ANYSDK_PRIVATE_KEY";
-        string oauthLoginServer = "http://203.0.113.10:3636/master/gateway/anylogin";
+        string oauthLoginServer = "https://203.0.113.10:3636/master/gateway/anylogin";
         //初始化SDK
         AnySDK.getInstance().init(appKey, appSecret, privateKey, oauthLoginServer);
 

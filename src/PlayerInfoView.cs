@@ -171,9 +171,6 @@ public class PlayerInfoView : MonoBehaviour
 		SetPos(_ps);
 		
 		_StarDrive.SetStar(_ps.star);
-		// Experience is zeroed on the passed object itself before the bar is drawn, so callers see
-		// the change.
-		_ps.exp = 0;
 		_Exp.SetExp(_ps);
 		
 		showPlayer();

@@ -44,7 +44,7 @@ public static class Tools
 				byte[] cryPwdBytes = md5.ComputeHash (pswBytes);
 				md5.Clear ();
 				string cryPwd = string.Empty;
-				for (int i = 0; i < cryPwdBytes.Length - 1; i++) {
+				for (int i = 0; i < cryPwdBytes.Length; i++) {
 						cryPwd += cryPwdBytes [i].ToString ("x").PadLeft (2, '0');
 				}
 				return cryPwd;

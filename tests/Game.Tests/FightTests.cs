@@ -165,6 +165,9 @@ public class FightTests
         Assert.True(cb.headOff(weakPasser, ref energy));
         Assert.Equal(1, fc.myTeam.players["sb"].passFailNum);
         Assert.Equal(4, fc.fragmentData[0].triggerNum);
+        // Buff points are percentage points: 10 of them move the odds by 0.1 (FightPlayers.cs:793).
+        double odds = cb.getE(weakPasser, 0, "pass", "defen", "passPre", "headOffPre", 0.5);
+        Assert.Equal(odds + 0.1, cb.getE(weakPasser, 10, "pass", "defen", "passPre", "headOffPre", 0.5), 6);
         Assert.Null(Engine.LastException);
     }
 

@@ -13,6 +13,12 @@ public class RulesTests
         Assert.Equal(new[] { "3" }, ExtString.Split("CT_btn3", "CT_btn"));
     }
 
+    [Fact]
+    public void EncryptGivesTheWholeMd5Digest()
+    {
+        Assert.Equal("900150983cd24fb0d6963f7d28e17f72", Tools.Encrypt("abc"));
+    }
+
     static Players Player(string id, int tid) => new Players { id = id, tid = tid, name = "P" + id };
 
     static void Role(int level, int vip, int bagLimit, int items, int substitutes)

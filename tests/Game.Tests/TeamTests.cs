@@ -64,6 +64,8 @@ public class TeamTests
         game.Run("click " + Bench + "#1", "click " + Team + "Buttons/PlayerInfo");
         Assert.Equal("[ffffff]Nick Shaw[-]", game.Label("UI Root/Main/PlayerInfo/dynamic/Txt/nameTxt"));
         Assert.Equal("(57)", game.Label("UI Root/Main/PlayerInfo/dynamic/Txt/txtb0"));
+        // His 150 exp of the next level's 650 (PlayerInfoView.cs:174).
+        Assert.Equal("23%", game.Label("UI Root/Main/PlayerInfo/_Exp/expTxt"));
         game.Run("click UI Root/Main/PlayerInfo/Buttons/back");
 
         game.Run("click " + Team + "Buttons/AtlasFm", "click UI Root/Main/Formation/PanelCard/Right/LC1(Clone)#2");
